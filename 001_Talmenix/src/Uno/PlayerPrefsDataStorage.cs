@@ -1,0 +1,130 @@
+using System;
+using UnityEngine;
+
+namespace Talmenix.Uno
+{
+    /// <summary>
+    /// Writes straight through to PlayerPrefs; Load is a no-op and Save only flushes, so the
+    /// persistence provider argument is unused.
+    /// </summary>
+    public class PlayerPrefsDataStorage : IAppSettingsProvider
+    {
+        public event EventHandler OnSave;
+
+        public void DeleteKey(string key)
+        {
+            PlayerPrefs.DeleteKey(key);
+            if (OnSave != null)
+            {
+                OnSave(this, EventArgs.Empty);
+            }
+        }
+
+        public bool GetBool(string key, bool defaultValue = false)
+        {
+            // Bools are stored as strings; a missing key returns an empty string, which
+            // Convert.ToBoolean rejects with FormatException, and the default is not used.
+            string s = PlayerPrefs.GetString(key);
+            return Convert.ToBoolean(s);
+        }
+
+        public float GetFloat(string key, float defaultValue = 0f)
+        {
+            // The defaultValue parameters are ignored here and in GetInt and GetString;
+            // PlayerPrefs supplies its own default for missing keys.
+            return PlayerPrefs.GetFloat(key);
+        }
+
+        public int GetInt(string key, int defaultValue = 0)
+        {
+            return PlayerPrefs.GetInt(key);
+        }
+
+        public string GetString(string key, string defaultValue = null)
+        {
+            return PlayerPrefs.GetString(key);
+        }
+
+        /// <summary>
+        /// Only string, int, float and bool are handled; any other T throws NotSupportedException.
+        /// </summary>
+        public T GetObject<T>(string key, T defaultValue = default(T))
+        {
+            Type typeFromHandle = typeof(T);
+            object result;
+            if (typeFromHandle == typeof(string))
+            {
+                result = GetString(key);
+            }
+            else if (typeFromHandle == typeof(int))
+            {
+                result = GetInt(key);
+            }
+            else if (typeFromHandle == typeof(float))
+            {
+                result = GetFloat(key);
+            }
+            else
+            {
+                if (!(typeFromHandle == typeof(bool)))
+                {
+                    throw new NotSupportedException("PlayerPrefs不支持获取其它类型的数据");
+                }
+                result = GetBool(key);
+            }
+
+            return (T) result;
+        }
+
+        public bool HasKey(string key)
+        {
+            return PlayerPrefs.HasKey(key);
+        }
+
+        public void SetValue<T>(string key, T val)
+        {
+            Type typeFromHandle = typeof(T);
+            if (typeFromHandle == typeof(string))
+            {
+                object obj = val;
+                PlayerPrefs.SetString(key, (string) obj);
+            }
+            else if (typeFromHandle == typeof(int))
+            {
+                object obj = val;
+                PlayerPrefs.SetInt(key, (int) obj);
+            }
+            else if (typeFromHandle == typeof(float))
+            {
+                object obj = val;
+                PlayerPrefs.SetFloat(key, (float) obj);
+            }
+            else
+            {
+                if (!(typeFromHandle == typeof(bool)))
+                {
+                    throw new NotSupportedException("PlayerPrefs不支持获取其它类型的数据");
+                }
+                object obj = val;
+                // Bool written via ToString gives "True"/"False", which Convert.ToBoolean in
+                // GetBool parses back.
+                PlayerPrefs.SetString(key, obj.ToString());
+            }
+            if (OnSave != null)
+            {
+                OnSave(this, EventArgs.Empty);
+            }
+        }
+
+        public bool Load(AppSettingsPersistantProvider provider)
+        {
+            return true;
+        }
+
+        public bool Save(AppSettingsPersistantProvider provider)
+        {
+            PlayerPrefs.Save();
+            return true;
+        }
+    }
+}
