@@ -11,7 +11,7 @@ public static partial class UNI
     /// </summary>
     public static class Native
     {
-        public static Talmenix.Uno.BBJsonObject OpenProtocolForData(string url,object keyValueObject)
+        public static Talmenix.Uno.BBJsonObject OpenProtocolForData(string url,object keyValueObject = null)
         {
             // Not gated. keyValueObject is declared object, so any argument selects this overload,
             // and a null result passes the cast.
@@ -23,7 +23,7 @@ public static partial class UNI
                     new System.Type[] { typeof(string), typeof(object) }
                     );
         }
-        public static bool OpenProtocolForSuccess(string url, object keyValueObject)
+        public static bool OpenProtocolForSuccess(string url, object keyValueObject = null)
         {
             // Not gated. A null result throws on the bool unbox.
             return (bool)ReflectInvoke(

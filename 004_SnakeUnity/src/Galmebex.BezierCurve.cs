@@ -180,6 +180,9 @@ namespace SnakeUnity
                 }
                 lastVec = vec;
             }
+            // A bucket that no sample hit takes the entry before it (the first one: the start).
+            for (int i = 0; i < linearMappedPoints.Length; i++)
+                linearMappedPoints[i] ??= i == 0 ? new LinearModeData() : linearMappedPoints[i - 1];
         }
         public void UpdateCurveDataIfNecessary()
         {

@@ -108,6 +108,7 @@ namespace Talmenix.Uno.Lib
                 ins.currentTransitTime = ins.targetTransitTime - ins.currentTransitTime;
 
             ins.currentTransitMode = 1;
+            ins.UpdateSize(true);
 
             ins.maskImg.gameObject.SetActive(true);
             // One step runs immediately so the mask is set up this frame. That step also adds
@@ -163,9 +164,23 @@ namespace Talmenix.Uno.Lib
                 ins.currentTransitTime = ins.targetTransitTime - ins.currentTransitTime;
 
             ins.currentTransitMode = 2;
+            ins.UpdateSize(ins.options.expandScreenPosition.HasValue);
             
             ins.maskImg.gameObject.SetActive(true);
             ins.Update();
+        }
+
+        /// <summary>
+        /// 设置当前(扩张时为扩张,否则为替入)遮罩中心的屏幕位置
+        /// </summary>
+        public static void SetMaskCenter(Vector2 screenPosition)
+        {
+            var ins = GetIns();
+            if (ins.currentTransitMode == 2)
+                ins.options.expandScreenPosition = screenPosition;
+            else
+                ins.options.shrinkScreenPosition = screenPosition;
+            ins.UpdateSize(true);
         }
 
         #endregion
@@ -236,6 +251,7 @@ namespace Talmenix.Uno.Lib
                 {
                     //重置为初始尺寸
                     maskMat.SetFloat(MaskScale,options.initialScale);
+                    currentTransitMode = 0;
                     onExpandComplete?.Invoke();
                     
                     //扩张动画完成后,适合的时机杀掉遮罩

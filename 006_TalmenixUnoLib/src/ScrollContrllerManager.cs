@@ -76,9 +76,8 @@ namespace Talmenix.Uno.Lib
             foreach (var v in _curControllers)
             {
                 var tarType = v.GetType();
-                // Every matching rule must also name the holder's type. A single rule that does
-                // not name it makes the pair incompatible.
-                var isCompatible = !rules.Any(j => j.one != tarType && j.other != tarType);
+                // One of the caller's rules must also name the holder's type.
+                var isCompatible = rules.Any(j => j.one == tarType || j.other == tarType);
                 if (!isCompatible)
                 {
                     return false;

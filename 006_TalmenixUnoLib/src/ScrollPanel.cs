@@ -438,18 +438,14 @@ namespace Talmenix.Uno.Lib{
             {
                 case ItemSelectionMode.Click:
                     remover = gameObject.GetComponent<ScrollPanelItemSelectorDrag>();
-                    setter = gameObject.AddComponent<ScrollPanelItemSelectorClick>();
+                    setter = gameObject.GetComponent<ScrollPanelItemSelectorClick>() ?? gameObject.AddComponent<ScrollPanelItemSelectorClick>();
                     break;
                 case ItemSelectionMode.Drag:
-                    // Drag is only installed when the stored mode is already Drag, so a call with
-                    // Drag from any other mode changes nothing.
-                    if (itemSelectionMode == ItemSelectionMode.Drag)
-                    {
-                        remover = gameObject.GetComponent<ScrollPanelItemSelectorClick>();
-                        setter = gameObject.AddComponent<ScrollPanelItemSelectorDrag>();
-                    }
+                    remover = gameObject.GetComponent<ScrollPanelItemSelectorClick>();
+                    setter = gameObject.GetComponent<ScrollPanelItemSelectorDrag>() ?? gameObject.AddComponent<ScrollPanelItemSelectorDrag>();
                     break;
             }
+            itemSelectionMode = mode;
             if (remover != null)
             {
                 remover.SetScroll(null);
@@ -685,6 +681,8 @@ namespace Talmenix.Uno.Lib{
                 }
             }
         }
+
+        private RectTransform GetRectTransform() => ComponentExtension.GetRectTransform(this);
 
         /// <summary>
         /// 取得方向修正值

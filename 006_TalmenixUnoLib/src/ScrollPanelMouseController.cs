@@ -121,8 +121,8 @@ namespace Talmenix.Uno.Lib
                     val *= 1 - factor;
                 }
 
-                // This clamps the per-frame delta, not the position, against the hard limits.
-                val = Mathf.Clamp(val, _scrollPanel.GetMinScrollVal(true), _scrollPanel.GetMaxScrollVal(true));
+                // The position is held within the hard limits.
+                val = Mathf.Clamp(curUIVal + val, _scrollPanel.GetMinScrollVal(true), _scrollPanel.GetMaxScrollVal(true)) - curUIVal;
                 _scrollPanel.MoveScrollValue(this, val, ScrollPanel.CoordType.UI);
             }
             else

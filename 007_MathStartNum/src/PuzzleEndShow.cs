@@ -48,8 +48,8 @@ namespace MathStartNum
             {
                 starParentObj.SetActive(false);
                 tipObj.SetActive(false);
-                // Flowers still hold null slots for flowers that were never spawned, yet the coin
-                // count still goes up for every slot, so the player always gets number coins.
+                // A flower still on screen pays its coin when its flight lands, and a null slot (a
+                // flower never spawned) pays here, so the player always gets number coins.
                 for (int i = 0; i < Flowers.Count; i++)
                 {
                     if (Flowers[i] != null)
@@ -63,8 +63,8 @@ namespace MathStartNum
                             Camera.main.WorldToScreenPoint(o.transform.position), () => { o.DestroySelf(0f); }
                         );
                     }
-
-                    CoinModel.Ins.Num++;
+                    else
+                        CoinModel.Ins.Num++;
                     MonoSingleton<PuzzleUIController>.Ins.UpdateCoin();
                 }
 
@@ -167,9 +167,9 @@ namespace MathStartNum
                 flower.transform.position = initPos;
                 flower.transform.localScale = Vector3.one * .01f;
                 flower.transform.DOScale(Vector3.one * _floatInfo.GetInfoByDesc("大小"), .2f);
-                // Slot i was reserved as null in FlyFlowers, so this assignment needs number slots
-                // to exist.
-                Flowers[i] = flower;
+                // Takes a slot reserved as null in FlyFlowers; collected flowers leave the list, so
+                // the index i may no longer be free.
+                Flowers[Flowers.IndexOf(null)] = flower;
                 //便于鲜花被点击就可以消失
                 var rd = flower.AddComponent<Rigidbody>();
                 rd.constraints = RigidbodyConstraints.FreezeRotationZ | RigidbodyConstraints.FreezeRotationX |

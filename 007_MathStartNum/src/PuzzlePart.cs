@@ -211,9 +211,9 @@ namespace MathStartNum
             {
                 Destroy(_guideObj);
             }
-            // Only the references are dropped here; the combined objects made earlier are still
-            // there, and the non-empty lists keep them from being built again.
-            InitCombine();
+            // Lines shown by an earlier ShowPuzzle call are hidden; the baked meshes are kept, and
+            // the switch below shows the lines again for the types that have them.
+            HideDottedLine();
             //根据枚举决定展示方式
             switch (ShowType)
             {

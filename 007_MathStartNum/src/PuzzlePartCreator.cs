@@ -116,9 +116,8 @@ namespace MathStartNum
             curPuzzlePart.transform.Reset();
 
             int centerIndex;
-            // This checks the parity of the list size but indexes by MathNumber, so the two only
-            // agree when the list holds exactly MathNumber cells.
-            if (subQuads.Count%2==1)
+            // Only the first MathNumber cells make the piece, so their count picks the centre.
+            if (numberBase.MathNumber%2==1)
             {
                 // With 5 cells, index 2 is used, which is the middle cell.
                 centerIndex = numberBase.MathNumber / 2;

@@ -19,7 +19,7 @@ namespace MathStartNum
     /// <summary>
     /// 拼图逻辑
     /// </summary>
-    public class PuzzlePictureManager : MonoSingleton<PuzzlePictureManager>
+    public class PuzzlePictureManager : UtilityTools.MonoSingleton<PuzzlePictureManager>
     {
         private Color[] _colors;
         private Material TarMaterial;
@@ -146,7 +146,7 @@ namespace MathStartNum
             _starFinishNum = 0;
             _finishedPuzzleParts=new List<PuzzlePart>();
             _puzzleLevelConfigData = ConfigManager.GetPuzzleLevelConfigData(level, subLevel);
-            Texture targetTextureBack = MonoSingleton<PuzzleResources>.Ins.PuzzleBackTextureInfo.
+            Texture targetTextureBack = UtilityTools.MonoSingleton<PuzzleResources>.Ins.PuzzleBackTextureInfo.
                 Infos.Find(texture => texture.name.Contains(_puzzleLevelConfigData.TheThemeName));
             if (targetTextureBack)
             {
@@ -154,7 +154,7 @@ namespace MathStartNum
             }
             _puzzleSameColor = ConfigManager.GetCurLevelSameColors(level, subLevel);
             // Level is 1-based here, so level 1 reads LevelTextureInfos[0].
-            _tarRenderer.material.mainTexture = MonoSingleton<PuzzleResources>.Ins.LevelTextureInfos[level-1].GetInfoByObjName(_puzzleLevelConfigData.LevelName);
+            _tarRenderer.material.mainTexture = UtilityTools.MonoSingleton<PuzzleResources>.Ins.LevelTextureInfos[level-1].GetInfoByObjName(_puzzleLevelConfigData.LevelName);
             _texture2D = (Texture2D) TarMaterial.mainTexture;
             // One world unit per pixel: a 40x30 texture gives a scale of (40,30), which
             // CreateSubQuads uses as the grid width and height.
@@ -431,9 +431,9 @@ namespace MathStartNum
             {
                 return;
             }
-            // Parts shown as MissAndEquip are never chosen as stars. Random.Range runs before the
-            // empty check, and with no candidates left the loop stops.
-            List<PuzzlePart> starParts = _puzzleParts.FindAll(part => !part.IsStar && part.ShowType!=PuzzlePartShowType.MissAndEquip);
+            // Every show type has a star effect, so any part not yet a star can be chosen.
+            // Random.Range runs before the empty check, and with no candidates left the loop stops.
+            List<PuzzlePart> starParts = _puzzleParts.FindAll(part => !part.IsStar);
             for (int i = 0; i < allStarNum; i++)
             {
                 int index = Random.Range(0, starParts.Count);
@@ -580,20 +580,7 @@ namespace MathStartNum
                             continue;
                         }
 
-                        switch (puzzleNumberBases[i].ClassifyType)
-                        {
-                            case PuzzlePartClassifyType.Number: 
-                                _puzzlePartDirector.SetPuzzlePart(puzzleNumberBases[i],j,k);
-                                break;
-                            case PuzzlePartClassifyType.Equal:
-                                _puzzlePartDirector.SetPuzzlePart(puzzleNumberBases[i], j, k);
-                                break;
-                            case PuzzlePartClassifyType.Symbol:
-                                _puzzlePartDirector.SetPuzzlePart(puzzleNumberBases[i], j, k);
-                                break;
-                            default:
-                                throw new ArgumentOutOfRangeException();
-                        }
+                        _puzzlePartDirector.SetPuzzlePart(puzzleNumberBases[i], j, k);
                     }
                 }
             }
@@ -609,6 +596,7 @@ namespace MathStartNum
 
         public void FinishPuzzleByPlayer(PuzzlePart puzzlePart,bool isCheckWrite=true)
         {
+            if (puzzlePart.IsFinished) return;
             Instantiate(_gameObjectInfoGroup.GetGameObjectInfoByDesc("特效").GetInfoByDesc("拼图成功特效"),
                 puzzlePart.transform);
             AudioMonoBehaviourExtension.PlaySound(AudioManager.Ins,SAudioKeys.sfxSZBB01001);
@@ -675,7 +663,7 @@ namespace MathStartNum
                         // again before its own flight lands.
                         _finishedPuzzleParts.Add(helpFinishParts[i]);
                         var tmpStar = Instantiate(
-                            MonoSingleton<PuzzleResources>.Ins.EffectPrefabInfo.GetInfoByDesc("彩虹飞出"),
+                            UtilityTools.MonoSingleton<PuzzleResources>.Ins.EffectPrefabInfo.GetInfoByDesc("彩虹飞出"),
                             transform);
                         Vector3 pos = puzzlePart.transform.position;
                         tmpStar.transform.position = pos;
@@ -699,6 +687,7 @@ namespace MathStartNum
                         CurveMover.Move(tmpStar, helpFinishParts[i].transform.position, flyCenter, _floatInfo.GetInfoByDesc("星星飞的时间"), () =>
                         {
                             tmpStar.DestroySelf();
+                            if (helpFinishParts[index].IsFinished) return;
                             // A star-finished part chains its own star but skips the write prompt.
                             // _starFinishNum rises after the finish, so it is left out of the
                             // write count.
@@ -772,9 +761,9 @@ namespace MathStartNum
                 LazyNoMonoSingleton<PuzzleModel>.Ins.
                     SetSubLevelState(_puzzleLevelConfigData.Level,_puzzleLevelConfigData.SubLevel,PuzzleUnlockState.Finished);
                 NotificationManager<string>.Instance.DispatchEvent("拼图完成");//给SceneChooseView
-                MonoSingleton<PuzzleEndShow>.Ins.FlyFlowers(transform.position,_puzzleLevelConfigData.RewardFlower);
+                UtilityTools.MonoSingleton<PuzzleEndShow>.Ins.FlyFlowers(transform.position,_puzzleLevelConfigData.RewardFlower);
                 // The tip flag is true when the sub level's StarNum is below 3.
-                MonoSingleton<PuzzleEndShow>.Ins.ShowTip(
+                UtilityTools.MonoSingleton<PuzzleEndShow>.Ins.ShowTip(
                     LazyNoMonoSingleton<PuzzleModel>.Ins.GetSubLevelData(_puzzleLevelConfigData.Level,
                         _puzzleLevelConfigData.SubLevel).StarNum<3);
             }

@@ -11,7 +11,7 @@ namespace MathStartNum
     /// Puzzle screen UI: back button, coin display toggled by notifications, and the completion
     /// effect with its music swap.
     /// </summary>
-    public class PuzzleUIController : MonoSingleton<PuzzleUIController>
+    public class PuzzleUIController : UtilityTools.MonoSingleton<PuzzleUIController>
     {
         /// <summary>
         /// 金币UI

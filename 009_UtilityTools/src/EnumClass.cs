@@ -1,4 +1,3 @@
-using FENVAFENClockPuzzles.Project.Base;
 using UnityEngine;
 
 /// <summary>

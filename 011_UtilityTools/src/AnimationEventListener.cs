@@ -188,9 +188,9 @@ namespace UtilityTools
         /// <param name="times">执行</param>
         public void Once(string clipName, string stringParameter, int times)
         {
-            // A string that already contains the clip name anywhere is used as is. Otherwise the
-            // clip name is prepended to match the stored key.
-            if (!stringParameter.Contains(clipName))
+            // A string that already starts with the clip name is used as is. Otherwise the clip
+            // name is prepended to match the stored key.
+            if (!stringParameter.StartsWith(clipName))
             {
                 stringParameter = clipName + stringParameter;
             }

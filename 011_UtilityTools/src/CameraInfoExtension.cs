@@ -82,8 +82,8 @@ namespace UtilityTools
             }
             Camera targetCamera = cameraInfo.GetComponent<Camera>();
             CameraInfo.Information targetInformation = cameraInfo.GetCameraInformation(desc);
-            // The shared static field is replaced without killing the old sequence, so two tweens
-            // can run on the camera at once.
+            // The previous sequence is killed first, so two tweens never run on the camera at once.
+            tweenSequence?.Kill(false);
             tweenSequence = DOTween.Sequence();
             tweenSequence.Append(cameraInfo.transform.DOLocalRotate(targetInformation.localEulerAngles, time));
             tweenSequence.Join(cameraInfo.transform.DOLocalMove(targetInformation.localPosition, time));
@@ -142,6 +142,7 @@ namespace UtilityTools
             // Uses the cached Camera, unlike TweenTargetDesc's direct GetComponent.
             Camera targetCamera = cameraInfo.GetCamera();
             var info = targetInformation;
+            tweenSequence?.Kill(false);
             tweenSequence = DOTween.Sequence();
             tweenSequence.Append(cameraInfo.transform.DOLocalRotate(info.localEulerAngles, time));
             tweenSequence.Join(cameraInfo.transform.DOLocalMove(info.localPosition, time));

@@ -16,8 +16,14 @@ namespace UtilityTools
 
         public override void Save(int index)
         {
-            // The saved entry must already hold a Component reference; GetCopyOf is called on that
-            // stored copy.
+            // An entry from Add has no copy yet; it is kept on an inactive child of this object.
+            if (_list[index].Component == null)
+            {
+                var holder = new GameObject(_list[index].desc);
+                holder.SetActive(false);
+                holder.transform.SetParent(transform, false);
+                _list[index].Component = holder.AddComponent<T>();
+            }
             _list[index].Component.GetCopyOf(GetComponent<T>());
         }
 

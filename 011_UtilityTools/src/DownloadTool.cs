@@ -557,7 +557,7 @@ namespace UtilityTools
             // If a resumable download is already running on this request, only the callback is
             // replaced and no second coroutine starts.
             var handler = Request.downloadHandler as DownloadHandlerBreakpointResume;
-            if (handler == null || handler.CurrentDownloadLength == 0)
+            if (handler == null)
             {
                 _downloadCoroutine = StartCoroutine(DownloadingFile(savePath, size, (result) =>
                 {

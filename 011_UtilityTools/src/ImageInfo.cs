@@ -1,4 +1,3 @@
-using Talmenix.Uno.Core;
 using UnityEngine;
 using UnityEngine.UI;
 using Image = UnityEngine.UI.Image;

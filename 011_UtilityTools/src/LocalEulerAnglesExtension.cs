@@ -1,5 +1,4 @@
 using System;
-using Talmenix.Uno.Core;
 using DG.Tweening;
 using UnityEngine;
 

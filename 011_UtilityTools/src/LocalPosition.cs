@@ -1,5 +1,4 @@
 using System;
-using Talmenix.Uno.Core;
 using UnityEngine;
 
 namespace UtilityTools

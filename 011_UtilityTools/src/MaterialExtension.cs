@@ -1,4 +1,3 @@
-using Talmenix.Uno.Core;
 using UnityEngine;
 
 namespace UtilityTools

@@ -70,7 +70,7 @@ namespace UtilityTools
                 Debug.Log(uvArr[i]);
                 if (Scope(uvArr[i]))
                 {
-                    Vector3 finalVec = transform.TransformPoint(vecArr[i]);
+                    Vector3 finalVec = _road.TransformPoint(vecArr[i]);
                     // Vertices split at UV or normal seams share a position. Only the first within
                     // 0.01 units gets a marker.
                     if (!HasPosition(finalVec))
@@ -80,7 +80,7 @@ namespace UtilityTools
                         finalTransform.position = finalVec;
                         Vector3 normal = normalArr[i];
                         // The marker's up axis follows the vertex normal.
-                        finalTransform.up = transform.TransformDirection(normal);
+                        finalTransform.up = _road.TransformDirection(normal);
                         finalTransform.SetParent(transform);
                         finalTransform.gameObject.SetActive(_isShow);
                         _pointList.Add(finalTransform);

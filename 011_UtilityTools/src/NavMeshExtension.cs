@@ -34,16 +34,15 @@ namespace UtilityTools
         }
 
         /// <summary>
-        /// Points are placed every tileSpacing from each segment's start, and the corners
-        /// themselves are not added. A 5-unit segment with spacing 1.5 gives points at 1.5, 3.0 and
-        /// 4.5. A segment shorter than the spacing adds none, and fewer than two corners yield an
-        /// empty array.
+        /// Points are placed every tileSpacing from each segment's start, and the last corner (the
+        /// destination) ends the list. A 5-unit segment with spacing 1.5 gives points at 1.5, 3.0
+        /// and 4.5, then the end corner. A segment shorter than the spacing adds none.
         /// </summary>
         public static Vector3[] GetAveragePath(this Vector3[] corners, float tileSpacing)
         {
             List<Vector3> tilesCorners = new List<Vector3>();
 
-            for (int i = 0; i < corners.Length - 1; i++)
+            for (int i = 0; i < corners.Length; i++)
             {
                 Vector3 direction = Vector3.zero;
                 if (corners.Length - 1 > i)

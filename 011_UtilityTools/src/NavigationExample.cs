@@ -15,10 +15,9 @@ namespace UtilityTools
         {
             NavMeshTriangulation triangulation = NavMesh.CalculateTriangulation();
 
-            int indexMax = triangulation.indices.Length - 3;
-            // Integer Random.Range excludes the maximum, so randomIndex + 2 stays inside the index
-            // array.
-            int randomIndex = Random.Range(0, indexMax);
+            // A whole triangle is picked: the index is a multiple of 3, so the three vertices below
+            // belong to the same triangle.
+            int randomIndex = Random.Range(0, triangulation.indices.Length / 3) * 3;
 
             Vector3 randomPos1 = Vector3.Lerp(triangulation.vertices[triangulation.indices[randomIndex]], triangulation.vertices[triangulation.indices[randomIndex + 1]], Random.value);
             // Blending toward the third vertex keeps the result inside the triangle spanned by

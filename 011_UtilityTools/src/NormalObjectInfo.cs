@@ -138,8 +138,7 @@ namespace UtilityTools
                 }
             }
 
-            // The log says stringInfo even though this looks up Vector2.
-            DebugBuild.LogError("没有找到" + desc + "对应的stringInfo");
+            DebugBuild.LogError("没有找到" + desc + "对应的vector2Info");
             // A miss gives (0,0), which can't be told from a stored zero vector.
             return default(Vector2);
         }
@@ -154,8 +153,7 @@ namespace UtilityTools
                 }
             }
 
-            // The log text names stringInfo, though this is the Vector3 lookup.
-            DebugBuild.LogError("没有找到" + desc + "对应的stringInfo");
+            DebugBuild.LogError("没有找到" + desc + "对应的vector3Info");
             // A miss returns (0,0,0).
             return default(Vector3);
         }

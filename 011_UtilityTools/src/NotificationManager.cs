@@ -176,12 +176,11 @@ namespace UtilityTools
             if (_isFirstAdd)
             {
                 _isFirstAdd = false;
-                if (!_instance.CanCrossScene)
+                if (!CanCrossScene)
                 {
-                    // The handler is never unsubscribed, and RemoveAllEvent clears the static
-                    // _instance. Every later scene unload therefore resets whichever manager is
-                    // current.
-                    UnityEngine.SceneManagement.SceneManager.sceneUnloaded += arg0 => RemoveAllEvent();
+                    // Clears this manager only while it is still the current one, so a newer
+                    // manager survives later unloads.
+                    UnityEngine.SceneManagement.SceneManager.sceneUnloaded += arg0 => { if (_instance == this) RemoveAllEvent(); };
                 }
             }
         }
@@ -356,11 +355,11 @@ namespace UtilityTools
             if (_isFirstAdd)
             {
                 _isFirstAdd = false;
-                if (!_instance.CanCrossScene)
+                if (!CanCrossScene)
                 {
-                    // Never unsubscribed; since _instance is static, each later unload resets the
-                    // current manager.
-                    UnityEngine.SceneManagement.SceneManager.sceneUnloaded += arg0 => RemoveAllEvent();
+                    // Clears this manager only while it is still the current one, so a newer
+                    // manager survives later unloads.
+                    UnityEngine.SceneManagement.SceneManager.sceneUnloaded += arg0 => { if (_instance == this) RemoveAllEvent(); };
                 }
             }
         }

@@ -38,7 +38,7 @@ namespace UtilityTools
             {
                 point1 = _transform.localPosition;
             }
-            _speed = GetSpeed(_transform.position, targetPoint, _time, _g);
+            _speed = GetSpeed(point1, targetPoint, _time, _g);
             _gravity = Vector3.zero;
             _totalTime = 0;
             _arrive = false;
@@ -47,6 +47,8 @@ namespace UtilityTools
         // Update is called once per frame
         void Update()
         {
+            // Idle before StartMove and after arrival, so complete fires once.
+            if (_transform == null || _arrive) return;
             float deltaTime = Time.deltaTime;
             // Clamp the last step so the summed time lands exactly on _time and motion stops at
             // the target time.
@@ -58,9 +60,9 @@ namespace UtilityTools
 
             _totalTime += deltaTime;
             // Vertical velocity from gravity grows with elapsed time and is added on top of the
-            // constant launch speed.
-            _gravity.y = _g * _totalTime;
-            // The launch speed was computed from world positions, but it is applied in _space.
+            // constant launch speed; taken at the middle of the step, so the path ends on target.
+            _gravity.y = _g * (_totalTime - deltaTime / 2);
+            // The launch speed was computed from positions in _space and is applied in _space.
             _transform.Translate(_speed * deltaTime, _space);
             _transform.Translate(_gravity * deltaTime, _space);
 

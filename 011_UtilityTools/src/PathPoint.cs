@@ -48,24 +48,25 @@ namespace UtilityTools
 
             List<Transform> _tempPoints = new List<Transform>();
             float canCreateTwoPointsDistance = 0;
+            Transform reference = _startPoint;
             while (_points.Count > 0)
             {
                 count = _points.Count;
 
                 Transform _temp = _points[0];
-                canCreateTwoPointsDistance = Vector3.Distance(_startPoint.position, _temp.position);
+                canCreateTwoPointsDistance = Vector3.Distance(reference.position, _temp.position);
                 for (int i = 1; i < count; i++)
                 {
-                    if (Vector3.Distance(_startPoint.position, _points[i].position) < canCreateTwoPointsDistance)
+                    if (Vector3.Distance(reference.position, _points[i].position) < canCreateTwoPointsDistance)
                     {
-                        canCreateTwoPointsDistance = Vector3.Distance(_startPoint.position, _points[i].position);
+                        canCreateTwoPointsDistance = Vector3.Distance(reference.position, _points[i].position);
                         _temp = _points[i];
                     }
                 }
 
                 // Each chosen point becomes the new reference, so the order chains nearest to
-                // nearest. After Sort, _startPoint holds the last point in that order.
-                _startPoint = _temp;
+                // nearest; _startPoint itself stays, so a later Sort starts from it again.
+                reference = _temp;
                 _tempPoints.Add(_temp);
                 _points.Remove(_temp);
             }

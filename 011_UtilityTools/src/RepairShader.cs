@@ -18,7 +18,7 @@ namespace UtilityTools
         }
         public static void Remove()
         {
-            Destroy(_instance.gameObject);
+            if (_instance != null) Destroy(_instance.gameObject);
             // Cleared so a later Create builds a new one.
             _instance = null;
         }

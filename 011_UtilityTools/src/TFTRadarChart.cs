@@ -107,12 +107,12 @@ namespace UtilityTools
                     if (i == 0)
                     {
                         // 计算出缩放values[0]的坐标，并赋值到两个变量中
-                        end = start = values[0] * GetPoint(size, 0);
+                        end = start = values[0] * lineLength * GetPoint(size, 0);
                     }
                     else if (i + 1 <= side)
                     {
-                        // Joins the previous corner to the current one; corners after the first
-                        // are scaled by lineLength, while the first corner is not.
+                        // Joins the previous corner to the current one; every corner is scaled
+                        // by lineLength.
                         start1 = end;
                         end = values[i] * lineLength * GetPoint(size, i);
                         vh.AddUIVertexQuad(GetLine(start1, end));
@@ -122,9 +122,9 @@ namespace UtilityTools
                     // start.
                     if (i + 1 == side)
                     {
-                        Vector2 start2 = values[i] * lineLength * GetPoint(size, i);
+                        Vector2 start4 = values[i] * lineLength * GetPoint(size, i);
                         Vector2 end2 = start;
-                        vh.AddUIVertexQuad(GetLine(start2, end2));
+                        vh.AddUIVertexQuad(GetLine(start4, end2));
                     }
                 }
 

@@ -63,11 +63,12 @@ namespace UtilityTools
         private void Update()
         {
             _time = Time.deltaTime;
-            // Walking backwards lets an action remove itself mid-call without skipping the next
-            // one; actions added during the loop wait a frame.
-            for (int i = _actionList.Count - 1; i >= 0; i--)
+            // Walks a copy backwards, skipping actions removed during the loop; actions added
+            // during the loop wait a frame.
+            var actions = _actionList.ToArray();
+            for (int i = actions.Length - 1; i >= 0; i--)
             {
-                _actionList[i](_time);
+                if (_actionList.Contains(actions[i])) actions[i](_time);
             }
         }
 

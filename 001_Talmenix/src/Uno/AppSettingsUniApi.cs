@@ -18,8 +18,7 @@ namespace Talmenix.Uno
         [Talmenix.Uno.UniApi.UniApi(typeof(AppSettingsUniApi), Talmenix.Uno.UniApi.UniApiPlatform.All, "获取key对应的string值")]
         public static string GetString(string key)
         {
-            // A missing key yields null here; the binary and JSON stores return the default, while
-            // the PlayerPrefs store ignores it.
+            // A missing key yields null here: every store returns the default.
             return AppSettings.Current.GetString(key, null);
         }
 

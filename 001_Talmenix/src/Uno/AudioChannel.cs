@@ -460,6 +460,15 @@ namespace Talmenix.Uno
             bool isMultiMode = options.PlayMode == AudioPlayMode.Multiple ||
                                options.PlayMode == AudioPlayMode.MultipleIgnoreSameKey;
 
+            // A failed async load ends as a failed sync one does: logged, placeholder disposed.
+            if (clip == null)
+            {
+                Debug.LogError("无法无法从路径:" + options.Key + "加载音频");
+                if (data != null)
+                    DisposeAudio(data);
+                return AudioData.Empty;
+            }
+
             // The clip is renamed to the key, so a clip shared by keys carries the name of the
             // last key played with it.
             clip.name = options.Key;
@@ -633,8 +642,8 @@ namespace Talmenix.Uno
         }
 
         /// <summary>
-        /// onComplete receives AudioData.Empty both when the mode rejects the play and when a sync
-        /// load fails.
+        /// onComplete receives AudioData.Empty both when the mode rejects the play and when a load
+        /// fails.
         /// </summary>
         public void Play(AudioPlayOptions options, Action<AudioData> onComplete)
         {
@@ -650,9 +659,9 @@ namespace Talmenix.Uno
                 AudioData data = new AudioData(options.Key, this, null, options.Priority);
                 _audLoader.Load(options.Key, c =>
                {
-                   // In the async path onComplete gets the placeholder even if the private Play
-                   // rejected and disposed it.
-                   Play(c, options, data);
+                   // As in the sync path, onComplete gets AudioData.Empty when the load failed
+                   // or the play was rejected.
+                   data = Play(c, options, data);
 
                    if (onComplete != null)
                        onComplete(data);

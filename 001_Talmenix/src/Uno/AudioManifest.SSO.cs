@@ -54,8 +54,8 @@ public class AudioManifestManagerV2 : LazyEasyAccess<AudioManifestManagerV2> {
             return null;
         }
 
-        // Manifest names are stored as the bundle manager gives them, so lookups match only if the
-        // stored names are lower case too.
+        // Names are looked up in lower case; the file names are stored lower-cased and the
+        // manifest compares code and bundle names without regard to case.
         if (!string.IsNullOrEmpty(codeName))
             codeName = codeName.ToLower();
         if (!string.IsNullOrEmpty(bundleName))
@@ -83,7 +83,7 @@ public class AudioManifestManagerV2 : LazyEasyAccess<AudioManifestManagerV2> {
         // A per-language bundle is looked up by language first; its plain Files map is not used.
         if (abData.IsLocalized)
         {
-            if (!abData.LocalizedFiles.ContainsKey(lang))
+            if (lang == null || !abData.LocalizedFiles.ContainsKey(lang))
             {
                 Debug.Log("在bundle\"" + bundleName + "\"没有找到相关语言\"" + lang + "\"配置.");
                 return null;
@@ -163,8 +163,8 @@ public class AudioManifestManagerV2 : LazyEasyAccess<AudioManifestManagerV2> {
             foreach (var assetPath in assetBundle.Assets)
             {
                 var fn = Path.GetFileNameWithoutExtension(assetPath);
-                // Two assets with the same file name but different extensions make Add throw.
-                currentLangFiles.Add(fn, assetPath);
+                // Two assets whose file names differ only in extension or case make Add throw.
+                currentLangFiles.Add(fn.ToLower(), assetPath);
             }
         }
     }
@@ -211,7 +211,7 @@ public class AudioManifestManagerV2 : LazyEasyAccess<AudioManifestManagerV2> {
             foreach (var assetPath in assetBundle.Assets)
             {
                 var fn = Path.GetFileNameWithoutExtension(assetPath);
-                assetBundleData.Files.Add(fn, assetPath);
+                assetBundleData.Files.Add(fn.ToLower(), assetPath);
             }
         }
     }

@@ -250,9 +250,9 @@ namespace Talmenix.Uno
         void SerializeOther(object value)
         {
             if (value is float) {
-                string floatAsString=((float)value).ToString ("R");
+                string floatAsString=((float)value).ToString ("R", System.Globalization.CultureInfo.InvariantCulture);
                 builder.Append (floatAsString);
-                if(floatAsString.IndexOf ('.')<=0)
+                if(floatAsString.IndexOf ('.')<=0&&floatAsString.IndexOf ('E')<0)
                     builder.Append (".0");
             } else if (value is int
                 || value is uint
@@ -265,9 +265,9 @@ namespace Talmenix.Uno
                 builder.Append (value);
             } else if (value is double
                 || value is decimal) {
-                string floatAsString=(Convert.ToDouble (value)).ToString ("R");
+                string floatAsString=(Convert.ToDouble (value)).ToString ("R", System.Globalization.CultureInfo.InvariantCulture);
                 builder.Append (floatAsString);
-                if(floatAsString.IndexOf ('.')<=0)
+                if(floatAsString.IndexOf ('.')<=0&&floatAsString.IndexOf ('E')<0)
                     builder.Append (".0");
             } else if(value is DateTime)
             {

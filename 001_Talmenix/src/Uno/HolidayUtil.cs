@@ -5,6 +5,7 @@ namespace Talmenix.Uno
     public static class HolidayUtil
     {
         private static HolidayRules[] rules;
+        [ThreadStatic] private static int year; // the year of the date being matched
 
         static HolidayUtil()
         {
@@ -52,11 +53,8 @@ namespace Talmenix.Uno
                 },
                 new HolidayRules{
                     condition = (m,d,lm,ld)=> {
-                        // The weekday comes from month m and day d in the current year, not the
-                        // year of the date passed in. For February 29 in a non-leap current year,
-                        // the DateTime constructor throws.
-                        var now = DateTime.Now;
-                        var day = new DateTime(now.Year, m, d);
+                        // The weekday comes from month m and day d in the year of the date passed in.
+                        var day = new DateTime(year, m, d);
                         return day.DayOfWeek == DayOfWeek.Saturday || day.DayOfWeek == DayOfWeek.Sunday;
                     },
                     holiday = ChineseHoliday.周末,
@@ -80,6 +78,7 @@ namespace Talmenix.Uno
         public static ChineseHoliday GetHoliday(DateTime dt)
         {
             var calendar = new ChineseLunisolarCalendar(dt);
+            year = dt.Year;
 
             int month = dt.Month;
             int day = dt.Day;
@@ -111,6 +110,7 @@ namespace Talmenix.Uno
         public static bool ComplexMatch(DateTime dt, Action<bool, ChineseHoliday> matchResult)
         {
             var calendar = new ChineseLunisolarCalendar(dt);
+            year = dt.Year;
 
             int month = dt.Month;
             int day = dt.Day;

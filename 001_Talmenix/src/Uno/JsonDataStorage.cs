@@ -24,10 +24,10 @@ namespace Talmenix.Uno
                 UnityEngine.Debug.LogException(message);
                 return false;
             }
-            // Adds onto existing entries, so a key already in memory makes Add throw.
+            // Merges onto existing entries; a loaded key replaces the one in memory.
             foreach (string text in dictionary.Keys)
             {
-                _dataDict.Add(text, dictionary[text]);
+                _dataDict[text] = dictionary[text];
             }
             return true;
         }

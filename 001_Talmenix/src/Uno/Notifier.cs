@@ -73,9 +73,9 @@ namespace Talmenix.Uno
             }
 
             List<Item> items = GetListByKey(key, true);
-            // Matching uses reference equality on the boxed delegate, so two separately created
-            // delegates for the same method count as different watchers here.
-            Item item = items.FirstOrDefault(i => i.handler == handler);
+            // Matching uses delegate Equals, as Unwatch does, so a new delegate for the same target
+            // and method counts as the same watcher.
+            Item item = items.FirstOrDefault(i => i.handler.Equals(handler));
             if (item != null) // 已存在此监听，只更新autoRemove
             {
                 item.autoRemove = autoRemove;

@@ -22,27 +22,24 @@ namespace Talmenix.Uno
 
         public bool GetBool(string key, bool defaultValue = false)
         {
-            // Bools are stored as strings; a missing key returns an empty string, which
-            // Convert.ToBoolean rejects with FormatException, and the default is not used.
+            // Bools are stored as strings; a missing key gives the default.
             string s = PlayerPrefs.GetString(key);
-            return Convert.ToBoolean(s);
+            return s == "" ? defaultValue : Convert.ToBoolean(s);
         }
 
         public float GetFloat(string key, float defaultValue = 0f)
         {
-            // The defaultValue parameters are ignored here and in GetInt and GetString;
-            // PlayerPrefs supplies its own default for missing keys.
-            return PlayerPrefs.GetFloat(key);
+            return PlayerPrefs.GetFloat(key, defaultValue);
         }
 
         public int GetInt(string key, int defaultValue = 0)
         {
-            return PlayerPrefs.GetInt(key);
+            return PlayerPrefs.GetInt(key, defaultValue);
         }
 
         public string GetString(string key, string defaultValue = null)
         {
-            return PlayerPrefs.GetString(key);
+            return PlayerPrefs.GetString(key, defaultValue);
         }
 
         /// <summary>
@@ -50,6 +47,7 @@ namespace Talmenix.Uno
         /// </summary>
         public T GetObject<T>(string key, T defaultValue = default(T))
         {
+            if (!HasKey(key)) return defaultValue;
             Type typeFromHandle = typeof(T);
             object result;
             if (typeFromHandle == typeof(string))

@@ -38,7 +38,7 @@ namespace Talmenix.Uno
 			es.RaycastAll(currentPtEventData, raycastResults);
 
 			return raycastResults
-				.Where(r => ((1 << r.gameObject.layer) & layerMask) > 0)
+				.Where(r => ((1 << r.gameObject.layer) & layerMask) != 0)
 				.ToArray();
 		}
 

@@ -1,5 +1,4 @@
 using System;
-using FENVAFENClockPuzzles.Project.Base;
 using Talmenix.Uno;
 using UtilityTools;
 using UtilityTools.Project.Base;
@@ -23,18 +22,17 @@ namespace MathStartNum
                 numberStr = "0" + number;
             } 
             
-            // 100 keeps its three digits; this repeats the default string and only makes the case
-            // explicit.
+            // 100 keeps its three digits (vSZBB9100); the others are padded to vSZBB90NN below.
             if(number == 100)
             {
                 numberStr = number.ToString();
             }
             
-            string numberVoice = AudioKeys.VHP + "vSZBB90" + numberStr + ".mp3";
+            string numberVoice = AudioKeys.VHP + "vSZBB9" + numberStr.PadLeft(3, '0') + ".mp3";
             AudioData playAudioData = AudioManager.Ins.PlayVoice(numberVoice,audioPlayMode);
-            // When no clip plays, the callback still runs at once so callers waiting on it are
-            // never left hanging.
-            if(playAudioData != AudioData.Empty)
+            // When no clip plays (null for a missing clip, Empty for a rejected play), the callback
+            // still runs at once so callers waiting on it are never left hanging.
+            if(playAudioData != null && !playAudioData.IsEmpty)
             {
                 playAudioData.Complete.AddListener(() =>
                 {

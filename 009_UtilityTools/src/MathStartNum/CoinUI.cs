@@ -1,6 +1,5 @@
 using System;
 using Talmenix.Uno.Lib;
-using FENVAFENClockPuzzles.Project.Base;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;

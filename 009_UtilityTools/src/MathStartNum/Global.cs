@@ -13,6 +13,8 @@ public enum PicType
     果蔬 = 2,
     //难度 5
     简单图形2 = 3,
+    None = Null,
+    A = 简单图形,
 }
 
 namespace MathStartNum
@@ -27,6 +29,9 @@ namespace MathStartNum
         横条=0,
         竖条,
         不规则,
+        Lr = 横条,
+        Ud = 竖条,
+        Irregular = 不规则,
     }
 
     /// <summary>
@@ -44,7 +49,18 @@ namespace MathStartNum
         拼图选择界面弹出,
         拼图选择界面点箭头收回,
         拼图选择界面主动弹出,
-        拼图选择界面选择拼图收回
+        拼图选择界面选择拼图收回,
+        checkComplete,
+        puzzleEndShipCallBackTask,
+        AppPause,
+        PuzzleShowMaskUI,
+        PuzzleShowCoinUI,
+        PuzzleHideMaskUI,
+        PuzzleHideCoinUI,
+        ToSelectScenceOpenSelect = 拼图选择界面弹出,
+        HideSelectScenceBtnIngAnimation = 拼图选择界面点箭头收回,
+        ToSelectSence = 拼图选择界面主动弹出,
+        ResetSelectScenceBtnIngAnimation = 拼图选择界面选择拼图收回,
     }
     
     #endregion

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using FENVAFENClockPuzzles.Project.Base;
 using UnityEngine;
 
 namespace MathStartNum
@@ -31,7 +30,7 @@ namespace MathStartNum
                 PuzzleLevelDatas.Add(puzzleSameColor);
             }
 
-            for (int i = 0; i < PuzzleLevelDatas.Count; i++)
+            for (int i = 0; i < puzzleLevelDatas.Count; i++)
             {
                 // When an entry's name differs from the level at its index, its colour lists are
                 // swapped with the entry that carries that name, so the colours follow the level
@@ -44,8 +43,8 @@ namespace MathStartNum
                         {
                             // Copies are made so the swap does not leave two entries sharing one
                             // list.
-                            var colors = new List<SameColor>(PuzzleLevelDatas[i].SameColors);
-                            PuzzleLevelDatas[i].SameColors = new List<SameColor>(PuzzleLevelDatas[j].SameColors);
+                            var colors = new List<SameColor>(PuzzleLevelDatas[i].SameColors ?? new List<SameColor>());
+                            PuzzleLevelDatas[i].SameColors = new List<SameColor>(PuzzleLevelDatas[j].SameColors ?? new List<SameColor>());
                             PuzzleLevelDatas[j].SameColors = colors;
                         }
                     }

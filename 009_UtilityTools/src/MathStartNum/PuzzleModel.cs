@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using FENVAFENClockPuzzles.Project.Base;
 using UtilityTools;
 using UtilityTools.Project.Base;
 
@@ -236,8 +235,8 @@ namespace MathStartNum
             PuzzlePartSaveDates.Clear();
             PuzzlePartSaveDates.AddRange(saveDates);
             // Any saved piece counts as in progress; an empty list resets the level to not
-            // started.
-            State = PuzzlePartSaveDates.Count > 0 ? PuzzleUnlockState.正在玩 : PuzzleUnlockState.未开始;
+            // started, but a finished level stays finished.
+            State = PuzzlePartSaveDates.Count > 0 ? PuzzleUnlockState.正在玩 : State == PuzzleUnlockState.完成 ? State : PuzzleUnlockState.未开始;
         }
 
         public void SetState(PuzzleUnlockState puzzleUnlockState)

@@ -10,5 +10,10 @@ namespace MathStartNum {
         方格And数字,
         纯数字,
         Max,
+        Dot = 虚线方格,
+        Show = 方格And头像,
+        Guide = 纯头像,
+        ShowNum = 方格And数字,
+        DotGuide = 纯数字,
     }
 }

@@ -8,5 +8,10 @@ namespace MathStartNum {
         未开始,
         进行中,
         完成,
+        Lock = 未解锁,
+        NotPlaying = 未开始,
+        Playing = 进行中,
+        正在玩 = 进行中,
+        Finished = 完成,
     }
 }

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using FENVAFENClockPuzzles.Project.Base;
 using Talmenix.Uno;
 
 namespace MathStartNum

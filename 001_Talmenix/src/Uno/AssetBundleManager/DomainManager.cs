@@ -166,11 +166,6 @@ namespace Talmenix.Uno.AssetBundleManager
                 return;
             }
             standbyDomainCount = TalmenixSigner.jsonData.datas.domains.Count - 1; //可用域名数量
-            if (TalmenixSigner.jsonData.datas.domains.Count == 0)
-            {
-                return;
-            }
-
             if (TalmenixSigner.jsonData.datas.domains.Count > 0)
             {
                 if (string.IsNullOrEmpty(TalmenixSigner.NowStandbyDomainUrl))

@@ -19,10 +19,6 @@ namespace Talmenix.Uno.AssetBundleManager
         {
             var jsonData = JSONNode.Parse(wwwText);
             JSONArray jsonArray = jsonData["data"].AsArray;
-            if (jsonArray.Count == 0)
-            {
-                return;
-            }
             datas = new DomainItemData(jsonArray[0]);
         }
     }

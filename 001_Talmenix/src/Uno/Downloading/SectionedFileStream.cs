@@ -50,7 +50,7 @@ namespace Talmenix.Uno.Downloading {
         public static void Delete(string fileName) {
             // Matches every "<fileName>+*" piece file in the directory; the check below keeps the
             // joined file itself from being deleted.
-            string[] files = Directory.GetFiles(Path.GetDirectoryName(fileName), fileName + POS_SEP_CHAR + "*");
+            string[] files = Directory.GetFiles(Path.GetDirectoryName(fileName), Path.GetFileName(fileName) + POS_SEP_CHAR + "*");
 
             foreach (var file in files) {
                 if (file != fileName) {
@@ -452,10 +452,10 @@ namespace Talmenix.Uno.Downloading {
                 while (++si < _sections.Count && writeLen < count) {
                     FileSection section = _sections[si];
 
-                    // Bytes are written only where a piece already holds data, so a brand new
-                    // empty piece never matches this test.
+                    // A piece takes the bytes from its start up to and including its end, so a
+                    // new empty piece, or a piece whose end is the request's start, is appended to.
                     if (section.StartPosition <= position &&
-                        section.StartPosition + section.Stream.Length > position) {
+                        section.StartPosition + section.Stream.Length >= position) {
                         long sectionPosition = position - section.StartPosition;
                         int target = count - writeLen;
                         bool useNextSection = false;

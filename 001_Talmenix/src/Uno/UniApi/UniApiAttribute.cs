@@ -26,7 +26,7 @@ namespace Talmenix.Uno.UniApi {
         /// <summary>
         /// ModuleType is marked NotNull and names the module class the method is listed under.
         /// </summary>
-        public UniApiAttribute([NotNull] Type moduleType, UniApiPlatform platform, string comment) { }
+        public UniApiAttribute([NotNull] Type moduleType, UniApiPlatform platform, string comment) { ModuleType = moduleType; Platform = platform; Comment = comment; }
 
         /// <summary>
         /// Null has no fields, so default is its only value.
@@ -57,7 +57,7 @@ namespace Talmenix.Uno.UniApi {
 
         /// <param name="moduleName">模块名称</param>
         /// <param name="comment">功能描述</param>
-        public UniApiModuleAttribute(string moduleName, [CanBeNull] string comment) { }
+        public UniApiModuleAttribute(string moduleName, [CanBeNull] string comment) { ModuleName = moduleName; Comment = comment; }
     }
 
     #endregion
@@ -79,7 +79,7 @@ namespace Talmenix.Uno.UniApi {
         /// <param name="month">月份</param>
         /// <param name="day">日期</param>
         /// <param name="reason">弃用原因</param>
-        public UniApiObsoleteAttribute(short year, short month, short day, string reason) { }
+        public UniApiObsoleteAttribute(short year, short month, short day, string reason) { Year = year; Month = month; Day = day; Reason = reason; }
     }
 
     #endregion

@@ -1,4 +1,3 @@
-using UnoLibs.CurveMover;
 using UnityEngine;
 using DG.Tweening;
 using UtilityTools;
@@ -46,7 +45,7 @@ namespace Project.Ztest
                     target = localTransformInfo.GetLocalTransformInformation(Desc).localPosition;
                 }
             }
-            Talmenix.Uno.Lib.CurveMover.Move(gameObject, target, Direction, Duration, OnComplete, Multiplier, CurEase, AutoDestory, LocalSpace);
+            Talmenix.Uno.Lib.CurveMover.Move(gameObject, target, Direction, Duration, OnComplete, Multiplier, CurEase, false, LocalSpace, AutoDestory);
         }
     }
 }

@@ -1,6 +1,5 @@
 using Talmenix.Uno;
 using UnityEngine;
-using UtilityTools.Tools;
 
 namespace UtilityTools.Project.Base
 {

@@ -16,5 +16,7 @@ namespace UtilityTools.Project.Base
         支付,
         是否登录,
         更新用户信息,
+        登陆 = 登录,
+        检查账户状态 = 检测用户信息,
     }
 }

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using Utility;
 
 namespace UtilityTools.Project.Base
 {
@@ -57,7 +56,7 @@ namespace UtilityTools.Project.Base
 
         private void Init()
         {
-            _isDebugBuild = Utility.Utility.IsDebugBuild;
+            _isDebugBuild = Utility.IsDebugBuild;
             gameObject.name = "[CheatButton]";
             Canvas.name = "[CheatButtonCanvas]";
             

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Talmenix.Uno;
 using System.Collections;
-using UNI;
+using static UNI;
 
 namespace UtilityTools.Project.Base
 {

@@ -113,8 +113,8 @@ namespace UtilityTools.Project.Base
         public static void Delete()
         {
             ((MyBinaryDataStorage)_appSettingsProvider).Clear();
-            Save();
             UpdateDataEvent?.Invoke();
+            Save();
         }
 
         #region 编辑器下存储数据

@@ -39,7 +39,7 @@ namespace UtilityTools.Project.Base
 
         public void OpenDownload()
         {
-            if (NetWorkUtility.IsWifi && DownloadType == DownloadType.静默下载)
+            if (NetWorkUtility.IsWifi && (DownloadType == DownloadType.Null || DownloadType == DownloadType.静默下载))
             {
                 DownloadType = DownloadType.静默下载;
                 WifiDownload();
@@ -85,9 +85,10 @@ namespace UtilityTools.Project.Base
 
         protected void CreatePackageDownloadItem(string packageName, ref List<DownloadItem> downloadItems)
         {
-            foreach (var pair in GlobalModel.Packages[packageName].AssetsAndBundles)
+            var manager = AssetBundleManager.Ins;
+            foreach (var assetBundleName in manager.ResourcesPackages.FindAssetBundles(packageName, manager.ResourcesManifest) ?? new List<string>())
             {
-                CreateDownloadItem(pair.Value.Name, ref downloadItems);
+                CreateDownloadItem(assetBundleName, ref downloadItems);
             }
         }
 
@@ -286,12 +287,10 @@ namespace UtilityTools.Project.Base
 
         private void DownloadItemComplete(DownloadItem downloadItem)
         {
-            _errorTimes = 0;
-            //走到服务器的MD5验证这一行，说明下载的AB包已经没问题，在这里先保存下载长度，失败了也有记录
-            _currentDownloadedLength += downloadItem.AssetBundle.Size;
-
             if (FileHelper.GetMd5(downloadItem.SavePath)==downloadItem.AssetBundle.Md5)
             {
+                _errorTimes = 0;
+                _currentDownloadedLength += downloadItem.AssetBundle.Size;
                 SingleDownloadCompelteEvent?.Invoke(downloadItem.AssetBundle.AssetBundleName);//主要用来储存assetbundle下载状态
                 DownloadModel.CompleteSingleDownload(downloadItem.AssetBundle.AssetBundleName);
                 DownloadPackage.DownloadItems.Remove(downloadItem);

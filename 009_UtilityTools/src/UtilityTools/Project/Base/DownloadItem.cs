@@ -39,7 +39,7 @@ namespace UtilityTools.Project.Base
             }
             else
             {
-                int index = errorTimes - 1;
+                int index = errorTimes - 2;
 
                 if (index > Domain.StandbyDomain.Count - 1)
                 {

@@ -7,7 +7,7 @@ using Object = UnityEngine.Object;
 namespace UtilityTools.Project.Base
 {
     /// <summary>
-    /// One slot in the manager's pool; a slot that is waiting or finished may be reused for a later
+    /// One slot in the manager's pool; a slot that is idle or finished may be reused for a later
     /// request, so every field here is overwritten by the next Init or Start call.
     /// </summary>
     public class DownloadPackageBase : DownloadBase<DownloadPackageBase>, IDownloadPackageBase, IDownloadUserDefinePackageBase

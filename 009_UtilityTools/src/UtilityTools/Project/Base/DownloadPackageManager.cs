@@ -8,7 +8,7 @@ namespace UtilityTools.Project.Base
 {
     /// <summary>
     /// Pool of DownloadPackageBase components on this object, with a limit of MaxNumSameTime
-    /// concurrent downloads; extra requests wait and start one by one as earlier ones succeed.
+    /// concurrent downloads; extra requests wait and start one by one as earlier ones end.
     /// </summary>
     public class DownloadPackageManager : MonoSingleton<DownloadPackageManager>, IDownloadPackageManager
     {
@@ -54,15 +54,15 @@ namespace UtilityTools.Project.Base
                 return downloadPackageBase;
             }
 
-            // Over the limit the slot is only marked waiting. Only success calls ContinueDownload,
-            // so a failed download never frees its count.
+            // Over the limit the slot is only marked waiting; the end of a running download, success
+            // or failure, calls ContinueDownload.
             if (CurDownloadNum >= MaxNumSameTime)
             {
                 downloadPackageBase.InitWaitCommonDownload(packageName, downloadType, (a) =>
                 {
                     successAction?.Invoke(a);
                     ContinueDownload();
-                }, failureAction);
+                }, (e, s) => { failureAction?.Invoke(e, s); ContinueDownload(); });
                 return downloadPackageBase;
             }
 
@@ -71,7 +71,7 @@ namespace UtilityTools.Project.Base
             {
                 successAction?.Invoke(a);
                 ContinueDownload();
-            }, failureAction);
+            }, (e, s) => { failureAction?.Invoke(e, s); ContinueDownload(); });
             return downloadPackageBase;
         }
         
@@ -101,7 +101,7 @@ namespace UtilityTools.Project.Base
                 {
                     successAction?.Invoke(a);
                     ContinueDownload();
-                }, failureAction);
+                }, (e, s) => { failureAction?.Invoke(e, s); ContinueDownload(); });
                 return downloadPackageBase;
             }
 
@@ -110,7 +110,7 @@ namespace UtilityTools.Project.Base
             {
                 successAction?.Invoke(a);
                 ContinueDownload();
-            }, failureAction);
+            }, (e, s) => { failureAction?.Invoke(e, s); ContinueDownload(); });
             return downloadPackageBase;
         }
 
@@ -215,9 +215,7 @@ namespace UtilityTools.Project.Base
             DownloadPackageBase downloadPackageBase = null;
             for (int i = 0; i < DownloadPackageBases.Count; i++)
             {
-                // Waiting slots are also picked, so a queued request in that slot can be replaced
-                // by the new one.
-                if (DownloadPackageBases[i].DownloadState == DownloadState.等待 || DownloadPackageBases[i].DownloadState == DownloadState.结束)
+                if (DownloadPackageBases[i].DownloadState == DownloadState.未启动 || DownloadPackageBases[i].DownloadState == DownloadState.结束)
                 {
                     downloadPackageBase = DownloadPackageBases[i];
                     break;

@@ -63,7 +63,7 @@ namespace UtilityTools.Project.Base
                 {
                     FileUtility.OpenDirectory(Application.persistentDataPath);
                     TimeUtility.Start();
-                    ThreadHelper.Ins.QueueOnThreadPool(obj =>
+                    Talmenix.Uno.ThreadHelper.QueueOnThreadPool(obj =>
                     {
                         if (FileHelper.GetMd5(savePath) == qqMd5)
                         {
@@ -74,7 +74,7 @@ namespace UtilityTools.Project.Base
                             Debug.LogError("文件错误！！！");
                         }
 
-                        ThreadHelper.Ins.QueueOnMainThread(() => { TimeUtility.Stop("获取MD5用时==="); });
+                        Talmenix.Uno.ThreadHelper.QueueOnMainThread(() => { TimeUtility.Stop("获取MD5用时==="); });
                     });
                 })
                 .OnDownloadedProgress(p => { Debug.Log("下载文件进度===" + p * 100f + "%"); }).OnDownloadedByte(b => { Debug.Log("下载文件字节===" + b); });
@@ -93,7 +93,7 @@ namespace UtilityTools.Project.Base
                     DebugBuild.Log("下载完成回调");
                     FileUtility.OpenDirectory(Application.persistentDataPath);
                     TimeUtility.Start();
-                    ThreadHelper.Ins.QueueOnThreadPool(obj =>
+                    Talmenix.Uno.ThreadHelper.QueueOnThreadPool(obj =>
                     {
                         if (FileHelper.GetMd5(savePath) == qqMd5)
                         {
@@ -104,7 +104,7 @@ namespace UtilityTools.Project.Base
                             Debug.LogError("文件错误！！！");
                         }
 
-                        ThreadHelper.Ins.QueueOnMainThread(() => { TimeUtility.Stop("获取MD5用时==="); });
+                        Talmenix.Uno.ThreadHelper.QueueOnMainThread(() => { TimeUtility.Stop("获取MD5用时==="); });
                     });
                 },0)
                 .OnDownloadedProgress(p => { DebugBuild.Log("总进度===" + p * 100f + "%"); }).OnDownloadedByte(b =>

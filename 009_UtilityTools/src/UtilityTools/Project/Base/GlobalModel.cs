@@ -1,8 +1,7 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using Talmenix.Sharding;
-using Talmenix.Uno.AudioManager;
+using Talmenix.Uno;
 using Talmenix.Uno.AssetBundleManager;
 using UnityEngine;
 using WavUtility = Talmenix.Uno.WavUtility;

@@ -11,11 +11,12 @@ namespace UtilityTools.Project.Base
         static GuideModel()
         {
             UpdateData();
+            DataSaveManager.UpdateDataEvent.AddListener(UpdateData);
         }
 
         private static void UpdateData()
         {
-            _guideData = DataSaveManager.PlayerPrefs.GetObject(DataDesc.GuideData, _guideData);
+            _guideData = DataSaveManager.PlayerPrefs.GetObject<GuideData>(DataDesc.GuideData);
             if (_guideData == null)
                 _guideData = new GuideData();
             var length = System.Enum.GetNames(GuideType.数字1.GetType()).Length;

@@ -10,6 +10,7 @@ namespace UtilityTools.Project.Base
         拼图,
         进入数字3,
         数字3,
+        MathPainting,
         End
     }
 }

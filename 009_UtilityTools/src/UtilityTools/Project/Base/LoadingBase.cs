@@ -46,7 +46,7 @@ namespace UtilityTools.Project.Base
 
             if (LoadSceneManager.NextSceneName == SceneName.主场景.ToString())
             {
-                this.InvokeWaitForSeconds(() => { Talmenix.Uno.MonoSingleton<AssetBundleManager>.Ins.UnloadAllAssetBundle(); }, 0.3f);
+                MyCoroutine.Ins.InvokeWaitForSeconds(() => { Talmenix.Uno.MonoSingleton<AssetBundleManager>.Ins.UnloadAllAssetBundle(); }, 0.3f);
             }
         }
 

@@ -1,6 +1,5 @@
 using System;
 using Talmenix.Uno;
-using Talmenix.Uno.AudioManager;
 using DG.Tweening;
 using LitJson;
 using UnityEngine;

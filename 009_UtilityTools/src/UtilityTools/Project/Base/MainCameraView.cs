@@ -2,7 +2,6 @@ using System;
 using DG.Tweening;
 using Puzzle;
 using UnityEngine;
-using Utility;
 
 namespace UtilityTools.Project.Base
 {

@@ -24,6 +24,8 @@ namespace UtilityTools.Project.Base
         public static void AfterSceneLoad()
         {
             DebugBuild.Log("==========MyRuntimeInitialize=============AfterSceneLoad");
+            ParentCenterModel.SetStartTime();
+            ChineseWelcome.Ins.Init();
             CommonUI.Instance.DoNothing();
             if (Utility.IsDebugBuild == true)
             {

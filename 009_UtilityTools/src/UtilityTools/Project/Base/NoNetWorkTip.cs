@@ -1,6 +1,5 @@
 using System.Collections;
 using UnityEngine;
-using Utility;
 
 namespace UtilityTools.Project.Base
 {

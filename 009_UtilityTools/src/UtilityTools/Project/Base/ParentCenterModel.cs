@@ -1,7 +1,6 @@
 using System;
 using LitJson;
 using Talmenix.Uno;
-using Talmenix.Uno.Timer;
 
 
 namespace UtilityTools.Project.Base
@@ -12,16 +11,17 @@ namespace UtilityTools.Project.Base
 
         public static bool ButtonState = true;
         public static long StartTime;
-        public static bool IsVip = false;
+        public static bool IsVip => ParentCenterData.IsVip;
 
         static ParentCenterModel()
         {
             UpdateData();
+            DataSaveManager.UpdateDataEvent.AddListener(UpdateData);
         }
 
         private static void UpdateData()
         {
-            ParentCenterData = DataSaveManager.PlayerPrefs.GetObject(DataDesc.ParentCenterData, ParentCenterData);
+            ParentCenterData = DataSaveManager.PlayerPrefs.GetObject<ParentCenterData>(DataDesc.ParentCenterData);
             if (ParentCenterData == null)
                 ParentCenterData = new ParentCenterData();
             if (ParentCenterData.PlayedScenes == null)
@@ -73,6 +73,7 @@ namespace UtilityTools.Project.Base
         {
             long time = TimeUtility.DateTimeToTimeStamp(new DateTime(year, month, day, 0, 0, 0, DateTimeKind.Utc));
 
+            ParentCenterData.Name = name;
             ParentCenterData.Birthday = time;
 
             if (!Platform.IsEditor)

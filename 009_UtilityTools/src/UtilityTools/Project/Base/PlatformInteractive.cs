@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using Talmenix.Uno;
-using UNI;
+using static UNI;
 using UnityEngine;
 
 namespace UtilityTools.Project.Base
@@ -75,7 +75,7 @@ namespace UtilityTools.Project.Base
         /// </summary>
         public static void ShowParentCenter()
         {
-            Native.OpenProtocolForData("business/showParentCenter");
+            Native.OpenProtocolForData("talmenix://business/showParentCenter");
         }
 
         /// <summary>
@@ -83,7 +83,7 @@ namespace UtilityTools.Project.Base
         /// </summary>
         public static string GetGetUserInfo()
         {
-            return Native.OpenProtocolForData("account/getUserInfo")?.AsString();
+            return Native.OpenProtocolForData("talmenix://account/getUserInfo")?.AsString();
         }
 
         #endregion

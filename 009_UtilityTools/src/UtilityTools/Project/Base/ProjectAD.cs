@@ -1,4 +1,4 @@
-using UNI;
+using static UNI;
 
 namespace UtilityTools.Project.Base
 {

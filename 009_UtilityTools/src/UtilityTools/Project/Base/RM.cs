@@ -32,7 +32,7 @@ namespace UtilityTools.Project.Base
             }
         }
 
-        public static T LoadResourcesAssetBundle<T>(string path, string suffix, RMType rmType = RMType.MixAssetBundle)
+        public static T LoadResourcesAssetBundle<T>(string path, string suffix = "", RMType rmType = RMType.MixAssetBundle)
             where T : UnityEngine.Object
         {
             if (!path.Contains(suffix))

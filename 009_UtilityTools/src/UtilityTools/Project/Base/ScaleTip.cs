@@ -76,7 +76,7 @@ namespace UtilityTools.Project.Base
 		{
 			if (_sound != null)
 			{
-				AudioManager.Ins.PlaySound(_sound, AudioPlayMode.RestartAndStop);
+				AudioManager.Ins.PlaySound(_sound, Talmenix.Uno.AudioPlayMode.RestartAndStop);
 			}
 
 			sequence = DOTween.Sequence();

@@ -39,5 +39,9 @@ namespace UtilityTools.Project.Base
         /// counterpart of InitScene.
         /// </summary>
         CustomInitScene,
+        StartScene,
+        Menu,
+        PuzzleEditor,
+        PuzzleEntrance,
     }
 }

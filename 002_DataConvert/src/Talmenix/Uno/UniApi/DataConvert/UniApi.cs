@@ -13,12 +13,12 @@ using UnityEngine;
 internal static class UniApi
 {
     static Dictionary<string, MethodInfo> _methodCache = new Dictionary<string, MethodInfo>();
-    public static object ReflectInvoke(string asmName, string typeName, string methodName, object[] args, System.Type[] parameterTypes, System.Type[] genericTypes, object defaultVal)
+    public static object ReflectInvoke(string asmName, string typeName, string methodName, object[] args, System.Type[] parameterTypes, System.Type[] genericTypes = null, object defaultVal = null)
     {
         #region 接口调用
         // A null or empty parameterTypes array gives the same "()" key, so both forms share one
         // cache entry.
-        string key = $"{asmName}|{typeName}|{methodName}|{GetArgsKey(parameterTypes)}";
+        string key = $"{asmName}|{typeName}|{methodName}|{GetArgsKey(parameterTypes)}|{GetArgsKey(genericTypes)}";
         if (Debug.isDebugBuild) Debug.Log("正在使用UniApi调用接口：" + key);
         MethodInfo mi = null;
         if (_methodCache.ContainsKey(key))
@@ -34,7 +34,8 @@ internal static class UniApi
                 if (t != null)
                 {
                     var mis = t.GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
-                    foreach (var m in mis)
+                    // Overloads whose parameter types equal the given ones exactly are tried first.
+                    foreach (var m in mis.OrderBy(m => m.GetParameters().Select(p => p.ParameterType).SequenceEqual(parameterTypes ?? System.Type.EmptyTypes) ? 0 : 1))
                     {
                         if (m.Name == methodName && ParametersMatches(m, parameterTypes))
                         {
@@ -113,10 +114,10 @@ internal static class UniApi
         for (var i = 0; i < pis.Length; i++)
         {
             var p = pis[i];
-            // A parameter typed by a generic parameter accepts any argument type; otherwise the
+            // A parameter whose type holds a generic parameter (T, Action<T>) accepts any argument type; otherwise the
             // declared type must be assignable from the given type, so a derived argument matches
             // a base-typed parameter.
-            if (!p.ParameterType.IsGenericParameter && !p.ParameterType.IsAssignableFrom(types[i]))
+            if (!p.ParameterType.ContainsGenericParameters && !p.ParameterType.IsAssignableFrom(types[i]))
             {
                 return false;
             }
@@ -124,6 +125,7 @@ internal static class UniApi
         return true;
     }
 
+    public static class Platform { public const int iOS = 1, Android = 2; }
     /// <summary>
     /// 是否为某平台
     /// </summary>

@@ -1,0 +1,10 @@
+namespace Talmenix.Uno
+{
+    public enum SimpleTimerMode
+    {
+        Timeout,
+        Interval,
+        FrameLoop,
+        FixedFrameLoop,
+    }
+}

@@ -1,0 +1,12 @@
+namespace UtilityTools
+{
+    /// <summary>
+    /// Build settings of the app: its name (save file and save keys) and the debug switches.
+    /// </summary>
+    public static class GlobalConfigManager
+    {
+        public static string AppName = "MathStartNum";
+        public static bool VirtualDebug = false;
+        public static bool LocalAssetBundleLoad = false;
+    }
+}

@@ -1,0 +1,7 @@
+namespace UtilityTools
+{
+    public interface IObjectFactory<T>
+    {
+        T Create();
+    }
+}

@@ -1,0 +1,39 @@
+// Stand-in for UnityEngine's Random: a seedable, deterministic xorshift128 generator.
+using System;
+
+namespace UnityEngine
+{
+    public static class Random
+    {
+        static uint s0, s1, s2, s3;
+        static Random() { InitState((int)DateTime.Now.Ticks); }
+
+        public static void InitState(int seed)
+        {
+            s0 = (uint)seed;
+            s1 = s0 * 1812433253u + 1u;
+            s2 = s1 * 1812433253u + 1u;
+            s3 = s2 * 1812433253u + 1u;
+        }
+
+        static uint Next()
+        {
+            uint t = s0 ^ (s0 << 11);
+            s0 = s1; s1 = s2; s2 = s3;
+            s3 = s3 ^ (s3 >> 19) ^ t ^ (t >> 8);
+            return s3;
+        }
+
+        // inclusive [0, 1]
+        public static float value => (Next() & 0x7FFFFF) / (float)0x7FFFFF;
+
+        public static float Range(float min, float max) => min + (max - min) * value;
+        public static int Range(int min, int max)
+        {
+            if (min == max) return min;
+            if (max < min) return min - (int)(Next() % (uint)(min - max));
+            return min + (int)(Next() % (uint)(max - min));
+        }
+
+    }
+}
