@@ -30,6 +30,7 @@ namespace UnityEngine
         {
             var go = new GameObject(type.ToString(), typeof(MeshFilter), typeof(MeshRenderer));
             go.AddComponent(type == PrimitiveType.Sphere ? typeof(SphereCollider) : typeof(BoxCollider));
+            go.GetComponent<MeshRenderer>().sharedMaterials = new[] { new Material((Shader)null) };
             return go;
         }
 

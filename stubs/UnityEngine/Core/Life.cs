@@ -183,7 +183,9 @@ namespace UnityEngine.StandIn
         static void Gone(GameObject go)
         {
             foreach (var ch in go.transform.children.ToArray()) Gone(ch.gameObject);
-            foreach (var c in go.components.ToArray()) { if (c.awoken && !(c is Transform)) Call(c, "OnDestroy"); Forget(c); }
+            var cs = go.components.ToArray();     // every OnDestroy still reaches its sibling components
+            foreach (var c in cs) if (c.awoken && !(c is Transform)) Call(c, "OnDestroy");
+            foreach (var c in cs) Forget(c);
             go.destroyed = true;
             objects.Remove(go);
         }

@@ -38,7 +38,7 @@ namespace UnityEngine.StandIn
         }
         internal static void BuildScene(Scene s) => SceneBuilding?.Invoke(s);
 
-        // One frame: input, time, FixedUpdate, Start, Update, Invoke, coroutines, LateUpdate, end of frame, Destroy.
+        // One frame: input, time, FixedUpdate, Start, Update, Invoke, coroutines, LateUpdate, OnGUI, end of frame, Destroy.
         public static void Step()
         {
             Input.BeginFrame();
@@ -50,15 +50,17 @@ namespace UnityEngine.StandIn
             {
                 Time.fixedTimeValue += Time.fixedDeltaTime;
                 Time.inFixedUpdate = true;
-                try { Life.Broadcast("FixedUpdate"); }
+                try { Life.Broadcast("FixedUpdate"); Physics.Simulate(Time.fixedDeltaTime); }
                 finally { Time.inFixedUpdate = false; }
             }
             foreach (var op in AsyncOperation.pending.ToArray()) op.Poll();
             Life.RunStarts();
             Life.Broadcast("Update");
+            RenderLoop.Frame(Time.deltaTime);
             Life.RunInvokes();
             Life.Resume(0);
             Life.Broadcast("LateUpdate");
+            Life.Broadcast("OnGUI");
             Life.Resume(2);
             Life.DestroyDue();
             SceneManager.EndOfFrame();

@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.SceneManagement: the build-scene list comes from Assets/BuildScenes.txt (one scene name a
-// line, first = index 0). Scenes are empty: loading one (at the end of the frame) destroys the objects of the scenes
+// line, first = index 0), and a scene that a loaded AssetBundle holds joins it when loaded. Scenes are empty: loading one (at the end of the frame) destroys the objects of the scenes
 // it replaces (not DontDestroyOnLoad ones) and raises the events; the host may place objects (Player.SceneBuilding).
 using System;
 using System.Collections.Generic;
@@ -75,8 +75,16 @@ namespace UnityEngine.SceneManagement
         static int Index(string name)
         {
             int i = BuildIndexOf(name);
+            if (i < 0 && InLoadedBundle(name)) { Build.Add(Path.GetFileNameWithoutExtension(name)); i = Build.Count - 1; }
             if (i < 0) Debug.LogError("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings or the AssetBundle has not been loaded.");
             return i;
+        }
+        static bool InLoadedBundle(string name)
+        {
+            foreach (var b in AssetBundle.GetAllLoadedAssetBundles())
+                foreach (var p in b.GetAllScenePaths())
+                    if (string.Equals(Path.GetFileNameWithoutExtension(p), Path.GetFileNameWithoutExtension(name), StringComparison.OrdinalIgnoreCase)) return true;
+            return false;
         }
         static AsyncOperation Queue(int index, LoadSceneMode mode, AsyncOperation op = null)
         {

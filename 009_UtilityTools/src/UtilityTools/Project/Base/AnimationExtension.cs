@@ -7,8 +7,7 @@ namespace UtilityTools.Project.Base
     public static class AnimationExtension
     {
         /// <summary>
-        /// Same as ShakeTip.AngleMove; both are extension methods on Transform with the same
-        /// signature, so a file importing both namespaces cannot call it unqualified.
+        /// Turns the local euler angles to targetAngle over duration, eased by the curve named desc.
         /// </summary>
         public static Tweener AngleMove(this Transform tf, Vector3 targetAngle, float duration,string desc, Action end = null)
         {

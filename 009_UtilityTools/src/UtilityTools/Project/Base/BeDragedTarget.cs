@@ -59,7 +59,7 @@ namespace UtilityTools.Project.Base
             ws.x = _cameraTrans.position.x;
             // The segment is chosen from the object's x before this frame's move. A change of
             // segment is therefore picked up the frame after the object crosses a waypoint.
-            if(_transform.position.x < targetTrans[_curIndex].position.x || _transform.position.x > targetTrans[_curIndex + 1].position.x)
+            if(_curIndex < 0 || _transform.position.x < targetTrans[_curIndex].position.x || _transform.position.x > targetTrans[_curIndex + 1].position.x)
             {
                 for (int i = 0; i < targetTrans.Count - 1; i++)
                 {
@@ -72,6 +72,7 @@ namespace UtilityTools.Project.Base
                     }
                 }
             }
+            if (_curIndex < 0) { _transform.position = ws; return; }
             //按照比值计算目标物Z轴的位置
             float zProportion = (ws.x - targetTrans[_curIndex].position.x) / distanceX;
             // Example: waypoints at x 0, z 0 and x 10, z 5, with the camera at x 4, give

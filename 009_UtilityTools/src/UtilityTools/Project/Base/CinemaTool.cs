@@ -70,9 +70,7 @@ namespace UtilityTools.Project.Base
             // Transition is switched off so the button shows no tint or sprite swap when pressed.
             button.transition = Selectable.Transition.None;
 
-            // The listener is only added when onClick is null; a Button created by Unity normally
-            // has a non-null onClick, so this branch rarely runs.
-            if (button.onClick == null)
+            if (action != null)
             {
                 UnityAction BaseAction = action.Invoke;
 

@@ -165,8 +165,8 @@ namespace UtilityTools.Project.Base
         }
 
         /// <summary>
-        /// Starts at index 1, so the first child is never destroyed here. count drops instead of i
-        /// advancing on removal, following the loop's own tracking of the shrinking child list.
+        /// Starts at index 1, so the first child is never destroyed here. Destroy is deferred, so a
+        /// removed child keeps its index until the frame ends.
         /// </summary>
         private void DestroyChildes()
         {
@@ -181,7 +181,7 @@ namespace UtilityTools.Project.Base
                     {
                         Instance._childCommonUi.Remove(g);
                         Destroy(g);
-                        --count;
+                        i++;
                     }
                     else
                     {
@@ -239,6 +239,7 @@ namespace UtilityTools.Project.Base
             // The tip's OnUpdate is added to the caller's event and not removed here when the tip
             // is destroyed.
             progressEvent.AddListener(_downloadProgressTip.OnUpdate);
+            _downloadProgressTip.OnFailure(failueAction);
             _downloadProgressTip.SetContentTip(packageName);
         }
 

@@ -108,8 +108,9 @@ namespace UtilityTools.Project.Base
             DOTween.Kill(_cameraInfo.transform, false);
             DOTween.Kill(_cameraInfo.GetCamera(), false);
 
-            Vector3 localPosition = _focusTarget.position + _focusInfoOffset;
-            CameraInfo.Information information = _focusInfo;
+            Vector3 localPosition = transform.parent.InverseTransformPoint(_focusTarget.position + _focusInfoOffset);
+            CameraInfo.Information information = new CameraInfo.Information();
+            information.SetInformation(_focusInfo);
             information.localPosition = localPosition;
             // -1 means keep the configured field of view. Any value within 0.01 of -1 counts as
             // -1.

@@ -17,6 +17,7 @@ namespace UtilityTools.Project.Base
             CloseButton.AddComponent<DownEvent>().SetAction(DownCloseButton);
             // The tip closes itself after 10 seconds if nothing is pressed.
             this.InvokeWaitForSeconds(Close, 10);
+            StartCoroutine(CheckNetWork());
         }
 
         /// <summary>

@@ -51,8 +51,8 @@ namespace UtilityTools.Project.Base
 
         public AncientPoetryData GetAncientPoetryData(string ancientPoetryName)
         {
-            // Matched on title; returns null when no poem has that title, and the first match when
-            // titles repeat.
+            // Matched on title; an empty entry (null Title) when no poem has that title, and the
+            // first match when titles repeat.
             return PoetryDatas.Find(n => n.Title == ancientPoetryName);
         }
     }

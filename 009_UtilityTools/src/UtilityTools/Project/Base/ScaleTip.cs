@@ -27,6 +27,7 @@ namespace UtilityTools.Project.Base
 		public void SetStartScale(Vector3 startScale)
 		{
 			_startScale = startScale;
+			_isSetInitScale = true;
 		}
 		public ScaleTip StartTip(float time = 3f, float repeatRate = 3f, string sound = null)
 		{
@@ -53,7 +54,7 @@ namespace UtilityTools.Project.Base
 		public void StopTip()
 		{
 			CancelInvoke(nameof(InvokeScale));
-			DOTween.Kill(sequence);
+			sequence?.Kill();
 			IsTipping = false;
 		}
 

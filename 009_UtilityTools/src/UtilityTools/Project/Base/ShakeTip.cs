@@ -22,22 +22,5 @@ namespace UtilityTools.Project.Base
                 end?.Invoke();
             });
         }
-        
-        /// <summary>
-        /// Start angle is read once; euler values wrap at 360, so a target of -10 from 350 turns
-        /// back through 360 degrees instead of 20.
-        /// </summary>
-        public static Tweener AngleMove(this Transform tf, Vector3 targetAngle, float duration,string desc, Action end = null)
-        {
-            var currentAngle = tf.localEulerAngles;
-            var sizeAngle = targetAngle - currentAngle;
-            var curve = ConfigManager.GetAnimationCurve(desc);
-
-            return DOVirtual.Float(0, 1, duration, (n) =>
-            {
-                var y = curve.Evaluate(n);
-                tf.localEulerAngles = currentAngle + sizeAngle * y;
-            }).OnComplete(() => { end?.Invoke(); });
-        }
     }
 }

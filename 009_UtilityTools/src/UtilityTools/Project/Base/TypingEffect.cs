@@ -53,12 +53,10 @@ namespace UtilityTools.Project.Base
 
         private IEnumerator Playing()
         {
-            // Also ends when time runs out, so characters not yet shown at that point are never
-            // displayed.
-            while (_countTime < _duration && _spellingWordDataIndex < _spellingWordDatas.Count)
+            while (_spellingWordDataIndex < _spellingWordDatas.Count)
             {
                 _countTime += Time.deltaTime;
-                if (_perTime * _spellingWordDataIndex < _countTime)
+                while (_spellingWordDataIndex < _spellingWordDatas.Count && _perTime * _spellingWordDataIndex < _countTime)
                 {
                     if (_spellingWordIndex == SpellingWords.Length)
                     {

@@ -31,6 +31,7 @@ namespace UtilityTools.Project.Base
         {
             _countTime = 0;
             _wordIndex = 0;
+            _content = "";
             _duration = duration;
             _texts = texts;
             
@@ -45,12 +46,11 @@ namespace UtilityTools.Project.Base
 
         private IEnumerator Playing()
         {
-            while (_countTime < _duration && _wordIndex < _words.Count)
+            while (_wordIndex < _words.Count)
             {
                 _countTime += Time.deltaTime;
-                if (_perTime * _wordIndex < _countTime)
+                while (_wordIndex < _words.Count && _perTime * _wordIndex < _countTime)
                 {
-                    // _content is not cleared by Play and keeps any earlier text.
                     _content += _words[_wordIndex];
                     foreach (var text in _texts)
                     {

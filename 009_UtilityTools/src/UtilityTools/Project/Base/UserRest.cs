@@ -69,8 +69,7 @@ namespace UtilityTools.Project.Base
 
             #region 进入页面 就播放古诗
 
-            // Runs after Init, which sets _poetryName; if no poem was found the object is already
-            // being destroyed and this returns early.
+            // Runs after Init, which sets _poetryName; if no poem was found this returns early.
             PlayOrderPoetry(_poetryName);
 
             #endregion
@@ -120,12 +119,12 @@ namespace UtilityTools.Project.Base
         private void GetPoetryData()
         {
             _poetryDatas = CommonConfigData.PoetryConfigModel.ExistPoetryDatas;
-            // With no poem resources the rest screen ends at once and reports completion.
+            // With no poem resources the rest screen ends this frame, once its opener has set
+            // CompleteAction, and reports completion.
             if (_poetryDatas.Count == 0)
             {
                 DebugBuild.LogError("根本没古诗，没法进入休息");
-                CompleteAction?.Invoke();
-                Destroy(gameObject);
+                this.InvokeWaitForEndOfFrame(() => { CompleteAction?.Invoke(); Destroy(gameObject); });
                 return;
             }
 
@@ -190,7 +189,7 @@ namespace UtilityTools.Project.Base
         protected override void OnDestroying()
         {
             base.OnDestroying();
-            _audioData.DisposeAudio();
+            _audioData?.DisposeAudio();
         }
 
         private void InitTitleAndAuthor(AncientPoetryData data)

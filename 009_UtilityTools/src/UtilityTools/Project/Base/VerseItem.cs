@@ -41,8 +41,7 @@ namespace UtilityTools.Project.Base
                 sp.transform.localScale = Vector3.one;
             }
 
-            // Author must not be null; with || the Count check still runs when it is null.
-            if (Author != null || Author.Count != 0)
+            if (Author != null && Author.Count != 0)
             {
                 foreach (var spell in Author)
                 {

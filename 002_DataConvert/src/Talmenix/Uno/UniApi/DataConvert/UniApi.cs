@@ -114,9 +114,9 @@ internal static class UniApi
         for (var i = 0; i < pis.Length; i++)
         {
             var p = pis[i];
-            // A parameter whose type holds a generic parameter (T, Action<T>) accepts any argument type; otherwise the
-            // declared type must be assignable from the given type, so a derived argument matches
-            // a base-typed parameter.
+            // A parameter whose type holds a generic parameter (T, Action<T>) accepts any argument
+            // type; otherwise the declared type must be assignable from the given type, so a derived
+            // argument matches a base-typed parameter.
             if (!p.ParameterType.ContainsGenericParameters && !p.ParameterType.IsAssignableFrom(types[i]))
             {
                 return false;

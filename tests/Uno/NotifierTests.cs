@@ -1,0 +1,32 @@
+using System.Collections.Generic;
+using Talmenix.Uno;
+using Xunit;
+
+// Job 12: the event bus.
+public class NotifierTests : GameTest
+{
+    [Fact]
+    public void SendReachesWatchersWithArgsUntilUnwatched()
+    {
+        var bus = new Notifier();
+        var got = new List<object>();
+        System.Action<Notifier.Args> h = a => got.Add(a.data);
+        bus.Watch("k", h);
+        bus.Send("k", this, 1);
+        bus.Unwatch("k", h);
+        bus.Send("k", this, 2);
+        Assert.Equal(new object[] { 1 }, got);
+    }
+
+    [Fact]
+    public void OneMethodWatchedTwiceIsCalledOnce()
+    {
+        var bus = new Notifier();
+        int n = 0;
+        System.Action h = () => n++;
+        bus.Watch("k", h);
+        bus.Watch("k", h);
+        bus.Send("k", this);
+        Assert.Equal(1, n);
+    }
+}
