@@ -90,7 +90,7 @@ namespace UtilityTools
 
             // endAction goes to CurveMover.Move, which is expected to call it when the curved move
             // ends.
-            CurveMover.Move(localPosition.gameObject, pos, time, endAction, multiplier, ease, true, true);
+            CurveMover.Move(localPosition.gameObject, pos, time, endAction, multiplier, ease, false, true);
         }
     }
 }

@@ -119,7 +119,7 @@ namespace UtilityTools
 
             // Both motions share the same time and ease, so the curved move and the rotation and
             // scale finish together.
-            CurveMover.Move(localTransformInfo.gameObject, information.localPosition, time, null, multiplier, ease, true, true);
+            CurveMover.Move(localTransformInfo.gameObject, information.localPosition, time, null, multiplier, ease, false, true);
         }
 
         public static void CurveMoverTargetPosByDesc(this LocalTransformInfo localTransformInfo
