@@ -11,6 +11,7 @@ static class Program
     static int Main(string[] args)
     {
         float seconds = args.Length > 0 ? float.Parse(args[0], CultureInfo.InvariantCulture) : 3f;
+        Player.SceneBuilding += Scenes.Place;
         Player.Boot(Assembly.Load("bb-uno"), Assembly.Load("bb-uno-internal"), Assembly.Load("DataConvert"), Assembly.Load("Assembly-CSharp"));
         Player.Run(seconds);
         Player.Quit();

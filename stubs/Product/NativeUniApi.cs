@@ -18,6 +18,10 @@ namespace Talmenix.Product
         static readonly string[] ShellScreens = { "account/showEyeCareModel", "account/hideEyeCareModel", "account/showPrivacyAgreement", "account/loginOut",
             "business/showWebUserAgreement", "business/showWebPrivacyAgreement", "business/openFeedback", "business/showParentCenter" };
 
+        // The shell has no launch animation here: it tells the game at start that it ended, through the game's handlers.
+        [RuntimeInitializeOnLoadMethod(RuntimeInitializeLoadType.AfterSceneLoad)]
+        static void LaunchAnimationEnded() => UtilityTools.Project.Base.HandleNativeMessageAttribute.Dispatch("END_SPLASH", "false");
+
         static string Open(string call, string url, object keyValueObject)
         {
             ProductCalls.Record(call, url, keyValueObject);

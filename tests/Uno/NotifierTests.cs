@@ -22,11 +22,11 @@ public class NotifierTests : GameTest
     public void OneMethodWatchedTwiceIsCalledOnce()
     {
         var bus = new Notifier();
-        int n = 0;
-        System.Action h = () => n++;
-        bus.Watch("k", h);
-        bus.Watch("k", h);
+        bus.Watch("k", Count); // a new delegate each time
+        bus.Watch("k", Count);
         bus.Send("k", this);
         Assert.Equal(1, n);
     }
+    int n;
+    void Count() => n++;
 }

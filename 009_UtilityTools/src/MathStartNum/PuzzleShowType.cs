@@ -9,11 +9,11 @@ namespace MathStartNum {
         纯头像,
         方格And数字,
         纯数字,
-        Max,
         Dot = 虚线方格,
         Show = 方格And头像,
         Guide = 纯头像,
         ShowNum = 方格And数字,
         DotGuide = 纯数字,
+        Max,
     }
 }

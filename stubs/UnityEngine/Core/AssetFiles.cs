@@ -142,7 +142,7 @@ namespace UnityEngine.StandIn
         }
 
         // ---- fields ----
-        internal static Type FindType(string name)
+        internal static Type FindType(string name, bool loadRefs = true)
         {
             if (types.TryGetValue(name, out var t)) return t;
             foreach (var asm in AppDomain.CurrentDomain.GetAssemblies()) if ((t = asm.GetType(name)) != null) break;
@@ -154,6 +154,13 @@ namespace UnityEngine.StandIn
                     foreach (var x in all) if (x != null && x.Name == name) { t = x; break; }
                     if (t != null) break;
                 }
+            if (t == null && loadRefs)
+            {
+                // A type may sit in an assembly the game references but has not loaded yet.
+                foreach (var asm in AppDomain.CurrentDomain.GetAssemblies())
+                    foreach (var r in asm.GetReferencedAssemblies()) try { Assembly.Load(r); } catch (IOException) { }
+                return FindType(name, false);
+            }
             return types[name] = t ?? throw new TypeLoadException("Asset type not found: " + name);
         }
 

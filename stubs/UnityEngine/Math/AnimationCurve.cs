@@ -11,6 +11,7 @@ namespace UnityEngine
         { this.time = time; this.value = value; this.inTangent = inTangent; this.outTangent = outTangent; }
     }
 
+    [Serializable]
     public class AnimationCurve
     {
         Keyframe[] m_Curve;

@@ -207,7 +207,7 @@ namespace UtilityTools.Project.Base
         }
 
         /// <summary>
-        /// 如果DownloadPackageBase有等待下载  没有就创建一个
+        /// 如果DownloadPackageBase有空闲或已结束的就复用  没有就创建一个
         /// </summary>
         /// <returns></returns>
         private DownloadPackageBase GetDownloadPackageBase()

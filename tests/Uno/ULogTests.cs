@@ -1,0 +1,24 @@
+using System;
+using System.Threading.Tasks;
+using Talmenix;
+using UnityEngine.StandIn;
+using Xunit;
+
+// Job 15: logging through ULog to the console.
+public class ULogTests : UnoTest
+{
+    [Fact]
+    public void LinesReachTheConsoleAndOffThreadLinesTheNextFrame()
+    {
+        FreshBoot();
+        ULog.Info("a", null, 3);
+        ULog.Error("bad");
+        ULog.Exception(new InvalidOperationException("boom"), "not an exception");
+        Assert.Equal(new[] { "Log: a null 3", "Error: bad", "Exception: InvalidOperationException: boom" }, Logged[^3..]);
+
+        Assert.True(Task.Run(() => ULog.Warning("from", "worker")).Wait(5000));
+        Assert.DoesNotContain("Warning: from worker", Logged);
+        Player.Step();
+        Assert.Contains("Warning: from worker", Logged);
+    }
+}

@@ -1,0 +1,31 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Talmenix;
+using Talmenix.Uno;
+using UnityEngine;
+
+// Base of the Talmenix.Uno framework tests: the console lines of the test, and a boot as a new process would make it.
+public abstract class UnoTest : GameTest, IDisposable
+{
+    readonly List<string> log = new List<string>();
+
+    protected UnoTest() { Application.logMessageReceived += OnLog; }
+    public void Dispose() => Application.logMessageReceived -= OnLog;
+    void OnLog(string text, string stack, LogType type) { lock (log) log.Add(type + ": " + text); }
+
+    // The lines logged so far, as "<LogType>: <text>".
+    protected string[] Logged { get { lock (log) return log.ToArray(); } }
+    protected bool HasLine(string line) => Logged.Contains(line);
+
+    // Player.Reset clears the engine, but these start-up statics of the game outlive it in one test process
+    // (a new app starts with them empty): the initializers' run-once flag, the main thread ThreadHelper records
+    // and the log back end (whose frame loop lived on the destroyed TimerSystem).
+    protected static void FreshBoot()
+    {
+        typeof(AppInitializerRunner).Reflection().SetFieldValue("_ran", false);
+        typeof(ThreadHelper).Reflection().SetFieldValue("mainThread", null);
+        typeof(ULog).Reflection().SetFieldValue("_endPoint", null);
+        Boot();
+    }
+}

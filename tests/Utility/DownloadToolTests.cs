@@ -1,0 +1,79 @@
+using System;
+using System.IO;
+using UnityEngine;
+using UnityEngine.StandIn;
+using UtilityTools;
+using Xunit;
+
+// Job 62: the HTTP downloader DownloadTool against the game server stand-in (a folder of files on 127.0.0.1).
+public class DownloadToolTests : UtilityTest
+{
+    readonly string folder = Path.Combine(Path.GetTempPath(), "dltool-" + Guid.NewGuid().ToString("N"));
+    readonly byte[] big = new byte[300 * 1024];
+    readonly string host;
+
+    public DownloadToolTests()
+    {
+        Directory.CreateDirectory(folder);
+        File.WriteAllText(Path.Combine(folder, "note.txt"), "hello 下载");
+        new System.Random(7).NextBytes(big);
+        File.WriteAllBytes(Path.Combine(folder, "big.bin"), big);
+        host = "http://127.0.0.1:" + GameServer.Server.Start(folder) + "/";
+    }
+
+    public override void Dispose()
+    {
+        GameServer.Server.Stop();
+        Directory.Delete(folder, true);
+        base.Dispose();
+    }
+
+    [Fact]
+    public void TextArrivesWithProgressAndTheToolEnds()
+    {
+        string text = null;
+        float progress = 0;
+        var tool = DownloadTool.Get(host + "note.txt").OnDownloadedProgress(p => progress = p).DownloadText(t => text = t);
+        Assert.True(Player.RunUntil(() => text != null, 5));
+        Assert.Equal("hello 下载", text);
+        Assert.Equal(1f, progress);
+        Player.Step();
+        Assert.True(tool == null);
+    }
+
+    // Slip mended: DownloadTool's errors are the names 009's DownloadBase tests (no network: Nointernet; else UnkownError).
+    [Fact]
+    public void FailuresAreReportedUnderTheNamesDownloadBaseTests()
+    {
+        var got = (DownloadError.Abort, "");
+        DownloadTool.Get(host + "missing.txt").OnFailure((e, m) => got = (e, m)).DownloadText(_ => { });
+        Assert.True(Player.RunUntil(() => got.Item1 != DownloadError.Abort, 5));
+        Assert.Equal((DownloadError.UnkownError, "404"), got);
+
+        Player.Reachability = NetworkReachability.NotReachable;
+        got = (DownloadError.Abort, "");
+        DownloadTool.Get(host + "missing.txt").OnFailure((e, m) => got = (e, m)).DownloadText(_ => { });
+        Assert.True(Player.RunUntil(() => got.Item1 != DownloadError.Abort, 5));
+        Assert.Equal(DownloadError.Nointernet, got.Item1);
+    }
+
+    // The resumable download asks only for the bytes after its temp file; a second DownloadFile on the running tool
+    // (slip mended: it sent the request again) only replaces the callback.
+    [Fact]
+    public void ResumableFileContinuesFromItsTempFileAndASecondCallOnlyReplacesTheCallback()
+    {
+        var save = Path.Combine(folder, "out", "big.bin");
+        Directory.CreateDirectory(Path.GetDirectoryName(save));
+        File.WriteAllBytes(save + ".temp", big.AsSpan(0, 1000).ToArray());
+        File.WriteAllText(save, "old");
+        int first = 0, second = 0;
+        DownloadTool.Get(host + "big.bin").DownloadFile(save, _ => first++, big.Length);
+        DownloadTool.Get(host + "big.bin").DownloadFile(save, _ => second++, big.Length);
+        Assert.True(Player.RunUntil(() => second > 0, 5));
+        Player.Step(3);
+        Assert.Equal((0, 1), (first, second));
+        Assert.Equal(big, File.ReadAllBytes(save));
+        Assert.False(File.Exists(save + ".temp"));
+        NoExceptionLogged();
+    }
+}
