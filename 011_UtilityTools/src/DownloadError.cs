@@ -7,9 +7,9 @@ namespace UtilityTools
     public enum DownloadError
     {
         Null,
-        UnkownError = Null,
+        UnkownError,
         NotReachable,
-        Nointernet = NotReachable,
+        Nointernet,
         Abort,
         NullType,
         SpaceNotEnough,
