@@ -7,9 +7,9 @@ namespace UtilityTools
     public enum DownloadError
     {
         Null,
-        UnkownError,
+        UnkownError = Null,
         NotReachable,
-        Nointernet,
+        Nointernet = NotReachable,
         Abort,
         NullType,
         SpaceNotEnough,

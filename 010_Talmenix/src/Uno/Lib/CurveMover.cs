@@ -19,16 +19,17 @@ namespace Talmenix.Uno.Lib {
         Vector3 origin;
         float timeNow;
         object ease;
+        bool autoDestory;
 
-        public static CurveMover Move(GameObject go, Vector3 target, float duration = 1, Action onComplete = null, float multiplier = .5f, object ease = null, bool autoDestory = false, bool localSpace = false) {
-            return Move(go, target, Vector3.up, duration, onComplete, multiplier, ease, autoDestory, localSpace);
+        public static CurveMover Move(GameObject go, Vector3 target, float duration = 1, Action onComplete = null, float multiplier = .5f, object ease = null, bool autoDestory = false, bool localSpace = false, bool overwrite = false) {
+            return Move(go, target, Vector3.up, duration, onComplete, multiplier, ease, overwrite, localSpace, autoDestory);
         }
 
         /// <summary>
         /// With overwrite false, an already running mover is returned untouched and the new
         /// arguments are ignored.
         /// </summary>
-        public static CurveMover Move(GameObject go, Vector3 target, Vector3 direction, float duration = 1, Action onComplete = null, float multiplier = .5f, object ease = null, bool overwrite = false, bool localSpace = false) {
+        public static CurveMover Move(GameObject go, Vector3 target, Vector3 direction, float duration = 1, Action onComplete = null, float multiplier = .5f, object ease = null, bool overwrite = false, bool localSpace = false, bool autoDestory = false) {
             CurveMover existCurveMover = go.GetComponent<CurveMover>();
             if (existCurveMover == null) {
                 existCurveMover = go.AddComponent<CurveMover>();
@@ -51,6 +52,7 @@ namespace Talmenix.Uno.Lib {
             // from both.
             existCurveMover.UpdateMidPoint(direction, multiplier);
             existCurveMover.onComplete = onComplete;
+            existCurveMover.autoDestory = autoDestory;
 
             return existCurveMover;
         }
@@ -110,15 +112,16 @@ namespace Talmenix.Uno.Lib {
 
         void Update () {
             // Clamping makes the exact equality check below reachable. With duration 0 or less the
-            // move finishes on the first frame without a final position being written.
+            // move finishes on the first frame.
             timeNow = Mathf.Min(timeNow + Time.deltaTime, duration);
             if (timeNow == duration) {
+                if (localSpace) transform.localPosition = target; else transform.position = target;
                 if (onComplete != null) {
                     onComplete();
                 }
-                // Only the component is destroyed, not the GameObject, and the object stays
-                // wherever the last frame placed it.
                 Destroy(this);
+                // The GameObject goes too only with autoDestory.
+                if (autoDestory) Destroy(gameObject);
                 return;
             }
             float tf = Mathf.Clamp01(timeNow / duration);
