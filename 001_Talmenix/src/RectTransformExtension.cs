@@ -8,13 +8,13 @@ namespace Talmenix {
         /// <param name="rectTransform"></param>
         /// <param name="other"></param>
         public static void CopyFrom(this RectTransform rectTransform, RectTransform other) {
+            rectTransform.pivot = other.pivot; // first: a later pivot change would move the copied rect
             rectTransform.anchoredPosition = other.anchoredPosition;
             rectTransform.anchoredPosition3D = other.anchoredPosition3D;
             rectTransform.anchorMax = other.anchorMax;
             rectTransform.anchorMin = other.anchorMin;
             rectTransform.offsetMax = other.offsetMax;
             rectTransform.offsetMin = other.offsetMin;
-            rectTransform.pivot = other.pivot;
             rectTransform.localScale = other.localScale;
             rectTransform.sizeDelta = other.sizeDelta;
         }

@@ -392,7 +392,7 @@ namespace MathStartNum
                         continue;
                     }
 
-                    if (_puzzleParts[i].SubQuads[j].LeftDottedLine[0].transform.position.x >
+                    if (_puzzleParts[i].SubQuads[j].LeftDottedLine[0].transform.position.x <
                         LeftLimitPos.x)
                     {
                         // The recursive call re-checks every part after each shrink. Deep
@@ -401,7 +401,7 @@ namespace MathStartNum
                         _puzzleTransform.localScale -= Vector3.one * 0.01f;
                         ResetPuzzleSize();
                     }
-                    if (_puzzleParts[i].SubQuads[j].RightDottedLine[0].transform.position.x <
+                    if (_puzzleParts[i].SubQuads[j].RightDottedLine[0].transform.position.x >
                         RightLimitPos.x)
                     {
                         _puzzleTransform.localScale -= Vector3.one * 0.01f;

@@ -30,9 +30,10 @@ public class AssetBundleManagerTests : GameTest
         var cached = AssetBundleManagerUniApi.LoadAsset<TextAsset>(Hello);   // unload bundle and its objects: deferred
         Player.Step();
         Assert.True(cached != null);
-        var resident = AssetBundleManagerUniApi.LoadAsset<TextAsset>(Hello, false);
         AssetBundleManagerUniApi.UnloadAssetBundleCache(true);
         Assert.True(cached == null);
+        var resident = AssetBundleManagerUniApi.LoadAsset<TextAsset>(Hello, false);
+        AssetBundleManagerUniApi.UnloadAssetBundleCache(true);
         Assert.True(resident != null);
         AssetBundleManagerUniApi.UnloadAllAssetBundle(true);
         Assert.True(resident == null);

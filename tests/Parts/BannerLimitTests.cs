@@ -4,7 +4,7 @@ using UnityEngine.StandIn;
 using UnityEngine.UI;
 using Xunit;
 
-// Job 31: LimitAD (placed) sizes and places the banner placeholder; LimitLateUpdate keeps objects below the strip.
+// Job 31: LimitAD (placed) sizes and places the banner placeholder; LimitLateUpdate and LimitDrag2D keep objects below the strip.
 public class BannerLimitTests : GameTest
 {
     [Fact]
@@ -32,6 +32,11 @@ public class BannerLimitTests : GameTest
             high.AddComponent<LimitLateUpdate>().Init(Vector3.zero, cam);
             var low = new GameObject("low");
             low.AddComponent<LimitLateUpdate>().Init(Vector3.zero, cam);
+            var piece = new GameObject("piece", typeof(RectTransform), typeof(Image));
+            piece.transform.SetParent(canvas.transform, false);
+            ((RectTransform)piece.transform).sizeDelta = new Vector2(20, 20);
+            piece.transform.position = new Vector3(0, 4.8f, 0);
+            piece.AddComponent<LimitDrag2D>();
 
             Player.Step();
             // 1920x1080 at 320 dpi: the 320x50 dp strip is 640x100 px, 455x71 units of a 768-high screen.
@@ -42,6 +47,9 @@ public class BannerLimitTests : GameTest
             Assert.False(image.enabled || cam.enabled || ad.transform.GetChild(0).gameObject.activeSelf);
             Assert.Equal(4.074f, high.transform.position.y, 2);
             Assert.Equal(0f, low.transform.position.y);
+            // A dragged 20-unit piece is kept with its top edge below the strip.
+            UIInput.Drag(new Vector2(960, 1058), new Vector2(960, 1070));
+            Assert.Equal(3.944f, piece.transform.position.y, 2);
 
             // Test mode on a debug build asks UNI.Ads every 2 s; the banner was shown in Start.
             Player.Run(2.1f);

@@ -33,8 +33,8 @@ public class BezierCurveTests : GameTest
     public void LinearModeWorksWhenTheSpeedAlongTheCurveVariesALot()
     {
         var curve = Place(Vector3.zero,
-            new Node { type = BezierCurve.ConnectionType.Linked, origin = Vector3.zero, handle1 = new Vector3(1, 0, 0) },
-            new Node { type = BezierCurve.ConnectionType.Linked, origin = new Vector3(2, 0, 0), handle0 = new Vector3(-3, 0, 0) });
+            new Node { type = BezierCurve.ConnectionType.Linked, origin = Vector3.zero, handle1 = new Vector3(3, 0, 0) },
+            new Node { type = BezierCurve.ConnectionType.Linked, origin = new Vector3(2, 0, 0), handle0 = new Vector3(-1, 0, 0) });
         for (float t = 0.05f; t < 1; t += 0.1f)
         {
             var p = curve.GetVectorLinearMode(t);

@@ -25,6 +25,10 @@ public class UniModulesTests : GameTest
         Assert.Equal(UtilUniApi.DateTimeToTimeStamp(t), UNI.Util.DateTimeToTimeStamp(t));
         Assert.Equal(UtilUniApi.BuildPath("a", "b", "c"), UNI.Util.BuildPath("a", new[] { "b", "c" }));
 
+        BundleSetup.StartManager();
+        Assert.True(UNI.AssetBundle.IsReady());
+        Assert.Equal("hello from a bundle", UNI.AssetBundle.LoadAsset<TextAsset>("Assets/BundleRes/Hello.txt", false).text.Trim());
+
         var lines = new List<string>();
         Application.LogCallback log = (text, stack, type) => lines.Add(text);
         Application.logMessageReceived += log;

@@ -4,19 +4,19 @@ using Talmenix.Uno;
 using UnityEngine.StandIn;
 using Xunit;
 
-// Job 28: the framework's UniApi modules reached through UNI.
+// Job 28: the framework's UniApi modules reached through UNI (calls not already in Uni/UniModulesTests).
 public class UniApiModulesTests : UnoTest
 {
     [Fact]
     public void ModulesAnswerThroughUni()
     {
         FreshBoot();
-        UNI.AppSettings.Set("uno.uni", 5);
-        Assert.Equal(5, UNI.AppSettings.GetInt("uno.uni"));
-        Assert.Equal(5, AppSettingsUniApi.GetInt("uno.uni")); // the same store
+        AppSettingsUniApi.Set("uno.uni", 5L);
+        Assert.Equal(5L, UNI.AppSettings.Get<long>("uno.uni"));
+        UNI.AppSettings.DeleteKey("uno.uni");
+        Assert.False(UNI.AppSettings.HasKey("uno.uni"));
 
         Assert.Equal("{\"a\":[1,2]}", UNI.Global.ToJson(new Dictionary<string, int[]> { { "a", new[] { 1, 2 } } }));
-        Assert.Equal(new[] { 1, 2 }, UNI.Global.FromJson<int[]>("[1,2]"));
         Assert.True(UNI.Global.IsInMainThread());
 
         Assert.Equal(ChineseHoliday.国庆节, UNI.Tools.GetHoliday(new DateTime(2024, 10, 1)));
@@ -24,7 +24,7 @@ public class UniApiModulesTests : UnoTest
         UNI.Tools.TimerTimeout(0.1f, () => fired = true);
         Assert.True(Player.RunUntil(() => fired, 0.5f));
 
-        Assert.Equal("a/b/c", UNI.Util.BuildPath("a", new[] { "b", "c" }));
-        Assert.True(Player.RunUntil(() => UNI.AssetBundle.IsReady(), 1f)); // launched by its initializer
+        Assert.Equal(new DateTime(2024, 1, 1, 0, 0, 0, DateTimeKind.Utc), UNI.Util.DateTimeFromTimestamp(1704067200u).ToUniversalTime());
+        Assert.True(Player.RunUntil(() => UNI.AssetBundle.IsReady(), 1f)); // launched by its start-up initializer
     }
 }

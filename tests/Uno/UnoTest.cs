@@ -23,9 +23,9 @@ public abstract class UnoTest : GameTest, IDisposable
     // and the log back end (whose frame loop lived on the destroyed TimerSystem).
     protected static void FreshBoot()
     {
-        typeof(AppInitializerRunner).Reflection().SetFieldValue("_ran", false);
-        typeof(ThreadHelper).Reflection().SetFieldValue("mainThread", null);
-        typeof(ULog).Reflection().SetFieldValue("_endPoint", null);
+        typeof(AppInitializerRunner).Reflection().SetFieldValue("_ran", false, true);
+        typeof(ThreadHelper).Reflection().SetFieldValue("mainThread", null, true);
+        typeof(ULog).Reflection().SetFieldValue("_endPoint", null, true);
         Boot();
     }
 }

@@ -103,13 +103,20 @@ namespace UnityEngine.SceneManagement
             }
         }
 
+        // A handler that throws is logged, and the others still run.
+        static void Raise(Delegate d, params object[] args)
+        {
+            if (d == null) return;
+            foreach (var h in d.GetInvocationList())
+                try { h.DynamicInvoke(args); } catch (System.Reflection.TargetInvocationException e) { Debug.LogException(e.InnerException); }
+        }
         internal static void LoadNow(int index, LoadSceneMode mode)
         {
             if (index < 0 || index >= Build.Count) { Debug.LogError("Scene with build index: " + index + " couldn't be loaded because it has not been added to the build settings"); return; }
             int h = nextHandle++;
             scenes[h] = new Info { name = Build[index], buildIndex = index, loaded = true };
             var scene = new Scene(h);
-            if (mode == LoadSceneMode.Additive) { Player.BuildScene(scene); sceneLoaded?.Invoke(scene, mode); return; }
+            if (mode == LoadSceneMode.Additive) { Player.BuildScene(scene); Raise(sceneLoaded, scene, mode); return; }
             var old = new List<Scene>();
             foreach (var kv in scenes) if (kv.Key != h && kv.Key != DontDestroyHandle && kv.Value.loaded) old.Add(new Scene(kv.Key));
             var previous = ActiveHandle == StartHandle ? default : GetActiveScene();
@@ -123,11 +130,11 @@ namespace UnityEngine.SceneManagement
             foreach (var s in old)
             {
                 scenes[s.handle].loaded = false;
-                if (s.handle != StartHandle) sceneUnloaded?.Invoke(s);
+                if (s.handle != StartHandle) Raise(sceneUnloaded, s);
             }
             Player.BuildScene(scene);
-            activeSceneChanged?.Invoke(previous, scene);
-            sceneLoaded?.Invoke(scene, mode);
+            Raise(activeSceneChanged, previous, scene);
+            Raise(sceneLoaded, scene, mode);
         }
     }
 }

@@ -334,7 +334,8 @@ namespace UtilityTools.Project.Base
                 {
                     //内部订正方案 访问三次下载地址
                     _errorTimes++;
-                    StartDownload();
+                    // Next frame: a retry from the tool's own callback would get that ending tool back from DownloadTool.Get.
+                    MonoBehaviourExtension.InvokeWaitForEndOfFrame(this, StartDownload);
                     return;
                 }
             }

@@ -1,0 +1,114 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+using UnityEngine.StandIn;
+using UtilityTools;
+using UtilityTools.Project.Base;
+using Xunit;
+
+// Job 46: bundle downloads (DownloadPackageManager, DownloadPackageBase, DownloadBase, DownloadItem,
+// DownloadResourcesCheck) from the game server stand-in, serving a copy of stubs/GameServer/www.
+public class BundleDownloadTests : FrameworkTest
+{
+    readonly string www = Path.Combine(Path.GetTempPath(), "www-" + Guid.NewGuid().ToString("N"));
+    string Cdn => Path.Combine(www, "Public/U3Dfile/Characters/AssetBundle/Android/extra_1");
+
+    public BundleDownloadTests()
+    {
+        var from = Path.Combine(BundleSetup.Root, "stubs/GameServer/www");
+        foreach (var f in Directory.GetFiles(from, "*", SearchOption.AllDirectories))
+        {
+            var to = Path.Combine(www, Path.GetRelativePath(from, f));
+            Directory.CreateDirectory(Path.GetDirectoryName(to));
+            File.Copy(f, to);
+        }
+        FreshSave();
+        FreshDomain();
+        BundleSetup.StartManager();
+    }
+
+    public override void Dispose()
+    {
+        Directory.Delete(www, true);
+        base.Dispose();
+    }
+
+    static DownloadPackageBase Start(string name, Action<DownloadSuccessType> success, Action<DownloadError, string> failure = null) =>
+        DownloadPackageManager.Ins.StartUserDefinePackage(new DownloadPackage { Name = name, PanelShowName = "" },
+            new List<string> { "extra" }, DownloadType.静默下载, s => success(s), failure);
+
+    [Fact]
+    public void PackageIsDownloadedCheckedAndReportedWithProgress()
+    {
+        using var server = new ServerScope(www);
+        DownloadSuccessType? got = null;
+        float progress = 0;
+        Start("extra", s => got = s).OnUpdateProgress(p => progress = p);
+        Assert.True(BundleSetup.Await(() => got != null));
+        Assert.Equal(DownloadSuccessType.本次下载成功, got);
+        Assert.Equal(1f, progress);
+        Assert.True(GlobalModel.isExistAssetBundle("extra"));
+
+        got = null;
+        Start("extra", s => got = s);
+        Assert.Equal(DownloadSuccessType.之前已下载成功, got);
+    }
+
+    // Slip mended: the size was counted (and the error count cleared) before the MD5 check, so a bad file was fetched
+    // again and again while the progress went past 100 %.
+    [Fact]
+    public void BadFileIsRetriedThenFailsWithoutProgressBeyondTheWhole()
+    {
+        var bytes = File.ReadAllBytes(Cdn);
+        bytes[^1] ^= 1;
+        File.WriteAllBytes(Cdn, bytes);
+        using var server = new ServerScope(www);
+        DownloadError? error = null;
+        float max = 0;
+        Start("extra", _ => Assert.Fail("bad file taken"), (e, _) => error = e).OnUpdateProgress(p => max = Math.Max(max, p));
+        Assert.True(BundleSetup.Await(() => error != null));
+        Assert.Equal(DownloadError.Md5Error, error);
+        Assert.InRange(max, 0.5f, 1f);
+        Assert.False(GlobalModel.isExistAssetBundle("extra"));
+    }
+
+    // Slip mended: after two failures on the domain the second standby domain was taken, the first never.
+    [Fact]
+    public void AfterTwoFailuresTheFirstStandbyDomainIsTried()
+    {
+        File.WriteAllText(Path.Combine(www, "apijson/3d/resourse_2_0.json"), "{\"status\":\"1\",\"data\":[{\"domian\":" +
+            "[\"https://cdn.example/gone/\",\"https://cdn2.example/\",\"https://cdn3.example/gone/\",\"https://cdn4.example/gone/\"]}]}");
+        using var server = new ServerScope(www);
+        DownloadSuccessType? got = null;
+        DownloadError? error = null;
+        Start("extra", s => got = s, (e, _) => error = e);
+        Assert.True(BundleSetup.Await(() => got != null || error != null));
+        Assert.Equal(DownloadSuccessType.本次下载成功, got);
+    }
+
+    // Slips mended: a failed download kept its place, so the queue behind it stalled; and a new request took over the
+    // slot of a waiting one.
+    [Fact]
+    public void AFailedDownloadFreesItsPlaceAndEveryQueuedRequestRuns()
+    {
+        using var server = new ServerScope(www);
+        Player.Reachability = NetworkReachability.NotReachable;
+        var got = new List<string>();
+        Start("A", s => got.Add("A " + s), (e, _) => { got.Add("A " + e); Player.Reachability = NetworkReachability.ReachableViaLocalAreaNetwork; });
+        Start("B", s => got.Add("B " + s));
+        Start("C", s => got.Add("C " + s));
+        Assert.True(BundleSetup.Await(() => got.Count == 3));
+        Assert.Equal(new[] { "A " + DownloadError.Nointernet, "B 本次下载成功", "C 之前已下载成功" }, got);
+    }
+
+    // Slip mended: OpenDownload asked for a silent download already set, but the type starts (and ends) as Null.
+    [Fact]
+    public void ResourceCheckOnWifiFetchesEveryMissingBundle()
+    {
+        using var server = new ServerScope(www);
+        DownloadResourcesCheck.Ins.OpenDownload();
+        Assert.True(BundleSetup.Await(() => GlobalModel.isExistAssetBundle("extra")));
+        NoExceptionLogged();
+    }
+}

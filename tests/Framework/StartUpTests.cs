@@ -1,0 +1,48 @@
+using UnityEngine;
+using UtilityTools;
+using UtilityTools.Project.Base;
+using Xunit;
+
+// Job 42: start-up through MyRuntimeInitialize (before and after the first scene).
+public class StartUpTests : FrameworkTest
+{
+    [Fact]
+    public void DebugBootSetsTheFlagsAndBringsOverlayReporterProfilerAndTheHiddenCheatPanel()
+    {
+        ParentCenterModel.StartTime = 0;
+        GlobalConfigManager.VirtualDebug = true;
+        DebugBuild.isDebugBuild = false;
+        Boot();
+        UnityEngine.StandIn.Player.Step();
+
+        Assert.True(DebugBuild.isDebugBuild && Utility.IsDebugBuild);
+        Assert.Equal(1000, Application.targetFrameRate);
+        Assert.False(Input.multiTouchEnabled);
+        Assert.NotNull(Object.FindObjectOfType<CommonUI>());
+        Assert.NotNull(Object.FindObjectOfType<Reporter>());
+        Assert.NotNull(Object.FindObjectOfType<ProfilerManager>());
+        Assert.Contains(CheatButton.Instance.ButtonDatas, b => b.Name == "关闭广告");
+        Assert.False(CheatButton.Instance.Canvas.activeSelf);
+        // Slip mended: the play-time clock starts with the app (it was 0, so the first loading showed the rest screen).
+        Assert.InRange(TimeUtility.GetCurrentTimeStamp() - ParentCenterModel.StartTime, 0, 60);
+        NoExceptionLogged();
+    }
+
+    [Fact]
+    public void ReleaseBootHasNoDebugTools()
+    {
+        GlobalConfigManager.VirtualDebug = false;
+        DebugBuild.isDebugBuild = true;
+        Boot();
+        UnityEngine.StandIn.Player.Step();
+
+        Assert.False(DebugBuild.isDebugBuild || Utility.IsDebugBuild);
+        Assert.NotNull(Object.FindObjectOfType<CommonUI>());
+        Assert.Null(Object.FindObjectOfType<Reporter>());
+        Assert.Null(Object.FindObjectOfType<ProfilerManager>());
+        Assert.Null(CheatButton.Instance.ButtonDatas);
+        CheatButton.Instance.AddButton("x", () => { });
+        Assert.Null(CheatButton.Instance.ButtonDatas);
+        NoExceptionLogged();
+    }
+}

@@ -1,0 +1,49 @@
+using System;
+using System.Linq;
+using MathStartNum;
+using Talmenix;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.StandIn;
+using UtilityTools;
+using UtilityTools.Project.Base;
+
+// Base of the MathStartNum tests: the scenes hold what the Player places in them, and the models start from an empty
+// save the way a new app process starts (no last level yet).
+public abstract class PuzzleTest : GameTest, IDisposable
+{
+    protected PuzzleTest()
+    {
+        Player.SceneBuilding += Scenes.Place;
+        Model.LastPuzzleSubLevel = null;
+        FreshSave();
+    }
+
+    public void Dispose() => Player.SceneBuilding -= Scenes.Place;
+
+    protected static PuzzleModel Model => LazyNoMonoSingleton<PuzzleModel>.Ins;
+
+    // What DataSaveManager's static constructor does at the app's start: the save file read into the models.
+    protected static void FreshSave()
+    {
+        MonoSingleton<AutoSaveData>.Ins.gameObject.DontDestroyOnLoad();
+        typeof(DataSaveManager).Reflection().SetFieldValue("_fileName", null);
+        DataSaveManager.FileName = UtilityTools.Project.Base.DataDesc.DataFileName;
+        DataSaveManager.UpdateDataEvent.Invoke();
+    }
+
+    // The game started, then the puzzle scene entered with the last level.
+    protected static PuzzlePictureManager StartPuzzle()
+    {
+        Boot();
+        SceneManager.LoadScene(nameof(SceneName.StartScene));
+        Player.Step(2);
+        return MonoSingleton<PuzzlePictureManager>.Ins;
+    }
+
+    // The finger on a UI object, seen through its canvas' camera.
+    protected static GameObject Tap(Component ui) =>
+        UIInput.Tap(RectTransformUtility.WorldToScreenPoint(ui.GetComponentInParent<Canvas>().worldCamera, ui.transform.position));
+
+    protected static GameObject StarPanel => UnityEngine.Object.FindObjectOfType<PuzzleEndShow>().transform.Find("Stars").gameObject;
+}

@@ -1,0 +1,59 @@
+using System.Linq;
+using Talmenix.Product;
+using UnityEngine.StandIn;
+using UtilityTools.Project.Base;
+using Xunit;
+
+// Job 54: the login screen; the request goes to the native shell, whose reply comes back as its native message.
+public class LoginTests : ScreenTest
+{
+    const string Reply = "PARENT_CENTER_USER_INFO_CHANGE_CALLBACK";
+
+    static Login Open(System.Action<string> success, System.Action failure)
+    {
+        var login = CommonUI.Instance.Show<Login>("ParentCenter/Login").OnSuccess(success).OnFailure(failure);
+        Player.Step();
+        return login;
+    }
+
+    [Fact]
+    public void CodeLoginSendsTheRequestAndTheSignedInReplyClosesTheScreen()
+    {
+        string signedIn = null;
+        bool failed = false;
+        var login = Open(d => signedIn = d, () => failed = true);
+        login.SetPhone("13800000000");
+        int from = ProductCalls.Log.Count;
+        PlatformInteractive.CodeLogin("13800000000", "2468");
+        Assert.Contains(ProductCalls.Log.Skip(from), l => l.Contains("talmenix://account/postLogin") && l.Contains("13800000000") && l.Contains("2468"));
+
+        const string data = "{\"code\":1,\"msg\":\"ok\"}";
+        HandleNativeMessageAttribute.Dispatch(Reply, data);
+        Player.Step();
+        Assert.Equal(data, signedIn);
+        Assert.False(failed);
+        Assert.True(login == null);
+        Assert.Equal("13800000000", ParentCenterModel.ParentCenterData.Phone);
+        Assert.Contains("Native.ShowToast(登录成功)", ProductCalls.Log.Skip(from));
+    }
+
+    [Fact]
+    public void ARefusedLoginKeepsTheScreenWithItsMessageAndCloseFailsIt()
+    {
+        string signedIn = null;
+        bool failed = false;
+        var login = Open(d => signedIn = d, () => failed = true);
+        int from = ProductCalls.Log.Count;
+        PlatformInteractive.PasswordLogin("13800000000", "wrong");
+        HandleNativeMessageAttribute.Dispatch(Reply, "{\"code\":0,\"msg\":\"密码错误\"}");
+        Player.Step();
+        Assert.True(login != null);
+        Assert.Contains("Native.ShowToast(密码错误)", ProductCalls.Log.Skip(from));
+
+        UIInput.Tap(At(login.CloseButton));
+        Player.Run(0.5f);
+        Assert.True(failed);
+        Assert.Null(signedIn);
+        Assert.True(login == null);
+    }
+}
