@@ -80,7 +80,7 @@ public static class Scenes
         cam.transform.position = new Vector3(0, 0, -10);
         var canvas = UI("Canvas", null, Vector2.zero, new Vector2(Screen.width, Screen.height), true, typeof(Canvas)).GetComponent<Canvas>();
         canvas.worldCamera = cam;
-        var coin = UI("CoinUI", canvas.transform, new Vector2(-800, 450), new Vector2(200, 80), false);
+        var coin = UI("CoinUI", canvas.transform, new Vector2(-600, 460), new Vector2(200, 80), false);
         Info(coin.gameObject, "", ("小红花拖尾特效", Go("trail", coin)));
         var c = coin.gameObject.AddComponent<CoinUI>();
         c.CoinText = coin.gameObject.AddComponent<TMPro.TextMeshProUGUI>();

@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using Talmenix.Uno;
 using Talmenix.Uno.AssetBundleManager;
@@ -5,9 +6,16 @@ using UnityEngine;
 using Xunit;
 
 // Job 23: CDN domain list and download start (DomainManager, PackageDownloader) against the server stand-in.
-public class DomainManagerTests : GameTest
+public class DomainManagerTests : GameTest, IDisposable
 {
     const string Bundle = "extra_1";
+
+    // The domain list and the stored domain are static: left as a fresh start finds them.
+    public void Dispose()
+    {
+        TalmenixSigner.jsonData = null;
+        AppSettings.Current.DeleteKey("h03本地存储的域名");
+    }
 
     static DomainManager Place(string storedDomain)
     {

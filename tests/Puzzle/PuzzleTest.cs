@@ -15,17 +15,18 @@ public abstract class PuzzleTest : GameTest, IDisposable
     protected PuzzleTest()
     {
         Player.SceneBuilding += Scenes.Place;
-        Model.LastPuzzleSubLevel = null;
-        FreshSave();
+        Restart();
     }
 
     public void Dispose() => Player.SceneBuilding -= Scenes.Place;
 
     protected static PuzzleModel Model => LazyNoMonoSingleton<PuzzleModel>.Ins;
 
-    // What DataSaveManager's static constructor does at the app's start: the save file read into the models.
-    protected static void FreshSave()
+    // What a new process has: no last level yet, and what DataSaveManager's static constructor does, the save file (in
+    // this test's data folder) read into the models.
+    protected static void Restart()
     {
+        Model.LastPuzzleSubLevel = null;
         MonoSingleton<AutoSaveData>.Ins.gameObject.DontDestroyOnLoad();
         typeof(DataSaveManager).Reflection().SetFieldValue("_fileName", null);
         DataSaveManager.FileName = UtilityTools.Project.Base.DataDesc.DataFileName;

@@ -1,5 +1,7 @@
 using System.Linq;
 using Talmenix.Product;
+using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.SceneManagement;
 using UnityEngine.StandIn;
 using UnityEngine.UI;
@@ -15,6 +17,9 @@ public class CheatPanelTests : ScreenTest
     public override void Dispose()
     {
         base.Dispose();
+        // The panel goes with this test's app; its scene handler must not outlive it on the static event.
+        var panel = Object.FindObjectOfType<CheatButton>();
+        if (panel != null) SceneManager.sceneUnloaded -= (UnityAction<Scene>)System.Delegate.CreateDelegate(typeof(UnityAction<Scene>), panel, "SceneUnloaded");
         GlobalConfigManager.VirtualDebug = wasVirtual;
         DebugBuild.isDebugBuild = Utility.IsDebugBuild = wasDebug;
     }

@@ -11,6 +11,7 @@ public class LoginTests : ScreenTest
 
     static Login Open(System.Action<string> success, System.Action failure)
     {
+        ParentCenterModel.ButtonState = true; // no press under way, as at app start
         var login = CommonUI.Instance.Show<Login>("ParentCenter/Login").OnSuccess(success).OnFailure(failure);
         Player.Step();
         return login;

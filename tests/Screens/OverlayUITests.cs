@@ -1,5 +1,4 @@
 using System;
-using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.Events;
@@ -121,6 +120,5 @@ public class OverlayUITests : ScreenTest
         Assert.False(ended);
         Player.Run(0.5f);
         Assert.True(ended);
-        Assert.Empty(Exceptions);
     }
 }

@@ -1,4 +1,3 @@
-using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.StandIn;
@@ -47,7 +46,7 @@ public class RestScreenTests : ScreenTest
         line.SetBigColor();
         Assert.Equal(new Color32(0xF7, 0xE6, 0x80, 0xFF), (Color32)words[0].Word.color);
 
-        line.Author = null;
+        line.Author = null; // a line with no author slots
         line.gameObject.SetActive(false);
         Assert.Empty(Exceptions);
         Assert.DoesNotContain(words, w => w.gameObject.activeSelf);

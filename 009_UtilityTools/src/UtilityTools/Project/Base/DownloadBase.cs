@@ -334,7 +334,7 @@ namespace UtilityTools.Project.Base
                 {
                     //内部订正方案 访问三次下载地址
                     _errorTimes++;
-                    // Next frame: a retry from the tool's own callback would get that ending tool back from DownloadTool.Get.
+                    // At the frame's end: from within the tool's own callback, DownloadTool.Get would give back that ending tool.
                     MonoBehaviourExtension.InvokeWaitForEndOfFrame(this, StartDownload);
                     return;
                 }
