@@ -23,10 +23,10 @@ public static class Scenes
                 new GameObject("QiMiaoLoading").AddComponent<QiMiaoLoading>();
                 break;
             case nameof(SceneName.主场景):
-                Picker(Canvas());
+                Picker(UIRoot());
                 break;
             case nameof(SceneName.StartScene):
-                var canvas = Canvas();
+                var canvas = UIRoot();
                 Puzzle(canvas);
                 Picker(canvas);
                 break;
@@ -71,7 +71,7 @@ public static class Scenes
         o.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(o, value);
 
     // A screen-space canvas on the UI camera (one world unit a pixel) with the flower-coin counter.
-    static Canvas Canvas()
+    static Canvas UIRoot()
     {
         prefabs = Go("Prefabs", null, false).transform;
         var cam = Go("UI Camera", null, true, typeof(Camera)).GetComponent<Camera>();
@@ -109,7 +109,6 @@ public static class Scenes
         label.PutNode = label.ScaleNode = label.transform;
         label.ItemPrefab = cell.gameObject;
         label.PicItems = new List<PicItem>();
-        label.LabelImage = label.GetComponent<Image>();
         var m = panel.gameObject.AddComponent<SelectPicManage>();
         m.PicConfig = Resources.Load<SelectPicConfigScritpsable>("Config/图片配置");
         m.PicLableList = new List<PicLabel> { label };

@@ -1,4 +1,6 @@
 using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.StandIn;
 using UtilityTools;
 using UtilityTools.Project.Base;
 using Xunit;
@@ -13,7 +15,7 @@ public class StartUpTests : FrameworkTest
         GlobalConfigManager.VirtualDebug = true;
         DebugBuild.isDebugBuild = false;
         Boot();
-        UnityEngine.StandIn.Player.Step();
+        Player.Step();
 
         Assert.True(DebugBuild.isDebugBuild && Utility.IsDebugBuild);
         Assert.Equal(1000, Application.targetFrameRate);
@@ -34,7 +36,7 @@ public class StartUpTests : FrameworkTest
         GlobalConfigManager.VirtualDebug = false;
         DebugBuild.isDebugBuild = true;
         Boot();
-        UnityEngine.StandIn.Player.Step();
+        Player.Step();
 
         Assert.False(DebugBuild.isDebugBuild || Utility.IsDebugBuild);
         Assert.NotNull(Object.FindObjectOfType<CommonUI>());
@@ -43,6 +45,19 @@ public class StartUpTests : FrameworkTest
         Assert.Null(CheatButton.Instance.ButtonDatas);
         CheatButton.Instance.AddButton("x", () => { });
         Assert.Null(CheatButton.Instance.ButtonDatas);
+        NoExceptionLogged();
+    }
+
+    // Fault mended: a destroyed cheat panel (Instance builds a new one) still heard scene unloads and threw on each.
+    [Fact]
+    public void ADestroyedCheatPanelNoLongerHearsSceneUnloads()
+    {
+        GlobalConfigManager.VirtualDebug = true;
+        Boot();
+        Object.Destroy(CheatButton.Instance.gameObject);
+        Player.Step();
+        SceneManager.LoadScene(SceneName.Menu.ToString());
+        Player.Step();
         NoExceptionLogged();
     }
 }

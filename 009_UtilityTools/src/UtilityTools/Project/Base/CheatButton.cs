@@ -301,6 +301,7 @@ namespace UtilityTools.Project.Base
         private void OnDestroy()
         {
             _instance = null;
+            SceneManager.sceneUnloaded -= SceneUnloaded;
         }
         #endregion
     }
