@@ -39,6 +39,14 @@ namespace UnityEngine.SceneManagement
             scenes[StartHandle] = new Info { name = "", buildIndex = -1, loaded = true };
             scenes[DontDestroyHandle] = new Info { name = "DontDestroyOnLoad", buildIndex = -1, loaded = true };
             ActiveHandle = StartHandle;
+            sceneLoaded = Alive(sceneLoaded); sceneUnloaded = Alive(sceneUnloaded); activeSceneChanged = Alive(activeSceneChanged);
+        }
+        // At a reset, handlers of objects that were destroyed go (a new app process would not have them).
+        static T Alive<T>(T d) where T : Delegate
+        {
+            if (d == null) return null;
+            foreach (var h in d.GetInvocationList()) if (h.Target is Object o && o.destroyed) d = (T)Delegate.Remove(d, h);
+            return d;
         }
 
         static List<string> Build
