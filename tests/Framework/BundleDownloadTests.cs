@@ -102,6 +102,25 @@ public class BundleDownloadTests : FrameworkTest
         Assert.Equal(new[] { "A " + DownloadError.Nointernet, "B 本次下载成功", "C 之前已下载成功" }, got);
     }
 
+    // On mobile data, with flow protection on (the default), a player's download waits for the parent gate; closing the
+    // gate fails it.
+    [Fact]
+    public void OnMobileDataAPlayersDownloadWaitsForTheParentGate()
+    {
+        using var server = new ServerScope(www);
+        Player.Reachability = NetworkReachability.ReachableViaCarrierDataNetwork;
+        DownloadError? error = null;
+        DownloadPackageManager.Ins.StartUserDefinePackage(new DownloadPackage { Name = "extra", PanelShowName = "" }, new List<string> { "extra" },
+            DownloadType.玩家主动下载非全局进度条, _ => Assert.Fail("no gate"), (e, _) => error = e);
+        Player.Step(2);
+        var gate = UnityEngine.Object.FindObjectOfType<ParentVerification>();
+        Assert.NotNull(gate);
+        gate.CloseButton.GetComponent<DownEvent>().OnPointerDown(null);
+        Assert.True(Player.RunUntil(() => error != null, 2f));
+        Assert.Equal(DownloadError.FlowVerification, error);
+        Assert.False(GlobalModel.isExistAssetBundle("extra"));
+    }
+
     // Slip mended: OpenDownload asked for a silent download already set, but the type starts (and ends) as Null.
     [Fact]
     public void ResourceCheckOnWifiFetchesEveryMissingBundle()

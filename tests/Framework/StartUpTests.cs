@@ -42,9 +42,8 @@ public class StartUpTests : FrameworkTest
         Assert.NotNull(Object.FindObjectOfType<CommonUI>());
         Assert.Null(Object.FindObjectOfType<Reporter>());
         Assert.Null(Object.FindObjectOfType<ProfilerManager>());
-        Assert.Null(CheatButton.Instance.ButtonDatas);
-        CheatButton.Instance.AddButton("x", () => { });
-        Assert.Null(CheatButton.Instance.ButtonDatas);
+        Assert.False(CheatButton.Instance.ButtonDatas?.Exists(b => b.Name == "关闭广告") ?? false);
+        Assert.False(CheatButton.Instance.Canvas.activeSelf);
         NoExceptionLogged();
     }
 

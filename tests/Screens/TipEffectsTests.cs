@@ -4,9 +4,25 @@ using UnityEngine.StandIn;
 using UtilityTools.Project.Base;
 using Xunit;
 
-// Job 51: the tip effects placed on a screen's objects: squash tip, shake, speaker arcs, typewriters.
+// Job 51: the tip effects placed on a screen's objects: squash tip, shake, speaker arcs, typewriters; ObjectVisible.
 public class TipEffectsTests : ScreenTest
 {
+    [Fact]
+    public void ObjectVisibleReportsEnteringAndLeavingTheCamerasView()
+    {
+        var cam = new GameObject("Camera", typeof(Camera)) { tag = "MainCamera" };
+        var go = new GameObject("Seen", typeof(MeshRenderer));
+        go.transform.position = new Vector3(0, 0, 10);
+        var visible = go.AddComponent<ObjectVisible>();
+        var reports = new System.Collections.Generic.List<bool>();
+        visible.ObjectBecameVisible = reports.Add;
+        Player.Step();
+        go.transform.position = new Vector3(0, 0, -10);
+        Player.Step();
+        Assert.Equal(new[] { true, false }, reports);
+        Assert.False(visible.IsVisible);
+    }
+
     // 009b §F14/F15: SetStartScale was overwritten by StartTip, and StopTip's kill stopped nothing.
     [Fact]
     public void ScaleTipSquashesAroundItsStartScaleAndStopsAtOnce()

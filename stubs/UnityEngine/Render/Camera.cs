@@ -22,6 +22,18 @@ namespace UnityEngine
             }
         }
 
+        // Inside the view of an enabled camera.
+        internal static bool Sees(Vector3 p)
+        {
+            all.RemoveAll(c => c == null);
+            return all.Exists(c =>
+            {
+                if (!c.enabled || !c.InScene()) return false;
+                var v = c.WorldToViewportPoint(p);
+                return v.z >= nearClipPlane && v.x >= 0 && v.x <= 1 && v.y >= 0 && v.y <= 1;
+            });
+        }
+
         public bool orthographic;
         public float orthographicSize = 5f;
         public float fieldOfView = 60f;

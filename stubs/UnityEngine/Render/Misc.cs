@@ -22,6 +22,7 @@ namespace UnityEngine
         {
             AI.NavMeshAgent.StepAll(deltaTime);
             Animator.StepAll(deltaTime);
+            Renderer.StepVisibility();
         }
     }
 }

@@ -1,6 +1,9 @@
 // Stand-in for UnityEngine's Renderer family (MeshRenderer, SkinnedMeshRenderer, LineRenderer, TrailRenderer)
 // and MeshFilter: nothing is drawn; they hold what callers set. `material(s)` hands out per-renderer copies
-// of the shared materials, as the engine does.
+// of the shared materials, as the engine does. A renderer whose position comes into or leaves every camera's view
+// sends OnBecameVisible / OnBecameInvisible to its object's scripts.
+using System.Collections.Generic;
+using UnityEngine.StandIn;
 namespace UnityEngine
 {
     public class Renderer : Component
@@ -8,6 +11,22 @@ namespace UnityEngine
         Material[] shared = new Material[0];
         bool instanced;
         public bool enabled = true;
+        static readonly List<Renderer> all = new List<Renderer>();
+        [System.NonSerialized] bool seen;
+
+        public Renderer() { all.Add(this); }
+
+        internal static void StepVisibility()
+        {
+            all.RemoveAll(r => r == null);
+            foreach (var r in all.ToArray())
+            {
+                bool visible = r.enabled && r.InScene() && Camera.Sees(r.transform.position);
+                if (visible == r.seen) continue;
+                r.seen = visible;
+                foreach (var m in r.GetComponents<MonoBehaviour>()) Life.Message(m, visible ? "OnBecameVisible" : "OnBecameInvisible", null);
+            }
+        }
 
         public Material[] sharedMaterials
         {
