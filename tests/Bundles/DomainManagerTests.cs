@@ -6,13 +6,14 @@ using UnityEngine;
 using Xunit;
 
 // Job 23: CDN domain list and download start (DomainManager, PackageDownloader) against the server stand-in.
-public class DomainManagerTests : GameTest, IDisposable
+public class DomainManagerTests : GameTest
 {
     const string Bundle = "extra_1";
 
     // The domain list and the stored domain are static: left as a fresh start finds them.
-    public void Dispose()
+    public override void Dispose()
     {
+        base.Dispose();
         TalmenixSigner.jsonData = null;
         AppSettings.Current.DeleteKey("h03本地存储的域名");
     }

@@ -57,12 +57,8 @@ public class SectionedFileStreamTests : GameTest
             Assert.Equal(20, s.Read(new byte[40], 0, 40));
             Assert.True(s.HasData(55));
             Assert.False(s.HasData(60));
-            int thrown = 0;
-            Application.LogCallback count = (c, st, t) => thrown += t == LogType.Exception ? 1 : 0;
-            Application.logMessageReceived += count;
             Player.Run(3.1f);   // the drawer draws the pieces each frame and changes its label mode on a timer
-            Application.logMessageReceived -= count;
-            Assert.Equal(0, thrown);
+            NoExceptionLogged();
             Assert.NotEqual(SectionedFileStreamDebugDrawer.TextMode.Index, drawer.textMode);
         }
         Assert.Equal(3, Pieces.Length);

@@ -9,7 +9,7 @@ using UtilityTools.Project.Base;
 
 // Base of the MathStartNum tests: the scenes hold what the Player places in them, and the models start from an empty
 // save the way a new app process starts (no last level yet).
-public abstract class PuzzleTest : GameTest, IDisposable
+public abstract class PuzzleTest : GameTest
 {
     protected PuzzleTest()
     {
@@ -17,7 +17,11 @@ public abstract class PuzzleTest : GameTest, IDisposable
         Restart();
     }
 
-    public void Dispose() => Player.SceneBuilding -= Scenes.Place;
+    public override void Dispose()
+    {
+        base.Dispose();
+        Player.SceneBuilding -= Scenes.Place;
+    }
 
     protected static PuzzleModel Model => LazyNoMonoSingleton<PuzzleModel>.Ins;
 
@@ -26,10 +30,7 @@ public abstract class PuzzleTest : GameTest, IDisposable
     protected static void Restart()
     {
         Model.LastPuzzleSubLevel = null;
-        MonoSingleton<AutoSaveData>.Ins.gameObject.DontDestroyOnLoad();
-        typeof(DataSaveManager).Reflection().SetFieldValue("_fileName", null);
-        DataSaveManager.FileName = UtilityTools.Project.Base.DataDesc.DataFileName;
-        DataSaveManager.UpdateDataEvent.Invoke();
+        FreshSave();
     }
 
     // The game started, then the puzzle scene entered with the last level.

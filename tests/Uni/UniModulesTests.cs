@@ -29,12 +29,8 @@ public class UniModulesTests : GameTest
         Assert.True(UNI.AssetBundle.IsReady());
         Assert.Equal("hello from a bundle", UNI.AssetBundle.LoadAsset<TextAsset>("Assets/BundleRes/Hello.txt", false).text.Trim());
 
-        var lines = new List<string>();
-        Application.LogCallback log = (text, stack, type) => lines.Add(text);
-        Application.logMessageReceived += log;
         UNI.Log.Info(new object[] { "uni-log-line" });
-        Application.logMessageReceived -= log;
-        Assert.Contains(lines, l => l.Contains("uni-log-line"));
+        Assert.Contains(Logs, l => l.text.Contains("uni-log-line"));
 
         UNI.Loading.LoadScene("Menu", null);
         Assert.Equal("Menu", UNI.Loading.NexeSceneName());

@@ -6,16 +6,10 @@ using Talmenix.Uno;
 using UnityEngine;
 
 // Base of the Talmenix.Uno framework tests: the console lines of the test, and a boot as a new process would make it.
-public abstract class UnoTest : GameTest, IDisposable
+public abstract class UnoTest : GameTest
 {
-    readonly List<string> log = new List<string>();
-
-    protected UnoTest() { Application.logMessageReceived += OnLog; }
-    public void Dispose() => Application.logMessageReceived -= OnLog;
-    void OnLog(string text, string stack, LogType type) { lock (log) log.Add(type + ": " + text); }
-
     // The lines logged so far, as "<LogType>: <text>".
-    protected string[] Logged { get { lock (log) return log.ToArray(); } }
+    protected string[] Logged { get { lock (Logs) return Logs.Select(l => l.type + ": " + l.text).ToArray(); } }
     protected bool HasLine(string line) => Logged.Contains(line);
 
     // Player.Reset clears the engine, but these start-up statics of the game outlive it in one test process

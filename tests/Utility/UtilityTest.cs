@@ -4,28 +4,19 @@ using UnityEngine;
 using Xunit;
 
 // Base of the 011 tests: DebugBuild lines on (the misses and results are logged through it) and the test's log kept.
-public abstract class UtilityTest : GameTest, IDisposable
+public abstract class UtilityTest : GameTest
 {
-    protected readonly List<(LogType type, string text)> Logs = new List<(LogType, string)>();
     readonly bool wasDebug = DebugBuild.isDebugBuild;
 
-    protected UtilityTest()
-    {
-        DebugBuild.isDebugBuild = true;
-        Application.logMessageReceived += Collect;
-    }
+    protected UtilityTest() { DebugBuild.isDebugBuild = true; }
 
-    void Collect(string text, string stack, LogType type) => Logs.Add((type, text));
-
-    public virtual void Dispose()
+    public override void Dispose()
     {
-        Application.logMessageReceived -= Collect;
+        base.Dispose();
         DebugBuild.isDebugBuild = wasDebug;
     }
 
     protected bool Logged(LogType type, string part) => Logs.Exists(l => l.type == type && l.text.Contains(part));
-
-    protected void NoExceptionLogged() => Assert.DoesNotContain(Logs, l => l.type == LogType.Exception);
 
     protected static void Near(Vector3 expected, Vector3 actual, float eps = 1e-3f) =>
         Assert.True(Vector3.Distance(expected, actual) < eps, "expected " + expected + " but was " + actual);
