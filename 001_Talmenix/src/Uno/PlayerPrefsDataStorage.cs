@@ -43,7 +43,8 @@ namespace Talmenix.Uno
         }
 
         /// <summary>
-        /// Only string, int, float and bool are handled; any other T throws NotSupportedException.
+        /// A missing key gives the default; otherwise only string, int, float and bool are handled,
+        /// and any other T throws NotSupportedException.
         /// </summary>
         public T GetObject<T>(string key, T defaultValue = default(T))
         {

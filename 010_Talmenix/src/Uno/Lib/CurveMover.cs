@@ -21,8 +21,8 @@ namespace Talmenix.Uno.Lib {
         object ease;
         bool autoDestory;
 
-        public static CurveMover Move(GameObject go, Vector3 target, float duration = 1, Action onComplete = null, float multiplier = .5f, object ease = null, bool autoDestory = false, bool localSpace = false, bool overwrite = false) {
-            return Move(go, target, Vector3.up, duration, onComplete, multiplier, ease, overwrite, localSpace, autoDestory);
+        public static CurveMover Move(GameObject go, Vector3 target, float duration = 1, Action onComplete = null, float multiplier = .5f, object ease = null, bool autoDestory = false, bool localSpace = false) {
+            return Move(go, target, Vector3.up, duration, onComplete, multiplier, ease, false, localSpace, autoDestory);
         }
 
         /// <summary>
