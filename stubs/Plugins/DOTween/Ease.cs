@@ -11,7 +11,7 @@ namespace DG.Tweening
         InQuart, OutQuart, InOutQuart, InQuint, OutQuint, InOutQuint, InExpo, OutExpo, InOutExpo,
         InCirc, OutCirc, InOutCirc, InElastic, OutElastic, InOutElastic, InBack, OutBack, InOutBack,
         InBounce, OutBounce, InOutBounce,
-        Flash, InFlash, OutFlash, InOutFlash, INTERNAL_Zero, INTERNAL_Custom
+        Flash, InFlash, OutFlash, InOutFlash, INTERNAL_Zero
     }
 
     public enum LoopType { Restart, Yoyo, Incremental }

@@ -7,7 +7,7 @@ using UnityEngine;
 
 namespace CielaSpike
 {
-    public enum TaskState { Init, Running, Done, Cancelled, Error }
+    public enum TaskState { Init, Running, Done, Error }
 
     public class Task : IEnumerator
     {

@@ -54,7 +54,6 @@ namespace UnityEngine
         public void InvokeRepeating(string methodName, float time, float repeatRate) => Life.AddInvoke(this, methodName, time, repeatRate);
         public void CancelInvoke() => Life.invokes.RemoveAll(i => i.owner == this);
         public void CancelInvoke(string methodName) => Life.invokes.RemoveAll(i => i.owner == this && i.name == methodName);
-        public static void print(object message) => Debug.Log(message);
     }
 
     public class ScriptableObject : Object

@@ -43,5 +43,5 @@ namespace UnityEngine
         }
         public static T FindObjectOfType<T>() where T : Object { foreach (var o in Life.FindAll(typeof(T))) return (T)o; return null; }
     }
-    [Flags] public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSaveInEditor = 4, NotEditable = 8, DontSaveInBuild = 16, DontUnloadUnusedAsset = 32, DontSave = 52, HideAndDontSave = 61 }
+    [Flags] public enum HideFlags { None = 0, HideInInspector = 2, DontSave = 52, HideAndDontSave = 61 }
 }

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.AssetBundle, AssetBundleRequest and AssetBundleCreateRequest. A bundle here is a plain zip
+// Stand-in for UnityEngine.AssetBundle and AssetBundleRequest. A bundle here is a plain zip
 // archive of asset files in the same forms as Resources (see AssetFiles: x.prefab.json, x.asset.json, .png, .wav ..);
 // an asset's name is its lower-cased entry path without a trailing ".json" (e.g. "assets/ui/x.prefab"), and it can also
 // be asked for by its file name with or without extension. Entries ending ".unity" are the bundle's (empty) scenes.
@@ -40,7 +40,6 @@ namespace UnityEngine
             loaded.Add(this);
         }
 
-        public bool isStreamedSceneAssetBundle => files.Count > 0 && files.Keys.All(IsScene);
         static bool IsScene(string n) => n.EndsWith(".unity");
 
         public static AssetBundle LoadFromFile(string path)
@@ -62,13 +61,10 @@ namespace UnityEngine
             catch (InvalidDataException) { Debug.LogError("Failed to read data for the AssetBundle."); return null; }
         }
 
-        public static AssetBundleCreateRequest LoadFromFileAsync(string path) => new AssetBundleCreateRequest(() => LoadFromFile(path));
-        public static AssetBundleCreateRequest LoadFromMemoryAsync(byte[] binary) => new AssetBundleCreateRequest(() => LoadFromMemory(binary));
 
         public static IEnumerable<AssetBundle> GetAllLoadedAssetBundles() => loaded.ToArray();
         public static void UnloadAllAssetBundles(bool unloadAllObjects) { foreach (var b in loaded.ToArray()) b.Unload(unloadAllObjects); }
 
-        public string[] GetAllAssetNames() => files.Keys.Where(n => !IsScene(n)).ToArray();
         public string[] GetAllScenePaths() => files.Keys.Where(IsScene).ToArray();
         public bool Contains(string name) => Find(name) != null;
 
@@ -91,10 +87,6 @@ namespace UnityEngine
         public T LoadAsset<T>(string name) where T : Object => (T)LoadAsset(name, typeof(T));
         public AssetBundleRequest LoadAssetAsync<T>(string name) where T : Object => new AssetBundleRequest(() => new[] { LoadAsset(name, typeof(T)) });
         public AssetBundleRequest LoadAssetAsync(string name, Type type) => new AssetBundleRequest(() => new[] { LoadAsset(name, type) });
-
-        public Object[] LoadAllAssets() => LoadAllAssets(typeof(Object));
-        public T[] LoadAllAssets<T>() where T : Object => LoadAllAssets(typeof(T)).Cast<T>().ToArray();
-        public Object[] LoadAllAssets(Type type) => GetAllAssetNames().Select(n => LoadAsset(n, type)).Where(o => o != null).ToArray();
 
         public void Unload(bool unloadAllLoadedObjects)
         {
@@ -119,22 +111,5 @@ namespace UnityEngine
             Finish();
         }
         public Object asset { get { Complete(); return result.FirstOrDefault(); } }
-        public Object[] allAssets { get { Complete(); return result; } }
-    }
-
-    public class AssetBundleCreateRequest : AsyncOperation
-    {
-        Func<AssetBundle> work;
-        AssetBundle result;
-        internal AssetBundleCreateRequest(Func<AssetBundle> work) { this.work = work; }
-        internal override void Poll() => Complete();
-        void Complete()
-        {
-            if (work == null) return;
-            result = work();
-            work = null;
-            Finish();
-        }
-        public AssetBundle assetBundle { get { Complete(); return result; } }
     }
 }

@@ -6,7 +6,7 @@ using System.Text;
 
 namespace UnityEngine
 {
-    public enum AudioType { UNKNOWN = 0, MPEG = 13, OGGVORBIS = 14, WAV = 20 }
+    public enum AudioType { MPEG = 13, OGGVORBIS = 14, WAV = 20 }
 
     public sealed class AudioClip : Object
     {
@@ -81,7 +81,6 @@ namespace UnityEngine
     public sealed class AudioSource : MonoBehaviour
     {
         bool playing, paused;
-        float delay;
 
         public AudioClip clip { get; set; }
         public float volume { get; set; } = 1f;
@@ -97,16 +96,9 @@ namespace UnityEngine
             if (paused) { paused = false; return; }
             if (playing) time = 0f;
             playing = true;
-            delay = 0f;
         }
 
-        public void PlayDelayed(float delay)
-        {
-            Play();
-            this.delay = delay;
-        }
-
-        public void Stop() { playing = paused = false; time = 0f; delay = 0f; }
+        public void Stop() { playing = paused = false; time = 0f; }
         public void Pause() { if (playing) paused = true; }
         public void UnPause() => paused = false;
 
@@ -117,7 +109,6 @@ namespace UnityEngine
         {
             if (!isPlaying) return;
             float step = Time.unscaledDeltaTime;
-            if (delay > 0f) { delay -= step; if (delay > 0f) return; step = -delay; delay = 0f; }
             if (clip == null) { Stop(); return; }
             time += step;
             if (time < clip.length) return;

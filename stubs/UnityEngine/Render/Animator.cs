@@ -98,7 +98,6 @@ namespace UnityEngine
             else pending = s;
         }
 
-        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => cur == null ? default : Info(cur);
 
         public T[] GetBehaviours<T>() where T : StateMachineBehaviour
         {

@@ -30,5 +30,5 @@ namespace UnityEngine
 // The game only imports this namespace (RepairShader.cs); one of its enums makes it exist.
 namespace UnityEngine.Rendering
 {
-    public enum ShadowCastingMode { Off = 0, On = 1, TwoSided = 2, ShadowsOnly = 3 }
+    public enum ShadowCastingMode { Off = 0, On = 1 }
 }

@@ -24,7 +24,6 @@ namespace UnityEngine.EventSystems
             raycastResults.AddRange(StandIn.UIInput.Raycast(eventData.position));
         }
 
-        public bool IsPointerOverGameObject() => StandIn.UIInput.Raycast(Input.mousePosition).Count > 0;
     }
 
     public class StandaloneInputModule : UIBehaviour { }
@@ -36,7 +35,7 @@ namespace UnityEngine.EventSystems
 
     public class PointerEventData : BaseEventData
     {
-        public enum InputButton { Left, Right, Middle }
+        public enum InputButton { Left, Right }
         public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
         public Vector2 position { get; set; }
         public Vector2 delta { get; set; }
@@ -70,8 +69,7 @@ namespace UnityEngine.EventSystems
 
     public enum EventTriggerType
     {
-        PointerEnter, PointerExit, PointerDown, PointerUp, PointerClick, Drag, Drop, Scroll, UpdateSelected,
-        Select, Deselect, Move, InitializePotentialDrag, BeginDrag, EndDrag, Submit, Cancel
+        PointerEnter, PointerExit, PointerDown, PointerUp, PointerClick, Drag, Select, Move, BeginDrag, EndDrag, Cancel
     }
 
     public class EventTrigger : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler, IPointerDownHandler,

@@ -38,7 +38,7 @@ namespace UnityEngine.UI
 
     public class Image : MaskableGraphic
     {
-        public enum Type { Simple, Sliced, Tiled, Filled }
+        public enum Type { Simple, Filled }
         float fill = 1f;
         public Sprite sprite { get; set; }
         public Type type { get; set; }
@@ -63,7 +63,7 @@ namespace UnityEngine.UI
 
     public class Selectable : UIBehaviour
     {
-        public enum Transition { None, ColorTint, SpriteSwap, Animation }
+        public enum Transition { None, ColorTint }
         public Transition transition { get; set; } = Transition.ColorTint;
         public bool interactable { get; set; } = true;
 
@@ -102,8 +102,6 @@ namespace UnityEngine.UI
     {
         readonly List<UIVertex> verts = new List<UIVertex>();
         readonly List<int> indices = new List<int>();
-        public int currentVertCount => verts.Count;
-        public int currentIndexCount => indices.Count;
         public void Clear() { verts.Clear(); indices.Clear(); }
         public void AddVert(UIVertex v) => verts.Add(v);
         public void AddTriangle(int a, int b, int c) { indices.Add(a); indices.Add(b); indices.Add(c); }

@@ -1,8 +1,8 @@
 // Stand-in for UnityEngine's immediate-mode GUI (GUI, GUILayout, GUIStyle, GUIContent, Event): nothing is drawn;
-// a button reports a click only when the current Event is a mouse release inside it (see UIInput.GUIClick).
+// a button reports a click only when the current Event is a mouse release inside it.
 namespace UnityEngine
 {
-    public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+    public enum TextAnchor { UpperLeft, MiddleLeft, MiddleCenter }
     public enum EventType { MouseDown = 0, MouseUp = 1, MouseMove = 2, MouseDrag = 3, Repaint = 7, Layout = 8, Used = 12 }
 
     public class Event

@@ -6,7 +6,7 @@ using StbImageSharp;
 namespace UnityEngine
 {
     public enum TextureFormat { RGBA32 = 4, ARGB32 = 5 }
-    public enum TextureWrapMode { Repeat, Clamp, Mirror, MirrorOnce }
+    public enum TextureWrapMode { Repeat, Clamp }
 
     public class Texture : Object
     {

@@ -162,8 +162,5 @@ namespace UnityEngine.StandIn
             graphic.PopulateMesh(vh);
             return vh;
         }
-
-        // A mouse release at a GUI point (y down from the top) for the next OnGUI pass; GUI.Button there returns true.
-        public static void GUIClick(Vector2 guiPos) { Event.current = new Event { type = EventType.MouseUp, mousePosition = guiPos }; }
     }
 }
