@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.StandIn;
@@ -7,7 +8,7 @@ using UtilityTools.Project.Base;
 using Xunit;
 
 // Job 50: the play-time limit: the loading scene's LoadingBase puts up the rest screen (UserRest) once the allowed time
-// is used up, and loading goes on after it. The shipped poem config lists no poems, so the screen ends at once.
+// is used up, and loading goes on after it.
 public class RestScreenTests : ScreenTest
 {
     static void PlaceLoadingScreen(Scene scene)
@@ -16,9 +17,11 @@ public class RestScreenTests : ScreenTest
     }
 
     // 009b §F7: the rest screen reported its end inside its Awake, before the loading screen listened, and loading hung.
+    // Here no poem has its bundles (the shipped poem's recitation is taken out), so the screen ends at once.
     [Fact]
     public void AfterTheAllowedTimeTheRestScreenComesAndLoadingGoesOn()
     {
+        BundleSetup.StartManager().ResourcesManifest.Data.AssetBundles.Remove("古诗/音频/咏鹅");
         long now = TimeUtility.GetCurrentTimeStamp();
         ParentCenterModel.StartTime = now - (ParentCenterModel.ParentCenterData.UseTime + 1) * 60;
         Player.SceneBuilding += PlaceLoadingScreen;
@@ -30,6 +33,32 @@ public class RestScreenTests : ScreenTest
         finally { Player.SceneBuilding -= PlaceLoadingScreen; }
         Assert.InRange(ParentCenterModel.StartTime, now, now + 5); // the rest was taken: the clock starts again
         Assert.Null(CommonUI.Instance.GetComponentInChildren<UserRest>(true));
+    }
+
+    // With the shipped poem (咏鹅, whose bundles the manifest lists) the rest screen recites it, lines with pinyin, and
+    // loading goes on once the recitation ends. 009b §F8: the end-of-frame pause stopped the audio Show had just started.
+    [Fact]
+    public void TheRestScreenRecitesThePoemAndLoadingGoesOnWhenItEnds()
+    {
+        BundleSetup.StartManager();
+        ParentCenterModel.StartTime = TimeUtility.GetCurrentTimeStamp() - (ParentCenterModel.ParentCenterData.UseTime + 1) * 60;
+        Player.SceneBuilding += PlaceLoadingScreen;
+        try
+        {
+            SM.LoadScene(SceneName.拼图场景);
+            UserRest rest = null;
+            Assert.True(Player.RunUntil(() => (rest = CommonUI.Instance.GetComponentInChildren<UserRest>()) != null, 0.5f));
+            Player.Run(0.8f);
+            var lines = rest.ShowContent.GetComponentsInChildren<VerseItem>().Select(v =>
+                string.Concat(v.SpellingWordList.Where(w => w.gameObject.activeSelf).Select(w => w.Word.text))).ToArray();
+            Assert.Equal(new[] { "鹅，鹅，鹅，", "曲项向天歌。", "白毛浮绿水，", "红掌拨清波。" }, lines);
+            Assert.Equal(("鹅", "é"), (rest.PoetryTitle1.SpellingWordList[1].Word.text, rest.PoetryTitle1.SpellingWordList[1].Spelling.text));
+            Assert.Equal(nameof(SceneName.Loading), SceneManager.GetActiveScene().name); // still reciting
+            Assert.True(Player.RunUntil(() => SceneManager.GetActiveScene().name == nameof(SceneName.拼图场景), 1f));
+        }
+        finally { Player.SceneBuilding -= PlaceLoadingScreen; }
+        Assert.Null(CommonUI.Instance.GetComponentInChildren<UserRest>(true));
+        Assert.Empty(Exceptions);
     }
 
     // 009b §F12: a line without author slots threw when put away (|| for &&).

@@ -168,9 +168,10 @@ namespace UtilityTools.Project.Base
             });
 
             // Audio is rewound and held paused after the current frame; it actually starts when
-            // Play is called.
+            // Play is called (unless Play, through Show, already started it this frame).
             this.InvokeWaitForEndOfFrame(() =>
             {
+                if (_slider != null) return;
                 _audioData.Source.time = 0.01f;
                 _audioData.Pause(false);
             });
