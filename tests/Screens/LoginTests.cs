@@ -57,4 +57,18 @@ public class LoginTests : ScreenTest
         Assert.Null(signedIn);
         Assert.True(login == null);
     }
+
+    [Fact]
+    public void TheSwitchButtonSwapsTheCodeAndPasswordBoxes()
+    {
+        var login = Open(null, null);
+        var at = At(login.Container.Find("Switch").gameObject);
+        UIInput.Tap(at);
+        Assert.False(login.CodeBox.activeSelf);
+        Assert.True(login.PasswordBox.activeSelf);
+        Player.Run(0.6f);
+        UIInput.Tap(at);
+        Assert.True(login.CodeBox.activeSelf);
+        Assert.False(login.PasswordBox.activeSelf);
+    }
 }

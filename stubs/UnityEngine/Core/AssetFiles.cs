@@ -12,7 +12,8 @@
 // Values: numbers, strings, booleans; enums by name or number; structs (Vector3, Color, Rect..) as {"x":1,"y":2};
 // lists/arrays as arrays; nested [Serializable] objects as objects; another asset as {"$asset":"path under Resources"}
 // or {"$file":"path with extension, relative to this file's folder"} (for bundles);
-// inside a prefab {"$ref":"Child/Path"} for a GameObject ("" = the prefab root) or {"$ref":"Child/Path","$component":"Type"}.
+// inside a prefab {"$ref":"Child/Path"} for a GameObject ("" = the prefab root) or {"$ref":"Child/Path","$component":"Type"};
+// a UnityEvent (e.g. a Button's "onClick") as {"persistentCalls":[{"target":{"$ref":..,"$component":..},"method":"Name"}]}.
 using System;
 using System.Collections;
 using System.Collections.Generic;

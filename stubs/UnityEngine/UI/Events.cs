@@ -1,4 +1,5 @@
-// Stand-in for UnityEngine.Events: UnityAction delegates and UnityEvent(s) holding runtime listeners.
+// Stand-in for UnityEngine.Events: UnityAction delegates and UnityEvent(s) holding runtime listeners, and persistent
+// calls set in a prefab (a target object and the name of its parameterless method; UnityEvent.Invoke runs them first).
 using System;
 using System.Collections.Generic;
 namespace UnityEngine.Events
@@ -9,9 +10,18 @@ namespace UnityEngine.Events
     public delegate void UnityAction<T0, T1, T2>(T0 arg0, T1 arg1, T2 arg2);
     public delegate void UnityAction<T0, T1, T2, T3>(T0 arg0, T1 arg1, T2 arg2, T3 arg3);
 
+    [Serializable]
+    internal class PersistentCall { public Object target; public string method; }
+
     public abstract class UnityEventBase
     {
         readonly List<Delegate> calls = new List<Delegate>();
+        List<PersistentCall> persistentCalls = new List<PersistentCall>();
+        protected void InvokePersistent()
+        {
+            foreach (var p in persistentCalls)
+                if (p.target) ((Action)Delegate.CreateDelegate(typeof(Action), p.target, p.method))();
+        }
         protected void Add(Delegate d) { if (d != null) calls.Add(d); }
         protected void Remove(Delegate d) { calls.RemoveAll(c => c.Equals(d)); }
         public void RemoveAllListeners() { calls.Clear(); }
@@ -23,7 +33,7 @@ namespace UnityEngine.Events
     {
         public void AddListener(UnityAction call) => Add(call);
         public void RemoveListener(UnityAction call) => Remove(call);
-        public void Invoke() { foreach (UnityAction c in Calls) c(); }
+        public void Invoke() { InvokePersistent(); foreach (UnityAction c in Calls) c(); }
     }
 
     [Serializable]
