@@ -105,7 +105,7 @@ namespace Talmenix.Uno.Lib{
                 {
                     offset = flag * (ViewportSize - ItemSize / 2.0f);
                 }
-                float realScrollVal = CurrentScrollVal + offset;
+                float realScrollVal = CurrentScrollVal + offset * GetScrollDirectionFlag();
                 int scrollFlag = GetScrollDirectionFlag();
                 // Floor before the modulo so negative scroll values fall into the right item; C# %
                 // keeps the sign, so a result of -1 is wrapped to DataLength - 1 on the next line.

@@ -59,11 +59,11 @@ namespace UtilityTools
         public override void Switch(int index)
         {
             GetRectTransform();
+            _rectTransform.offsetMax = _list[index].offsetMax;
             _rectTransform.anchoredPosition = _list[index].anchoredPosition;
             _rectTransform.anchoredPosition3D = _list[index].anchoredPosition3D;
             _rectTransform.anchorMax = _list[index].anchorMax;
             _rectTransform.anchorMin = _list[index].anchorMin;
-            _rectTransform.offsetMax = _list[index].offsetMax;
             _rectTransform.pivot = _list[index].pivot;
             _rectTransform.sizeDelta = _list[index].sizeDelta;
             _rectTransform.localEulerAngles = _list[index].localEulerAngles;

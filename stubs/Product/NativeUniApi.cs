@@ -1,6 +1,8 @@
 // Stand-in for the native shell's bridge (Talmenix.Product.NativeUniApi). Protocol calls ("talmenix://area/name") are
 // recorded; the shell's own screens (agreements, feedback, parent centre, eye-care mode) open, while calls that need
-// the account or billing service or another app fail. Signed out and unpaid unless a test sets UserInfo or Member.
+// the account or billing service or another app fail: a sign-in or a code request is answered as refused (code 0 and a
+// message) through the native message that the game's handlers read. Signed out and unpaid unless a test sets UserInfo
+// or Member.
 // Device questions are answered from this machine: model, free memory, disk space, files in the app folder
 // (Application.persistentDataPath, also the SD card here) and in the app's assets (Assets/StreamingAssets).
 using System;
@@ -28,8 +30,13 @@ namespace Talmenix.Product
             var path = url.StartsWith("talmenix://") ? url.Substring("talmenix://".Length) : url;
             if (path == "account/showEyeCareModel" || path == "account/hideEyeCareModel") EyeCareShown = path == "account/showEyeCareModel";
             if (path == "account/loginOut") UserInfo = null;
+            if (path == "account/postLogin") Refuse("PARENT_CENTER_USER_INFO_CHANGE_CALLBACK", "登录失败");
+            if (path == "account/postSendCode") Refuse("PARENT_CENTER_SEND_CODE_CALLBACK", "验证码发送失败");
             return path;
         }
+
+        static void Refuse(string message, string msg) =>
+            UtilityTools.Project.Base.HandleNativeMessageAttribute.Dispatch(message, "{\"code\":0,\"msg\":\"" + msg + "\"}");
 
         public static BBJsonObject OpenProtocolForData(string url, object keyValueObject)
         {

@@ -130,4 +130,13 @@ public class BundleDownloadTests : FrameworkTest
         Assert.True(BundleSetup.Await(() => GlobalModel.isExistAssetBundle("extra")));
         NoExceptionLogged();
     }
+
+    // Slip mended: a package that the package list doesn't hold was reported as downloaded before; it fails as it did.
+    [Fact]
+    public void APackageNotInTheListIsNotTakenAsDownloaded()
+    {
+        DownloadSuccessType? got = null;
+        Assert.ThrowsAny<Exception>(() => DownloadPackageManager.Ins.StartPackage(PackageName.种植, DownloadType.静默下载, s => got = s));
+        Assert.Null(got);
+    }
 }

@@ -34,7 +34,7 @@ public class NativeBridgeTests : FrameworkTest
             PlatformInteractive.CheckUser();
             HandleNativeMessageAttribute.Dispatch("PARENT_CENTER_USER_INFO_CHANGE_CALLBACK", "{\"code\":0}");
             Assert.False(HandleNativeMessageAttribute.Dispatch("NO_SUCH_MESSAGE", ""));
-            Assert.Equal(new[] { "验证码 sent", "登录 {\"code\":1}", "检测用户信息 {\"code\":0}" }, got);
+            Assert.Equal(new[] { "验证码 {\"code\":0,\"msg\":\"验证码发送失败\"}", "登录 {\"code\":0,\"msg\":\"登录失败\"}", "验证码 sent", "登录 {\"code\":1}", "检测用户信息 {\"code\":0}" }, got);
         }
         finally
         {

@@ -61,7 +61,7 @@ public class ScrollPanelTests : GameTest
         UIInput.Move(new Vector2(940, 540));
         for (int x = 890; x >= 690; x -= 50) { UIInput.Move(new Vector2(x, 540)); Player.Step(); }
         Assert.Equal(-250f, sp.CurrentScrollVal, 3);
-        Assert.Equal(2, sp.ItemIndex);
+        Assert.Equal(3, sp.ItemIndex); // slip mended: the half-item offset ran against a horizontal list's direction
         Assert.Equal(new[] { 2, 3, 4, 5 }, Views.Select(v => v.DataIndex).OrderBy(i => i));
         UIInput.Release();
         Player.Run(1.5f);

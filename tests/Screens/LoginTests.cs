@@ -45,11 +45,10 @@ public class LoginTests : ScreenTest
         bool failed = false;
         var login = Open(d => signedIn = d, () => failed = true);
         int from = ProductCalls.Log.Count;
-        PlatformInteractive.PasswordLogin("13800000000", "wrong");
-        HandleNativeMessageAttribute.Dispatch(Reply, "{\"code\":0,\"msg\":\"密码错误\"}");
+        PlatformInteractive.CodeLogin("13800000000", "2468"); // nobody signs in here: the shell stand-in refuses
         Player.Step();
         Assert.True(login != null);
-        Assert.Contains("Native.ShowToast(密码错误)", ProductCalls.Log.Skip(from));
+        Assert.Contains("Native.ShowToast(登录失败)", ProductCalls.Log.Skip(from));
 
         UIInput.Tap(At(login.CloseButton));
         Player.Run(0.5f);

@@ -48,4 +48,23 @@ public class InformationSnapshotTests : UtilityTest
         Near(new Vector3(2, 3, 4), box.size);
         Near(Vector3.zero, box.center);
     }
+
+    // Slip mended: offsetMax, which moves the position, was set after it, so a changed size or pivot restored elsewhere.
+    [Fact]
+    public void RectTransformSnapshotRestoresTheSavedRect()
+    {
+        var rt = new GameObject("panel", typeof(RectTransform)).GetComponent<RectTransform>();
+        var info = rt.gameObject.AddComponent<RectTransformInfo>();
+        rt.anchoredPosition = new Vector2(100, 50);
+        rt.sizeDelta = new Vector2(200, 100);
+        info.Add();
+        info._list[0].desc = "shown";
+        rt.sizeDelta = new Vector2(400, 300);
+        rt.pivot = Vector2.one;
+
+        info.Set("shown");
+        Near(new Vector2(100, 50), rt.anchoredPosition);
+        Near(new Vector2(200, 100), rt.sizeDelta);
+        Near(new Vector2(.5f, .5f), rt.pivot);
+    }
 }

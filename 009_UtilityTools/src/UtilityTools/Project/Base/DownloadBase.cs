@@ -86,7 +86,7 @@ namespace UtilityTools.Project.Base
         protected void CreatePackageDownloadItem(string packageName, ref List<DownloadItem> downloadItems)
         {
             var manager = AssetBundleManager.Ins;
-            foreach (var assetBundleName in manager.ResourcesPackages.FindAssetBundles(packageName, manager.ResourcesManifest) ?? new List<string>())
+            foreach (var assetBundleName in manager.ResourcesPackages.FindAssetBundles(packageName, manager.ResourcesManifest))
             {
                 CreateDownloadItem(assetBundleName, ref downloadItems);
             }
