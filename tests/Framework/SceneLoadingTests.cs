@@ -1,4 +1,6 @@
+using System.Collections;
 using System.Collections.Generic;
+using Talmenix.Uno;
 using Talmenix.Product;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -65,5 +67,20 @@ public class SceneLoadingTests : FrameworkTest
         Assert.NotEmpty(AssetBundle.GetAllLoadedAssetBundles());
         Player.Run(0.4f);
         Assert.Empty(AssetBundle.GetAllLoadedAssetBundles());
+    }
+
+    // Jobs 9 and 10: ownerless coroutines and timers live on a DontSave object, which a scene change keeps.
+    [Fact]
+    public void OwnerlessCoroutinesAndTimersGoOnAcrossASceneChange()
+    {
+        int coroutine = 0, timer = 0;
+        IEnumerator Count() { while (true) { coroutine++; yield return null; } }
+        ToolsUniApi.CoroutineStart(Count(), null);
+        TimerSystem.FrameLoop(() => timer++);
+        SM.LoadScene(SceneName.StartScene);
+        Assert.True(Reached(SceneName.StartScene));
+        (int c, int t) = (coroutine, timer);
+        Player.Step(3);
+        Assert.Equal((c + 3, t + 3), (coroutine, timer));
     }
 }

@@ -93,8 +93,8 @@ public class OverlayUITests : ScreenTest
     {
         var ui = CommonUI.Instance;
         int guided = 0, fingered = 0;
-        ui.AnchoredPositionShowGuideMask(new Vector2(100, 50), () => guided++, 2f);
-        var hole = new Vector2(960 + 100, 540 + 50);
+        var hole = new Vector2(1400, 800); // seen through the overlay's camera, which must lie in front of the mask
+        ui.ScreenPositionShowGuideMask(hole, () => guided++, 2f);
         UIInput.Tap(hole);
         Assert.Equal(0, guided); // still closing in
         Player.Run(0.4f);

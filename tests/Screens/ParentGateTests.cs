@@ -61,4 +61,26 @@ public class ParentGateTests : ScreenTest
         Player.Run(1f);
         Assert.Equal((1, 1, 0), (passed, failed, other));
     }
+
+    // The overlay's canvas sorts above the scene's UI: the digits take taps over the picker of a scene loaded after it.
+    [Fact]
+    public void OverTheMainScenesPickerTheDigitsTakeTheTaps()
+    {
+        Player.SceneBuilding += Scenes.Place;
+        try
+        {
+            var ui = CommonUI.Instance;
+            Boot();
+            int passed = 0;
+            ui.ShowParentVerification(() => passed++, null);
+            var gate = Gate();
+            for (int i = 0; i < 3; i++) TapDigit(gate, Asked(gate, i));
+            Player.Run(0.5f);
+            Assert.Equal(1, passed);
+        }
+        finally
+        {
+            Player.SceneBuilding -= Scenes.Place;
+        }
+    }
 }

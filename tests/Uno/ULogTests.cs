@@ -11,6 +11,10 @@ public class ULogTests : UnoTest
     public void LinesReachTheConsoleAndOffThreadLinesTheNextFrame()
     {
         FreshBoot();
+        Assert.True(Task.Run(() => ULog.Warning("first", "from a worker")).Wait(5000));
+        Player.Step();
+        Assert.Contains("Warning: first from a worker", Logged);
+
         ULog.Info("a", null, 3);
         ULog.Error("bad");
         ULog.Exception(new InvalidOperationException("boom"), "not an exception");

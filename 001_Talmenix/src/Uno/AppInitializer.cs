@@ -53,6 +53,9 @@ namespace Talmenix.Uno
         {
             if (_ran) return;
             _ran = true;
+            // The log back end is made here, on the main thread, where it can register its per-frame drain of the
+            // lines that other threads log.
+            var logEndPoint = ULog.EndPoint;
             var steps = ReflectionUtil.FindSubClassesInAllAssemblies<IAppInitializer>().Cast<object>()
                 .Concat(ReflectionUtil.FindSubClassesInAllAssemblies<IAppAsyncInitializer>())
                 .OrderBy(s => s.GetType().GetCustomAttribute<UnoExecutionOrderAttribute>()?.Order ?? 0)

@@ -7,6 +7,7 @@ namespace UnityEngine
     {
         public Camera worldCamera { get; set; }
         public float scaleFactor { get; set; } = 1f;
+        public int sortingOrder { get; set; }
     }
 
     public sealed class CanvasGroup : Behaviour

@@ -14,7 +14,7 @@ namespace UnityEngine.StandIn
         static readonly List<GameObject> entered = new List<GameObject>();
         static UIInput() { Player.Resetting += () => { ev = null; entered.Clear(); Event.current = new Event { type = EventType.Repaint }; }; }
 
-        // Enabled raycast-target Graphics under a Canvas whose rect holds the point, topmost first.
+        // Enabled raycast-target Graphics under a Canvas whose rect holds the point, topmost (highest sorting order) first.
         public static List<RaycastResult> Raycast(Vector2 screenPos)
         {
             var hits = new List<(GameObject go, List<int> key)>();
@@ -26,7 +26,7 @@ namespace UnityEngine.StandIn
                 if (!RectTransformUtility.RectangleContainsScreenPoint(g.rectTransform, screenPos, canvas.worldCamera)) continue;
                 bool blocked = false;
                 foreach (var cg in g.GetComponentsInParent<CanvasGroup>()) blocked |= cg.enabled && !cg.blocksRaycasts;
-                if (!blocked) hits.Add((g.gameObject, DrawOrder(g.transform)));
+                if (!blocked) hits.Add((g.gameObject, DrawOrder(g.transform, canvas.sortingOrder)));
             }
             hits.Sort((a, b) => Compare(b.key, a.key));
             var results = new List<RaycastResult>();
@@ -34,8 +34,9 @@ namespace UnityEngine.StandIn
             return results;
         }
 
-        // Root object's id, then sibling indices down to the object: later in this order is drawn on top.
-        static List<int> DrawOrder(Transform t)
+        // The canvas' sorting order, the root object's id, then sibling indices down to the object: later in this order is
+        // drawn on top.
+        static List<int> DrawOrder(Transform t, int sortingOrder)
         {
             var key = new List<int>();
             for (; t.parent != null; t = t.parent)
@@ -46,6 +47,7 @@ namespace UnityEngine.StandIn
                 key.Insert(0, i);
             }
             key.Insert(0, t.gameObject.GetInstanceID());
+            key.Insert(0, sortingOrder);
             return key;
         }
 
