@@ -13,19 +13,16 @@ public class GoogleBundleExtensionTests : GameTest
         public string GetFirstLangPath(string path) => GoogleBundleExtension.ConvertPath(Voice + "zh");
     }
 
+    // The shipped settings turn the split on, so the manifest's voice plays from the shipped language folder.
     [Fact]
-    public void ManagerLoadsTheLanguageBundleWhenTheSplitIsOn()
+    public void TheManifestsVoicePlaysThroughAudioMasterFromTheLanguageBundle()
     {
-        UnoCfg.Content["am_google_bundle_enabled"] = "true";
-        try
-        {
-            var clip = BundleSetup.StartManager().LoadAsset<AudioClip>("assets/audio/demo/voice/zh/hello.wav", false, false);
-            Assert.True(clip.length > 0);
-        }
-        finally
-        {
-            UnoCfg.Content.Remove("am_google_bundle_enabled");
-        }
+        BundleSetup.StartManager();
+        var audio = LazyEasyAccess<AudioManifestManagerV2>.Ins;
+        audio.LoadAudioManifest();
+        var voice = AudioMaster.Create("GoogleBundleExtensionTests", null, AudioPlayMode.Default).Play(audio.GetFilePath("demo", "voice", "hello", "zh"));
+        Assert.True(voice.IsPlaying);
+        Assert.DoesNotContain(Logs, l => l.type == LogType.Error);
     }
 
     [Fact]
