@@ -1,6 +1,7 @@
 // The scenes' part: engine scenes are not written, so the start places in each loaded scene the components that the
-// scene would hold (the loading scenes' loading screen; the picture picker of the main scene; the number puzzle of the
-// start scene with its coin counter, level end and its own picker). Inactive "Prefabs" hold the scenes' prefabs.
+// scene would hold (the loading scenes' loading screen; the picture picker of the main scene; the number puzzle with its
+// coin counter, level end and its own picker in the start scene and in the scene that the puzzle's Back leads to, where
+// a chosen picture starts in place). Inactive "Prefabs" hold the scenes' prefabs.
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
@@ -26,6 +27,7 @@ public static class Scenes
                 Picker(UIRoot());
                 break;
             case nameof(SceneName.StartScene):
+            case nameof(SceneName.PuzzleEditor):
                 var canvas = UIRoot();
                 Puzzle(canvas);
                 Picker(canvas);
@@ -42,9 +44,11 @@ public static class Scenes
         foreach (var t in types) go.AddComponent(t);
         return go;
     }
+    // Art that is only drawn: no collider, so that a tap goes through it.
     static GameObject Quad(string name, Transform parent, Vector3 pos, Vector3 scale)
     {
         var go = GameObject.CreatePrimitive(PrimitiveType.Cube);
+        Object.DestroyImmediate(go.GetComponent<Collider>());
         go.name = name;
         go.transform.SetParent(parent, false);
         go.transform.localPosition = pos;
@@ -70,7 +74,7 @@ public static class Scenes
     static void Set(object o, string field, object value) =>
         o.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(o, value);
 
-    // A screen-space canvas on the UI camera (one world unit a pixel) with the flower-coin counter.
+    // A screen-space canvas on the UI camera (one world unit a pixel) with the flower-coin counter, kept current.
     static Canvas UIRoot()
     {
         prefabs = Go("Prefabs", null, false).transform;
@@ -87,10 +91,12 @@ public static class Scenes
         c.Flower = UI("Flower", coin, new Vector2(-60, 0), new Vector2(60, 60)).gameObject;
         c.FlowerToFly = UI("FlowerToFly", coin, Vector2.zero, new Vector2(60, 60), false, typeof(Image)).gameObject;
         coin.gameObject.SetActive(true);
+        NotificationManager<string>.Instance.AddEventListener(MathStartNum.DataDesc.CoinData, _ => c.UpdateCoin(CoinModel.Ins.Num));
         return canvas;
     }
 
-    // The picker: a sliding panel with one label a picture category, its cells made from the cell prefab.
+    // The picker: a sliding panel with one label a picture category, its cells made from the cell prefab and laid out in
+    // a grid.
     static void Picker(Canvas canvas)
     {
         var panel = UI("SelectPicManage", UI("SelectPic", canvas.transform, Vector2.zero, new Vector2(700, 1000)), Vector2.zero, new Vector2(700, 1000), false);
@@ -107,6 +113,9 @@ public static class Scenes
         var label = UI("Label", panel, Vector2.zero, new Vector2(602, 502), true, typeof(PicLabel), typeof(LayoutElement), typeof(Image)).GetComponent<PicLabel>();
         label.CurrentType = PicType.A;
         label.PutNode = label.ScaleNode = label.transform;
+        var grid = label.gameObject.AddComponent<GridLayoutGroup>();
+        grid.cellSize = new Vector2(200, 200);
+        grid.spacing = new Vector2(50, 50);
         label.ItemPrefab = cell.gameObject;
         label.PicItems = new List<PicItem>();
         var m = panel.gameObject.AddComponent<SelectPicManage>();
@@ -114,17 +123,18 @@ public static class Scenes
         m.PicLableList = new List<PicLabel> { label };
         m.CurrentShowPicLable = label;
         m.InOutObj = UI("InOut", panel, new Vector2(380, 0), new Vector2(60, 120), true, typeof(Image)).gameObject;
-        m.CoinUIIns = canvas.GetComponentInChildren<CoinUI>();
+        m.CoinUIIns = canvas.GetComponentInChildren<CoinUI>(true);
         m.UICamera = canvas.worldCamera;
         m.LimitClickMask = UI("Mask", panel, Vector2.zero, new Vector2(700, 1000), true, typeof(Image)).GetComponent<Image>();
         panel.gameObject.SetActive(true);
     }
 
     // The puzzle: the level picture under the main camera, split into pieces from the sub-quad prefab inside the
-    // limit markers; the resources it draws from; the HUD with the back button; the level end with its flowers.
+    // limit markers; the resources it draws from; the HUD with the back button; the level end with its flowers, which
+    // the main camera's physics raycaster lets the pointer tap.
     static void Puzzle(Canvas canvas)
     {
-        var cam = Go("Main Camera", null, false, typeof(Camera), typeof(CameraScreenAdapter));
+        var cam = Go("Main Camera", null, false, typeof(Camera), typeof(CameraScreenAdapter), typeof(UnityEngine.EventSystems.PhysicsRaycaster));
         cam.tag = "MainCamera";
         cam.GetComponent<Camera>().orthographic = true;
         cam.GetComponent<Camera>().orthographicSize = 2;
@@ -172,7 +182,7 @@ public static class Scenes
         var end = Go("PuzzleEndShow", null, false);
         Floats(end, ("延时出现跳舞", 1), ("延时完成时间", 6), ("大小", .2f), ("最大力度", 1));
         var show = end.AddComponent<PuzzleEndShow>();
-        show.FlowerPrefab = Go("Flower", prefabs);
+        show.FlowerPrefab = Go("Flower", prefabs, true, typeof(SphereCollider));
         var stars = Go("Stars", end.transform, false);
         Set(show, "starParentObj", stars);
         Set(show, "starObj", Go("Star", stars.transform));

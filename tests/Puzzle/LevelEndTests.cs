@@ -20,15 +20,22 @@ public class LevelEndTests : PuzzleTest
     // The flowers on screen; the event system hands a tap on one to its click handler.
     static List<ClickEvent> Flowers(PuzzleEndShow end) => end.GetComponentsInChildren<ClickEvent>().ToList();
 
+    // A tap on a flower where the main camera shows it (its physics raycaster finds the flower's collider).
+    static GameObject TapFlower(ClickEvent flower) => UIInput.Tap(Camera.main.WorldToScreenPoint(flower.transform.position));
+
+    // Slip mended on the way: a flower collected before the next appeared shortened the list, so a later flower took a
+    // slot past its end: it could not be collected, and the end waited for its fallback delay.
     [Fact]
-    public void FlowersTappedAtTheLevelEndBecomeCoinsAndAStarThenBackLeavesThePuzzle()
+    public void FlowersTappedAsTheyAppearBecomeCoinsAndAStarThenBackShowsThePicker()
     {
         var end = EndLevel();
         int reward = MathStartNum.ConfigManager.GetPuzzleLevelConfigData(1, 1).RewardFlower;
-        Assert.True(Player.RunUntil(() => Flowers(end).Count == reward, 4f));
-        foreach (var f in Flowers(end)) f.OnPointerClick(null);
-        Player.Run(1f);
-        Assert.False(StarPanel.activeSelf);
+        for (int i = 0; i < reward; i++)
+        {
+            Assert.True(Player.RunUntil(() => Flowers(end).Count > 0, 3f));
+            Assert.Same(Flowers(end)[0].gameObject, TapFlower(Flowers(end)[0]));
+        }
+        Assert.True(Player.RunUntil(() => !StarPanel.activeSelf, 1f));
         Assert.Equal(reward, CoinModel.Ins.Num);
         Assert.Equal(reward.ToString(), MonoSingleton<PuzzleUIController>.Ins.CoinUI.CoinText.text);
         Assert.Equal(1, Model.GetSubLevelData(1, 1).StarNum);
@@ -37,6 +44,16 @@ public class LevelEndTests : PuzzleTest
         Tap(MonoSingleton<PuzzleUIController>.Ins.Back.transform);
         Player.Run(3f);
         Assert.Equal("PuzzleEditor", Application.loadedLevelName);
+        var fish = Object.FindObjectOfType<PicLabel>().PicItems[1];   // the picker is shown; its next picture costs 3 flowers
+        Tap(fish.PicImage);
+        Player.Run(1f);
+        Assert.Equal(PuzzleUnlockState.NotPlaying, Model.GetSubLevelData(1, 2).State);
+        Assert.Equal("0", Object.FindObjectOfType<SelectPicManage>().CoinUIIns.CoinText.text);
+        Tap(fish.PicImage);
+        Player.Run(1f);                                  // a picture chosen here starts in place
+        Assert.Same(Model.GetSubLevelData(1, 2), Model.LastPuzzleSubLevel);
+        Assert.Equal("小鱼", PuzzlePicture);
+        NoExceptionLogged();
     }
 
     // Slip mended: a flower left untapped paid twice (its flight to the counter, and a coin for its slot).
@@ -46,21 +63,6 @@ public class LevelEndTests : PuzzleTest
         EndLevel();
         Assert.True(Player.RunUntil(() => !StarPanel.activeSelf, 7f));   // the end completes by itself after its delay
         Player.Run(1f);
-        Assert.Equal(3, CoinModel.Ins.Num);
-    }
-
-    // Slip mended: a flower collected before the next appeared shortened the list, so a later flower took a slot past
-    // its end: it could not be collected, and the end waited for its fallback delay.
-    [Fact]
-    public void FlowersTappedAsTheyAppearEndTheLevelAtOnce()
-    {
-        var end = EndLevel();
-        for (int i = 0; i < 3; i++)
-        {
-            Assert.True(Player.RunUntil(() => Flowers(end).Count > 0, 3f));
-            Flowers(end)[0].OnPointerClick(null);
-        }
-        Assert.True(Player.RunUntil(() => !StarPanel.activeSelf, 1f));
         Assert.Equal(3, CoinModel.Ins.Num);
     }
 }

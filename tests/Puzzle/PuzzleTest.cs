@@ -14,6 +14,7 @@ public abstract class PuzzleTest : GameTest
     protected PuzzleTest()
     {
         Player.SceneBuilding += Scenes.Place;
+        BundleSetup.StartManager();   // the shipped bundles hold the game's sounds
         Restart();
     }
 
@@ -43,8 +44,12 @@ public abstract class PuzzleTest : GameTest
     }
 
     // The finger on a UI object, seen through its canvas' camera.
-    protected static GameObject Tap(Component ui) =>
-        UIInput.Tap(RectTransformUtility.WorldToScreenPoint(ui.GetComponentInParent<Canvas>().worldCamera, ui.transform.position));
+    protected static Vector2 ScreenPoint(Component ui) =>
+        RectTransformUtility.WorldToScreenPoint(ui.GetComponentInParent<Canvas>().worldCamera, ui.transform.position);
+
+    protected static GameObject Tap(Component ui) => UIInput.Tap(ScreenPoint(ui));
+
+    protected static string PuzzlePicture => MonoSingleton<PuzzlePictureManager>.Ins.TargetObj.GetComponent<Renderer>().material.mainTexture.name;
 
     protected static GameObject StarPanel => UnityEngine.Object.FindObjectOfType<PuzzleEndShow>().transform.Find("Stars").gameObject;
 }

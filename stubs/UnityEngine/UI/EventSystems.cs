@@ -1,5 +1,6 @@
-// Stand-in for UnityEngine.EventSystems: UIBehaviour, EventSystem (raycasts against enabled UI Graphics),
-// event data, the pointer/drag handler interfaces, EventTrigger and StandaloneInputModule.
+// Stand-in for UnityEngine.EventSystems: UIBehaviour, EventSystem (raycasts against enabled UI Graphics, then the
+// colliders seen by a camera's PhysicsRaycaster), event data, the pointer/drag handler interfaces, EventTrigger and
+// StandaloneInputModule.
 using System.Collections.Generic;
 using UnityEngine.Events;
 using UnityEngine.UI;
@@ -27,6 +28,9 @@ namespace UnityEngine.EventSystems
     }
 
     public class StandaloneInputModule : UIBehaviour { }
+
+    [RequireComponent(typeof(Camera))]
+    public class PhysicsRaycaster : UIBehaviour { }
 
     public class BaseEventData
     {

@@ -1,4 +1,5 @@
 // Stand-in for UnityEngine.UI's Graphic family (Graphic, MaskableGraphic, Image, RawImage, Text), LayoutElement,
+// GridLayoutGroup (cells from the upper left, row by row, as many a row as the width holds; arranged each LateUpdate),
 // Selectable/Button, VertexHelper and UIVertex. Nothing is drawn; meshes are built only when asked (UIInput.BuildMesh).
 using System.Collections.Generic;
 using UnityEngine.Events;
@@ -59,6 +60,27 @@ namespace UnityEngine.UI
     {
         public virtual float preferredWidth { get; set; } = -1;
         public virtual float preferredHeight { get; set; } = -1;
+    }
+
+    public class GridLayoutGroup : UIBehaviour
+    {
+        public Vector2 cellSize { get; set; } = new Vector2(100, 100);
+        public Vector2 spacing { get; set; }
+
+        void LateUpdate()
+        {
+            var rt = (RectTransform)transform;
+            int columns = Mathf.Max(1, Mathf.FloorToInt((rt.rect.width + spacing.x + 0.001f) / (cellSize.x + spacing.x))), i = 0;
+            foreach (Transform child in transform)
+            {
+                if (!(child is RectTransform c) || !c.gameObject.activeSelf) continue;
+                c.anchorMin = c.anchorMax = new Vector2(0, 1);
+                c.sizeDelta = cellSize;
+                c.anchoredPosition = new Vector2((i % columns) * (cellSize.x + spacing.x) + cellSize.x * c.pivot.x,
+                    -(i / columns) * (cellSize.y + spacing.y) - cellSize.y * (1 - c.pivot.y));
+                i++;
+            }
+        }
     }
 
     public class Selectable : UIBehaviour

@@ -14,7 +14,8 @@ namespace UnityEngine.StandIn
         static readonly List<GameObject> entered = new List<GameObject>();
         static UIInput() { Player.Resetting += () => { ev = null; entered.Clear(); Event.current = new Event { type = EventType.Repaint }; }; }
 
-        // Enabled raycast-target Graphics under a Canvas whose rect holds the point, topmost (highest sorting order) first.
+        // Enabled raycast-target Graphics under a Canvas whose rect holds the point, topmost (highest sorting order) first;
+        // then, nearest first, the colliders under the point as the cameras with a PhysicsRaycaster see them.
         public static List<RaycastResult> Raycast(Vector2 screenPos)
         {
             var hits = new List<(GameObject go, List<int> key)>();
@@ -31,6 +32,10 @@ namespace UnityEngine.StandIn
             hits.Sort((a, b) => Compare(b.key, a.key));
             var results = new List<RaycastResult>();
             foreach (var h in hits) results.Add(new RaycastResult { gameObject = h.go, index = results.Count, screenPosition = screenPos });
+            foreach (PhysicsRaycaster r in Life.FindAll(typeof(PhysicsRaycaster)))
+                if (r.isActiveAndEnabled)
+                    foreach (var h in Physics.RaycastAll(r.GetComponent<Camera>().ScreenPointToRay(screenPos)))
+                        results.Add(new RaycastResult { gameObject = h.collider.gameObject, index = results.Count, screenPosition = screenPos });
             return results;
         }
 
