@@ -132,7 +132,8 @@ namespace UnityEngine.SceneManagement
             {
                 var go = t.gameObject;
                 if (go.sceneHandle == StartHandle) go.sceneHandle = h;     // made before the first scene: it joins it
-                else if (go.sceneHandle != DontDestroyHandle && (go.hideFlags & HideFlags.DontSave) != HideFlags.DontSave && !go.destroyed) Life.DestroyNow(go); // DontSave objects are kept, as Unity does
+                else if (go.sceneHandle != DontDestroyHandle && !go.destroyed      // DontSave objects stay too, as in Unity
+                         && (go.hideFlags & HideFlags.DontSave) != HideFlags.DontSave) Life.DestroyNow(go);
             }
             ActiveHandle = h;
             foreach (var s in old)
