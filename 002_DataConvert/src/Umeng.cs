@@ -351,12 +351,12 @@ public static partial class UNI
         }
 
         //[计数事件]录入自定义计数事件	
-        public static void EventBgin(string eventName, string label, string value, bool toHash)
+        public static void EventBegin(string eventName, string label, string value, bool toHash)
         {
             ReflectInvoke(
                    "Assembly-CSharp",
                    "Talmenix.Product.UmengUniApi",
-                   "EventBgin",
+                   "EventBegin",
                    new object[] { eventName, label, value, toHash },
                    new System.Type[] { typeof(string), typeof(string), typeof(string), typeof(bool) }
                    );

@@ -42,7 +42,7 @@ namespace Talmenix.Product
         public static void EventBegin(string eventName, string label) { Begin(eventName, label); }
         public static void EventBegin(string eventName, string label, bool toHash) { Begin(eventName, label, toHash); }
         public static void EventBegin(string eventName, string label, string value) { Begin(eventName, label, value); }
-        public static void EventBgin(string eventName, string label, string value, bool toHash) { Begin(eventName, label, value, toHash); }
+        public static void EventBegin(string eventName, string label, string value, bool toHash) { Begin(eventName, label, value, toHash); }
         public static void EventEnd(string eventName) { End(eventName); }
         public static void EventEnd(string eventName, bool toHash) { End(eventName, toHash); }
         public static void EventEnd(string eventName, string label) { End(eventName, label); }

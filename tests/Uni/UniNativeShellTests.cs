@@ -26,7 +26,7 @@ public class UniNativeShellTests : GameTest
     [Fact]
     public void AnalyticsEventsStayOpenUntilEnded()
     {
-        UNI.Umeng.EventBgin("level", "1", "start", false);
+        UNI.Umeng.EventBegin("level", "1", "start", false);
         Assert.Contains("level|1|start", UmengUniApi.OpenEvents);
         UNI.Umeng.EventEnd("level", "1", "start", false);
         Assert.DoesNotContain("level|1|start", UmengUniApi.OpenEvents);
