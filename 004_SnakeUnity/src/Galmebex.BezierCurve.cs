@@ -256,7 +256,7 @@ namespace SnakeUnity
                     // Converts the target distance to a local time. With lengths [2, 3] and t =
                     // 0.5, the target is 2.5, which falls in the second segment at (2.5 - 2) / 3 ≈
                     // 0.167.
-                    t = (targetRunnedDistance - len) / curLen;
+                    t = curLen > 0 ? (targetRunnedDistance - len) / curLen : 0;
                     BezierCurveNode n0 = nodes[i];
                     BezierCurveNode n1 = i == nodes.Count - 1 ? nodes[0] : nodes[i + 1];
                     int validLen = GetVectorsBetweenNodes(cacheVectors, n0, n1);

@@ -43,5 +43,14 @@ public class BezierCurveTests : GameTest
         }
     }
 
+    // A segment shorter than one resolution step measures 0; GetVector divided 0 by 0 on it and returned NaN.
+    [Fact]
+    public void ASegmentThatMeasuresZeroGivesItsStartNotNaN()
+    {
+        var curve = Place(Vector3.zero, new Node { origin = Vector3.zero }, new Node { origin = new Vector3(0.05f, 0, 0) },
+            new Node { origin = new Vector3(2, 0, 0) });
+        AssertNear(Vector3.zero, curve.GetVector(0));
+    }
+
     static void AssertNear(Vector3 expected, Vector3 actual, float within = 0.02f) => Assert.True((expected - actual).magnitude < within, $"{expected} != {actual}");
 }
