@@ -228,12 +228,11 @@ namespace Talmenix.Uno.Lib
             currentTransitTime = Mathf.Min(currentTransitTime + Time.deltaTime, targetTransitTime);
             if (currentTransitTime == targetTransitTime)
             {
+                // The next phase, including auto-expand, starts from zero elapsed time.
+                currentTransitTime = 0;
                 if (currentTransitMode == 1)
                 {
                     maskMat.SetFloat(MaskScale,0);
-                    // The mode changes below still apply after this callback returns, so a
-                    // transition started inside it is altered by them.
-                    onShrinkComplete?.Invoke();
                     if (autoExpand)
                     {
                         currentTransitMode = 2;
@@ -246,6 +245,8 @@ namespace Talmenix.Uno.Lib
                     }
                     else
                         currentTransitMode = 0;
+                    // The callback sees the next mode, so a transition it starts is left as it is.
+                    onShrinkComplete?.Invoke();
                 }
                 else if (currentTransitMode == 2)
                 {
@@ -255,11 +256,9 @@ namespace Talmenix.Uno.Lib
                     onExpandComplete?.Invoke();
                     
                     //扩张动画完成后,适合的时机杀掉遮罩
-                    Kill();
+                    // A transition that the callback started keeps the mask.
+                    if (!IsRunning) Kill();
                 }
-
-                // The next phase, including auto-expand, starts from zero elapsed time.
-                currentTransitTime = 0;
             }
             else
             {

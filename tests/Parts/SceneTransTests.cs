@@ -57,4 +57,27 @@ public class SceneTransTests : GameTest
         SceneTrans.Expand(false, 0.2f, null, new SceneTrans.ExpandOptions { expandScreenPosition = new Vector2(1440, 810) });
         Assert.Equal(new Vector4(0.75f, 0.640625f, 0, 0), mask.GetVector(Centre));
     }
+
+    // An Expand started by the shrink callback (auto-expand off) was dropped or reset to idle; the mask stayed covering.
+    [Fact]
+    public void AShrinkCallbackCanStartTheExpand()
+    {
+        bool expanded = false;
+        SceneTrans.Shrink(() => SceneTrans.Expand(false, 0.2f, () => expanded = true), false, 0.2f, false);
+        Player.Run(0.6f);
+        Assert.True(expanded);
+        Assert.Null(Object.FindObjectOfType<SceneTrans>());
+    }
+
+    // The Kill after an expand's callback removed the mask while the Shrink that the callback started ran.
+    [Fact]
+    public void AnExpandCallbackCanStartTheNextShrink()
+    {
+        bool shrunk = false;
+        SceneTrans.Expand(false, 0.2f, () => SceneTrans.Shrink(() => shrunk = true, false, 0.2f, false));
+        Player.Run(0.3f);
+        Assert.False(shrunk);
+        Player.Run(0.2f);
+        Assert.True(shrunk);
+    }
 }
