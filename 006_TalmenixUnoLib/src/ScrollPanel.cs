@@ -93,9 +93,9 @@ namespace Talmenix.Uno.Lib{
             get
             {
                 // The pivot offset moves the sampling point from the container edge to the item
-                // under the pivot; for Descend the sign is flipped so the offset runs with the
-                // reversed data order.
-                float flag = dataArrangeMode == DataArrangeMode.Descend ? -1 : 1;
+                // under the pivot; its sign follows the scroll direction, and the reversed data
+                // order of Descend is applied to the index below.
+                float flag = GetScrollDirectionFlag();
                 float offset = flag * ItemSize / 2.0f;
                 if (scrollPivotMode == ScrollPivot.Center)
                 {
@@ -105,7 +105,7 @@ namespace Talmenix.Uno.Lib{
                 {
                     offset = flag * (ViewportSize - ItemSize / 2.0f);
                 }
-                float realScrollVal = CurrentScrollVal + offset * GetScrollDirectionFlag();
+                float realScrollVal = CurrentScrollVal + offset;
                 int scrollFlag = GetScrollDirectionFlag();
                 // Floor before the modulo so negative scroll values fall into the right item; C# %
                 // keeps the sign, so a result of -1 is wrapped to DataLength - 1 on the next line.

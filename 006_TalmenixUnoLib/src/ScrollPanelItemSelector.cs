@@ -82,6 +82,8 @@ namespace Talmenix.Uno.Lib
 
         public void OnPointerDown(PointerEventData eventData)
         {
+            // A tap ends no drag, so its item is dropped here, before the new press is cast.
+            _item = null;
             // 获取触碰到的物体
             var results = UniversalRaycaster.Cast(-5);
             if (results.Count <= 0)

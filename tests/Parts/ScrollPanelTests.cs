@@ -17,9 +17,11 @@ public class ScrollPanelTests : GameTest
     }
 
     ScrollPanel sp;
+    ScrollPanel.ScrollMode mode;
+    ScrollPanel.DataArrangeMode arrange;
     ScrollPanelItem[] Views => sp.Container.GetComponentsInChildren<ScrollPanelItem>();
 
-    // A horizontal panel 300 wide in the middle of an overlay canvas (x 810..1110, y 490..590), placed as a scene holds it.
+    // A horizontal panel 300 wide (a vertical one 300 high) in the middle of an overlay canvas (x 810..1110, y 490..590), placed as a scene holds it.
     ScrollPanel Place(params System.Type[] controllers)
     {
         new GameObject("EventSystem", typeof(EventSystem));
@@ -28,7 +30,7 @@ public class ScrollPanelTests : GameTest
         panel.SetActive(false);
         panel.transform.SetParent(canvas.transform, false);
         panel.transform.position = new Vector3(960, 540, 0);
-        ((RectTransform)panel.transform).sizeDelta = new Vector2(300, 100);
+        ((RectTransform)panel.transform).sizeDelta = mode == ScrollPanel.ScrollMode.Horizontal ? new Vector2(300, 100) : new Vector2(100, 300);
         panel.AddComponent<Image>();
         var content = new GameObject("Content", typeof(RectTransform));
         content.transform.SetParent(panel.transform, false);
@@ -38,6 +40,8 @@ public class ScrollPanelTests : GameTest
         sp = panel.AddComponent<ScrollPanel>();
         Set("container", content.transform);
         Set("scrollDataSourceObject", words);
+        Set("scrollMode", mode);
+        Set("dataArrangeMode", arrange);
         foreach (var c in controllers) panel.AddComponent(c);
         panel.SetActive(true);
         Player.Step();
@@ -72,6 +76,19 @@ public class ScrollPanelTests : GameTest
         Assert.Equal(index, selected.DataIndex);
     }
 
+    // A descending list shows its last item first; ItemIndex ran the pivot offset the wrong way and read 0.
+    [Theory]
+    [InlineData(ScrollPanel.ScrollMode.Horizontal)]
+    [InlineData(ScrollPanel.ScrollMode.Vertical)]
+    public void ADescendingListReadsTheItemAtItsPivot(ScrollPanel.ScrollMode scrollMode)
+    {
+        mode = scrollMode;
+        arrange = ScrollPanel.DataArrangeMode.Descend;
+        Place();
+        Assert.Equal(new[] { 9, 8, 7, 6 }, Views.Select(v => v.DataIndex));
+        Assert.Equal(9, sp.ItemIndex);
+    }
+
     // 004 §F: the drag clamp limited the step, not the position, so one long drag ran past the elastic edge.
     [Fact]
     public void DragStopsAtTheElasticEdgeAndSpringsBack()
@@ -103,6 +120,21 @@ public class ScrollPanelTests : GameTest
         UIInput.Tap(At(1));
         UIInput.Drag(At(1), At(1) + new Vector2(0, 40));
         Assert.Equal(2, selections);
+    }
+
+    // A tap left its item in the drag selector, and a cross drag from a spot with no item selected it.
+    [Fact]
+    public void ACrossDragFromAnEmptySpotSelectsNothing()
+    {
+        Place(typeof(ScrollPanelMouseController));
+        sp.ChangeItemSelectionMode(ScrollPanel.ItemSelectionMode.Drag);
+        Player.Step();
+        int selections = 0;
+        sp.OnItemSelect += item => selections++;
+        foreach (var v in Views) ((RectTransform)v.transform).sizeDelta = new Vector2(100, 50);
+        UIInput.Tap(At(1));
+        UIInput.Drag(new Vector2(960, 580), new Vector2(960, 620));
+        Assert.Equal(0, selections);
     }
 
     // 004 §F: a controller with rules for two partners was compatible with neither.
