@@ -163,6 +163,7 @@ namespace Talmenix.Uno.Lib
                 // 最终位置
                 var deltaPos = endPt - ptOld;
                 var val = _scrollPanel.ScrollModeValue == ScrollPanel.ScrollMode.Horizontal ? deltaPos.x : deltaPos.y;
+                val = _scrollPanel.ConvertWorld2UIValue(val);
                 // 最后 3 帧移动的距离
                 _buffer.SetVal(val);
                 // The average recent movement is scaled by 4 per viewport to get an intensity in
