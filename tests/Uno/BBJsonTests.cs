@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 using Talmenix.Uno;
 using UnityEngine;
 using Xunit;
@@ -51,10 +52,29 @@ public class BBJsonTests : UnoTest
         CultureInfo.CurrentCulture = new CultureInfo("de-DE"); // writes "1,5"
         try
         {
-            var text = BBJson.Serialize(new object[] { 1.5f, 2.25, 1e20f, 3e-7, 10f });
-            Assert.Equal("[1.5,2.25,1E+20,3E-07,10.0]", text);
-            Assert.Equal(new[] { 1.5, 2.25, 1e20, 3e-7, 10 }, BBJson.Deserialize(text).To<double[]>());
+            var text = BBJson.Serialize(new object[] { 1.5f, 2.25, 1e20f, 3e-7, 10f, float.NaN, double.NegativeInfinity });
+            Assert.Equal("[1.5,2.25,1E+20,3E-07,10.0,\"NaN\",\"-Infinity\"]", text);
+            Assert.Equal(new[] { 1.5, 2.25, 1e20, 3e-7, 10, double.NaN, double.NegativeInfinity }, BBJson.Deserialize(text).To<double[]>());
+            CultureInfo.CurrentCulture = new CultureInfo("sv-SE"); // a minus sign of its own (U+2212) and a decimal comma
+            Assert.Equal("[-3,-1.5]", BBJson.Serialize(new object[] { -3, -1.5 }));
         }
         finally { CultureInfo.CurrentCulture = culture; }
+    }
+
+    public enum Size : byte { Small, Big }
+    public class Shelf
+    {
+        public static int made = 5;
+        public Size size = Size.Big;
+        public HashSet<int> ids = new HashSet<int> { 1, 2 };
+        public int Hidden { get; set; } = 9;
+    }
+
+    [Fact]
+    public void SetsAndQueriesAreArraysAndOnlyInstanceMembersNotIgnoredAreWritten()
+    {
+        var options = new BBJsonOptions { ignoredNames = new List<string> { "Hidden" } };
+        Assert.Equal("{\"size\":1,\"ids\":[1,2]}", BBJson.Serialize(new Shelf(), options));
+        Assert.Equal("[2,4]", BBJson.Serialize(new[] { 1, 2 }.Select(i => i * 2)));
     }
 }

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 namespace Talmenix.Uno
 {
     /// <summary>
-    /// How BBJsonSerializer writes text and dates, and which field names it leaves out.
+    /// How BBJsonSerializer writes text and dates, and which field and property names it leaves out.
     /// </summary>
     public class BBJsonOptions
     {

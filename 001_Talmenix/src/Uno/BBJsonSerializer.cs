@@ -185,11 +185,11 @@ namespace Talmenix.Uno
 
             if (objType.IsEnum)
             {
-                SerializeValue((int)o);
+                SerializeValue(Convert.ChangeType(o, Enum.GetUnderlyingType(objType)));
                 return;
             }
 
-            if (objType==typeof(IEnumerable)||(objType.IsGenericType&&objType.GetGenericTypeDefinition()==typeof(IEnumerable<>))) {
+            if (typeof(IEnumerable).IsAssignableFrom(objType)) {
                 ArrayList arr = new ArrayList ();
                 foreach(var i in o as IEnumerable){
                     arr.Add (i);
@@ -214,8 +214,8 @@ namespace Talmenix.Uno
                 return;
             }
 
-            var fields = objType.GetFields ();
-            var properies = objType.GetProperties ();
+            var fields = objType.GetFields (BindingFlags.Public|BindingFlags.Instance);
+            var properies = objType.GetProperties (BindingFlags.Public|BindingFlags.Instance);
             Dictionary<string, object> data = new Dictionary<string, object> ();
             for (int i = 0; i < fields.Length; i++) {
                 bool hasIgnore = fields [i].GetCustomAttributes (ignoreAttrType, true).Length > 0;
@@ -236,6 +236,8 @@ namespace Talmenix.Uno
                     bool hasIgnore = properies [i].GetCustomAttributes (ignoreAttrType, true).Length > 0;
                     if (hasIgnore)
                         continue;
+                    if (options!=null&&options.ignoredNames != null && options.ignoredNames.Contains (properies [i].Name))
+                        continue;
                     try {
                         data.Add (properies [i].Name, properies [i].GetValue (o, null));
                     } catch (Exception e) {
@@ -251,8 +253,10 @@ namespace Talmenix.Uno
         {
             if (value is float) {
                 string floatAsString=((float)value).ToString ("R", System.Globalization.CultureInfo.InvariantCulture);
+                if(!float.IsFinite((float)value))
+                    floatAsString="\""+floatAsString+"\""; // no JSON number for NaN or infinity; BBJsonObject reads the string back
                 builder.Append (floatAsString);
-                if(floatAsString.IndexOf ('.')<=0&&floatAsString.IndexOf ('E')<0)
+                if(floatAsString.IndexOf ('.')<=0&&floatAsString.IndexOfAny (new[]{'E','"'})<0)
                     builder.Append (".0");
             } else if (value is int
                 || value is uint
@@ -262,12 +266,14 @@ namespace Talmenix.Uno
                 || value is short
                 || value is ushort
                 || value is ulong) {
-                builder.Append (value);
+                builder.Append (Convert.ToString (value, System.Globalization.CultureInfo.InvariantCulture));
             } else if (value is double
                 || value is decimal) {
                 string floatAsString=(Convert.ToDouble (value)).ToString ("R", System.Globalization.CultureInfo.InvariantCulture);
+                if(!double.IsFinite(Convert.ToDouble (value)))
+                    floatAsString="\""+floatAsString+"\""; // no JSON number for NaN or infinity; BBJsonObject reads the string back
                 builder.Append (floatAsString);
-                if(floatAsString.IndexOf ('.')<=0&&floatAsString.IndexOf ('E')<0)
+                if(floatAsString.IndexOf ('.')<=0&&floatAsString.IndexOfAny (new[]{'E','"'})<0)
                     builder.Append (".0");
             } else if(value is DateTime)
             {
