@@ -29,4 +29,16 @@ public class RealtimeStopwatchTests : UnoTest
         Assert.InRange(Took("paused"), 0.05, 0.3);
         Assert.Throws<System.InvalidOperationException>(() => watch.Pause()); // stopped
     }
+
+    [Fact]
+    public void AStartAfterAPausedStopTimesAgain()
+    {
+        var watch = new RealtimeStopwatch("again");
+        watch.Pause();
+        watch.Stop(false);
+        watch.Start();
+        Thread.Sleep(30);
+        watch.Stop();
+        Assert.InRange(Took("again"), 0.025, 1);
+    }
 }

@@ -25,9 +25,9 @@ namespace Talmenix.Uno
         /// </summary>
         public virtual void Start()
         {
-            // Restarting clears the elapsed total and Paused is not reset, so call Resume or Start
-            // with that in mind.
+            // Restarting clears the elapsed total and any pause.
             this.IsRunning = true;
+            this.Paused = false;
             this._time = DateTime.Now;
             this._lastTimeSpan = new TimeSpan();
         }
