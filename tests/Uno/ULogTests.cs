@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Threading.Tasks;
 using Talmenix;
 using UnityEngine.StandIn;
@@ -24,5 +25,16 @@ public class ULogTests : UnoTest
         Assert.DoesNotContain("Warning: from worker", Logged);
         Player.Step();
         Assert.Contains("Warning: from worker", Logged);
+    }
+
+    [Fact]
+    public void LinesFromWorkersLoggingAtOnceAreAllKept()
+    {
+        FreshBoot();
+        var start = new System.Threading.Barrier(4);
+        var workers = Enumerable.Range(0, 4).Select(w => Task.Run(() => { start.SignalAndWait(); for (int i = 0; i < 25000; i++) ULog.Warning(w, i); }));
+        Assert.True(Task.WhenAll(workers).Wait(10000));
+        Player.Step();
+        Assert.Equal(100000, Logged.Count(l => l.StartsWith("Warning: ")));
     }
 }

@@ -22,7 +22,7 @@ namespace Talmenix.Uno {
         private delegate void LogFunction(object[] objs);
         private bool _inited;
 
-        private Queue<DelayLogData> _delayLogDataList = new Queue<DelayLogData>();
+        private ConcurrentQueue<DelayLogData> _delayLogDataList = new ConcurrentQueue<DelayLogData>();
         public UnityULogger() {
             Init();
         }
@@ -94,8 +94,8 @@ namespace Talmenix.Uno {
         /// Drains the whole queue each frame, first in, first out.
         /// </summary>
         private void Update () {
-            while(_delayLogDataList.Count > 0) {
-                var delayLogData = _delayLogDataList.Dequeue();
+            DelayLogData delayLogData;
+            while(_delayLogDataList.TryDequeue(out delayLogData)) {
                 delayLogData.fn(delayLogData.objs);
             }
         }
