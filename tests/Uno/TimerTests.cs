@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using Talmenix;
 using Talmenix.Uno;
 using UnityEngine;
 using UnityEngine.StandIn;
@@ -41,6 +43,30 @@ public class TimerTests : UnoTest
         TimerSystem.RemoveTimer(timer);
         Player.Step(3);
         Assert.Equal((3, 2, 3), (a, b, c)); // Destroy takes effect at the end of the next frame
+    }
+
+    [Fact]
+    public void AZeroTimeoutFiresOnceAndIsDropped()
+    {
+        int fired = 0;
+        var timer = TimerSystem.Timeout(0f, () => fired++);
+        Player.Step(2);
+        Assert.Equal(1, fired);
+        Assert.True(timer.Completed);
+        Assert.DoesNotContain(TimerSystem.Ins.Reflection().GetFieldValue<List<TimerSystem.Item>>("items"), i => i.timer == timer);
+    }
+
+    [Fact]
+    public void ACallbackMayRemoveOtherTimers()
+    {
+        int a = 0, b = 0;
+        var owner = new GameObject("owner");
+        TimerSystem.FrameLoop(() => a++, owner);
+        TimerSystem.FrameLoop(() => b++);
+        TimerSystem.FrameLoop(() => TimerSystem.RemoveTimer(owner), owner); // the owner's timers end, this one too
+        Player.Step(2);
+        NoExceptionLogged();
+        Assert.Equal((0, 2), (a, b));
     }
 
     [Fact]

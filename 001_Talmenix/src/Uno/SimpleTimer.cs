@@ -54,8 +54,8 @@ namespace Talmenix.Uno
             get
             {
                 // A zero duration would divide by zero, so progress reports 0 for frame loops and
-                // unstarted timers.
-                if (Time == 0) return 0;
+                // unstarted timers, and 1 for a zero Timeout that has fired.
+                if (Time == 0) return Mode == SimpleTimerMode.Timeout && !IsRunning && TriggerTimes > 0 ? 1 : 0;
                 return currentTime / Time;
             }
         }

@@ -219,24 +219,27 @@ namespace Talmenix.Uno
 
         private void Update(bool fixedUpdate)
         {
-            // Iterates backwards because completed or orphaned items are removed during the loop.
-            var count = items.Count;
+            // Iterates backwards over a copy, because completed or orphaned items are removed during
+            // the loop and a callback may remove timers too.
+            var list = items.ToArray();
+            var count = list.Length;
             while (count-- > 0)
             {
-                if (items[count].timer.Completed //如果是非循环计时器，并且已经完成了，就删掉
-                    || (items[count].refObject is UnityEngine.Object) && (items[count].refObject as UnityEngine.Object == null)) //或者如果绑定的对象是Unity的Object，并且已经被销毁了，就删掉
+                if (!items.Contains(list[count])) continue; // removed by a callback in this loop
+                if (list[count].timer.Completed //如果是非循环计时器，并且已经完成了，就删掉
+                    || (list[count].refObject is UnityEngine.Object) && (list[count].refObject as UnityEngine.Object == null)) //或者如果绑定的对象是Unity的Object，并且已经被销毁了，就删掉
                 {
-                    items.RemoveAt(count); //这是防止在Paused的时候Destroy对象，使得timer已经没有被更新，回调永远不会被执行
+                    items.Remove(list[count]); //这是防止在Paused的时候Destroy对象，使得timer已经没有被更新，回调永远不会被执行
                 }
                 else
                 {
                     if (fixedUpdate)
                     {
-                        items[count].timer.FixedUpdate();
+                        list[count].timer.FixedUpdate();
                     }
                     else
                     {
-                        items[count].timer.Update(UnityEngine.Time.deltaTime);
+                        list[count].timer.Update(UnityEngine.Time.deltaTime);
                     }
                 }
             }
