@@ -63,8 +63,8 @@ namespace Talmenix {
                     writeStream.WriteString(startBoundary);
                     writeStream.WriteString(string.Format(fileDataFormat, fileData.fieldName,
                         Path.GetFileName(fileData.filePath), fileData.contentType));
-                    // A copy failure is logged and the next file follows. Bytes already written
-                    // for this part stay in the body.
+                    // A copy failure is logged and thrown to the caller, as the part is already
+                    // cut short in the body.
                     try {
                         using (FileStream fileStream = File.OpenRead(fileData.filePath)) {
                             while (true) {
@@ -81,6 +81,7 @@ namespace Talmenix {
                     }
                     catch (Exception e) {
                         ULog.Exception(e);
+                        throw;
                     }
                 }
             }

@@ -51,4 +51,19 @@ public class MultipartUploadTests : UnoTest
         }
         finally { File.Delete(file); }
     }
+
+    [Fact]
+    public void AFileThatCannotBeReadFailsTheUpload()
+    {
+        var file = Path.GetTempFileName();
+        try
+        {
+            using (new FileStream(file, FileMode.Open, FileAccess.ReadWrite, FileShare.None)) // held locked by another writer
+            {
+                var req = (HttpWebRequest)WebRequest.Create("http://127.0.0.1:9/upload");
+                Assert.Throws<IOException>(() => req.UploadFile(null, new[] { new UploadFileData { fieldName = "file", filePath = file } }));
+            }
+        }
+        finally { File.Delete(file); }
+    }
 }
