@@ -29,4 +29,18 @@ public class NotifierTests : GameTest
     }
     int n;
     void Count() => n++;
+
+    [Fact]
+    public void AOneShotWatcherMayUnwatchItselfDuringSend()
+    {
+        var bus = new Notifier();
+        var got = new List<string>();
+        System.Action once = null;
+        once = () => { got.Add("once"); bus.Unwatch("k", once); };
+        bus.Watch("k", once, true);
+        bus.Watch("k", () => got.Add("other"));
+        bus.Send("k", this);
+        bus.Send("k", this);
+        Assert.Equal(new[] { "other", "once", "other" }, got);
+    }
 }

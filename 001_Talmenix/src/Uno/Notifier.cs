@@ -101,7 +101,7 @@ namespace Talmenix.Uno
                 throw new ArgumentNullException("handler");
             }
 
-            // Unlike Watch, removal uses delegate Equals, so an equal delegate built from the same
+            // As in Watch, removal uses delegate Equals, so an equal delegate built from the same
             // target and method also matches. A key with no list gets an empty list created and
             // left in the dictionary.
             GetListByKey(key).RemoveAll((i) => { return i.handler.Equals(handler); });
@@ -147,13 +147,15 @@ namespace Talmenix.Uno
             List<Item> items = GetListByKey(key, false);
             if (items != null)
             {
-                // Walks backwards so RemoveAt on an autoRemove item does not shift the items still
-                // to be visited. A watcher added during dispatch goes to the end and is not called
-                // in this pass.
-                int index = items.Count;
+                // Walks backwards over a copy, so a watcher unwatched during dispatch (by itself or
+                // another) shifts nothing still to be visited. A watcher added during dispatch is
+                // not called in this pass.
+                Item[] list = items.ToArray();
+                int index = list.Length;
                 while (index-- > 0)
                 {
-                    Item item = items[index];
+                    Item item = list[index];
+                    if (!items.Contains(item)) continue; // unwatched by an earlier handler
                     if (item.handler != null)
                     {
                         if (item.handler is Action)
@@ -185,7 +187,7 @@ namespace Talmenix.Uno
                     // watchers.
                     if (item.autoRemove)
                     {
-                        items.RemoveAt(index);
+                        items.Remove(item);
                     }
                 }
                 // An emptied list goes back to the small pool so the next new key can reuse it
