@@ -60,4 +60,15 @@ public class PoolTests : UnoTest
         Assert.True(a == null && b == null && c == null && d == null);
         Assert.False(e == null);
     }
+
+    [Fact]
+    public void APoolWithoutADisposeFunctionRefusesWhenFull()
+    {
+        var pool = new ObjectPool<string>(1, 1) { AutoExpand = false };
+        Assert.True(pool.Set("a"));
+        Assert.False(pool.Set("b"));
+        pool.AutoExpand = true;
+        Assert.False(pool.Set("c")); // past the maximum
+        Assert.Equal("a", pool.Get());
+    }
 }

@@ -56,13 +56,13 @@ namespace Talmenix.Uno
             // AutoExpand is true.
             if (pool.Count >= Capacity && !AutoExpand)
             {//非自动扩展容量时，并且容量已满时，销毁对象
-                disposeFn(poolable);
+                disposeFn?.Invoke(poolable);
                 return false;
             }
             else if (pool.Count >= MaxCapacity) //自动扩展容量时，并且容量已满时，发生溢出，这是我们不期望的，该情况下，记录错误并销毁对象
             {
                 UnityEngine.Debug.LogError("缓存池溢出!请检查缓存操作是否正确!");
-                disposeFn(poolable);
+                disposeFn?.Invoke(poolable);
                 return false;
             }
 
