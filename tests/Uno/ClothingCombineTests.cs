@@ -38,4 +38,14 @@ public class ClothingCombineTests : UnoTest
         Assert.Equal(new[] { body.Find("spine"), body.Find("hip"), body.Find("hip") }, skin.bones);
         Assert.Equal(new[] { shirtMat, pantsMat }, skin.sharedMaterials);
     }
+
+    [Fact]
+    public void ABoneTheBodyLacksKeepsTheLaterBonesInPlace()
+    {
+        var body = Bones("body", "hip", "spine");
+        var hat = Cloth("hat", 3, new Material((Shader)null), "head", "spine");
+        var head = hat.Find("head");
+        TransformUtil.ChangeCloth(body, hat);
+        Assert.Equal(new[] { head, body.Find("spine") }, body.GetComponent<SkinnedMeshRenderer>().bones);
+    }
 }

@@ -39,12 +39,12 @@ namespace Talmenix.Uno
 				cis.Add(ci);
 				mats.AddRange(skr.sharedMaterials);
 				for (int y = 0; y < skr.bones.Length; y++) {
+					bones.Add(skr.bones[y]);
 					for (int x = 0; x < bodyTrans.Length; x++) {
 						// Bones are matched to the body by name, first match wins. A cloth bone
-						// with no body match is silently dropped, which shifts bone indices for
-						// every later bone.
+						// with no body match keeps its own slot, so later bone indices stay in place.
 						if (skr.bones[y].name == bodyTrans[x].name) {
-							bones.Add(bodyTrans[x]);
+							bones[bones.Count - 1] = bodyTrans[x];
 							break;
 						}
 					}
