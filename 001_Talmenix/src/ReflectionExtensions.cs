@@ -412,11 +412,11 @@ namespace Talmenix {
             bool throwExceptionIfNull = false) {
             var obj = reo.Target;
             var type = obj is Type ? (Type) obj : obj.GetType();
-            // Static and instance properties are both searched, but only on this type. Private
-            // properties of a base class are not found here.
+            // Static properties are searched, and instance ones unless the target is a Type, but only
+            // on this type. Private properties of a base class are not found here.
             var property = type.GetProperty(name,
                 BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Static |
-                BindingFlags.Instance);
+                (obj is Type ? BindingFlags.Default : BindingFlags.Instance));
             if (property != null) {
                 var result = property.GetValue(obj, null);
                 return result;

@@ -428,7 +428,7 @@ namespace Talmenix.Uno.Downloading {
         private Vector2 GetDrawPos(float x, float xMax, float width, float height) {
             // The file is laid out over five rows, each covering 20% of the file. Example: byte
             // 0.45 of the way in is row 2, at a quarter of the width.
-            x /= xMax;
+            x /= xMax + 1; // xMax is the last byte, so the last byte still falls in the fifth row
 
             float y = (int)(x / 0.2f) * height;
 
