@@ -544,10 +544,13 @@ namespace MathStartNum
             }
             for (int i = 0; i < _puzzleParts.Count; i++)
             {
-                if (_puzzleLevelConfigData.NumShowProportions[0].Num!=-1&& !puzzlePartNums.ContainsKey(_puzzleParts[i].MathNum))
+                if (_puzzleLevelConfigData.NumShowProportions[0].Num!=-1)
                 {
                     curNumber = _puzzleParts[i].MathNum;
-                    puzzlePartNums.Add(curNumber, new List<PuzzlePart>());
+                    if (!puzzlePartNums.ContainsKey(curNumber))
+                    {
+                        puzzlePartNums.Add(curNumber, new List<PuzzlePart>());
+                    }
                 }
                 puzzlePartNums[curNumber].Add(_puzzleParts[i]);
             }

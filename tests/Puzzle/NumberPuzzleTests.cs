@@ -118,4 +118,30 @@ public class NumberPuzzleTests : PuzzleTest
             Assert.InRange(q.UpDottedLine[0].transform.position.y, Limit("下边缘", 1), Limit("上边缘", 1));
         });
     }
+
+    // Fault mended: a part whose number already had a group went into the group made last, and was shown the way
+    // another number's proportions say.
+    [Fact]
+    public void EachNumberIsShownTheWayItsOwnProportionsSay()
+    {
+        var pm = StartPuzzle();
+        var level = MathStartNum.ConfigManager.GetPuzzleLevelConfigData(1, 1);
+        level.PuzzleNumbers = new List<PuzzleNumber>
+        {
+            new PuzzleNumber { MathNumber = 3, PuzzlePartModels = new List<NumberBase> { new NumberBase(3, 4, PuzzlePartClassifyType.Lr) } },
+            new PuzzleNumber { MathNumber = 2, PuzzlePartModels = new List<NumberBase> { new NumberBase(2, 3, PuzzlePartClassifyType.Irregular) } },
+            new PuzzleNumber { MathNumber = 3, PuzzlePartModels = new List<NumberBase> { new NumberBase(3, 2, PuzzlePartClassifyType.Ud) } },
+            new PuzzleNumber { MathNumber = 1, PuzzlePartModels = new List<NumberBase> { new NumberBase(1, 99, PuzzlePartClassifyType.Lr) } },
+        };
+        var shown = new Dictionary<int, PuzzleShowType> { [3] = PuzzleShowType.Dot, [2] = PuzzleShowType.Guide, [1] = PuzzleShowType.ShowNum };
+        level.NumShowProportions = shown.Select(n => new NumPuzzleShowTypeProportion
+        {
+            Num = n.Key,
+            ShowProportions = new List<PuzzleShowTypeProportion> { new PuzzleShowTypeProportion { ShowType = n.Value, Proportion = 100 } },
+        }).ToList();
+        Model.GetSubLevelData(1, 1).SetPuzzlePartSaveDates(new List<PuzzlePartSaveDate>());
+        pm.Init(1, 1);
+        Assert.Contains(pm.PuzzleParts, p => p.MathNum == 3 && p.partClassifyType == PuzzlePartClassifyType.Ud);
+        Assert.All(pm.PuzzleParts, p => Assert.Equal(shown[p.MathNum], p.ShowType));
+    }
 }
