@@ -49,12 +49,14 @@ namespace MathStartNum
                 starParentObj.SetActive(false);
                 tipObj.SetActive(false);
                 // A flower still on screen pays its coin when its flight lands, and a null slot (a
-                // flower never spawned) pays here, so the player always gets number coins.
+                // flower never spawned) pays here, so the player always gets number coins. A tapped
+                // flower (hidden) is already flying and pays on its own landing.
                 for (int i = 0; i < Flowers.Count; i++)
                 {
                     if (Flowers[i] != null)
                     {
                         var o = Flowers[i];
+                        if (!o.activeSelf) continue;
                         // The scale tween is killed before the flower is hidden so that DOTween no
                         // longer touches an object that is about to be destroyed.
                         o.transform.DOKill();
@@ -187,10 +189,11 @@ namespace MathStartNum
                         {
                             // Collected flowers are removed here, and the last one to go triggers
                             // completion, so the null slots of unspawned flowers keep this from
-                            // firing early.
-                            Flowers.Remove(flower);
+                            // firing early. A flower no longer listed landed after the game was
+                            // completed, and does not complete it again.
+                            bool isListed = Flowers.Remove(flower);
                             flower.DestroySelf(0f);
-                            if (Flowers.Count == 0)
+                            if (isListed && Flowers.Count == 0)
                             {
                                 NotificationManager<string>.Instance.DispatchEvent(NotificationEvent
                                     .puzzleEndShipCallBackTask.ToString());

@@ -65,4 +65,19 @@ public class LevelEndTests : PuzzleTest
         Player.Run(1f);
         Assert.Equal(3, CoinModel.Ins.Num);
     }
+
+    // Fault mended: the timed end, come while a tapped flower flew to the counter, sent that flower again (a second
+    // coin), and its landing then ended the level a second time (a second star).
+    [Fact]
+    public void AFlowerStillFlyingWhenTheLevelEndsPaysOnceAndTheStarIsGivenOnce()
+    {
+        var end = EndLevel();
+        Assert.True(Player.RunUntil(() => Flowers(end).Count > 0, 3f));
+        TapFlower(Flowers(end)[0]);
+        NotificationManager<string>.Instance.DispatchEvent(NotificationEvent.checkComplete.ToString());
+        Player.Run(1f);
+        Assert.Equal(MathStartNum.ConfigManager.GetPuzzleLevelConfigData(1, 1).RewardFlower, CoinModel.Ins.Num);
+        Assert.Equal(1, Model.GetSubLevelData(1, 1).StarNum);
+        NoExceptionLogged();
+    }
 }
