@@ -187,8 +187,9 @@ namespace MathStartNum
 
         void OnClickInOut(GameObject go)
         {
-            // Toggles are ignored while this transform is still tweening.
-            if (DOTween.IsTweening(this.transform))
+            // Toggles are ignored while the panel (the parent, which the slide tweens) is still
+            // tweening.
+            if (DOTween.IsTweening(this.GetRectTransform().parent.GetComponent<RectTransform>()))
             {
                 DebugBuild.LogError(" OnClickInOut Return");
                 return;
