@@ -284,7 +284,7 @@ namespace MathStartNum
             DOTween.Kill(LockImage.transform.GetChild(0));
             var tr = LockImage.transform.GetChild(0);
             tr.localEulerAngles = Vector3.zero;
-            var seq = DOTween.Sequence();
+            var seq = DOTween.Sequence().SetId(tr);
             seq.Append(tr.DOLocalRotate(new Vector3(0, 0, -10), 0.1f).SetEase(Ease.OutCubic));
             seq.Append(tr.DOLocalRotate(new Vector3(0, 0, 10), 0.1f).SetEase(Ease.OutCubic));
             seq.Append(tr.DOLocalRotate(new Vector3(0, 0, -10), 0.1f).SetEase(Ease.OutCubic));
