@@ -81,6 +81,16 @@ namespace UtilityTools
         public int DownloadedLength => _downloadedLength;
 
         /// <summary>
+        /// 下载请求: its status tells a resumed part (206) from the whole file (200) or an error page
+        /// </summary>
+        public UnityWebRequest Request;
+
+        /// <summary>
+        /// 是否重新写入整个文件
+        /// </summary>
+        private bool _isWholeFile;
+
+        /// <summary>
         /// 构造函数
         /// </summary>
         /// <param name="savePath">保存路径</param>
@@ -159,6 +169,21 @@ namespace UtilityTools
                 DebugBuild.LogError("没有获取到数据缓存！");
                 return false;
             }
+            // An error page is not part of the file. A server that ignores Range answers 200 with
+            // the whole file, so the part kept before is dropped ahead of its first bytes.
+            if (Request.isHttpError)
+            {
+                return true;
+            }
+            if (Request.responseCode == 200 && !_isWholeFile)
+            {
+                _isWholeFile = true;
+                OnDispose();
+                File.Delete(_tempPath);
+                CreateFile();
+                _contentLength -= _downloadedLength;
+                _downloadedLength = 0;
+            }
             // Only dataLength bytes are valid; the buffer passed in can be larger than the chunk
             // received.
             _fileStream.Write(datas, 0, dataLength); // 写入文件
@@ -190,6 +215,12 @@ namespace UtilityTools
             var tempPath = _fileStream.Name;
             // The stream is closed first so the temp file is no longer locked when it is moved.
             OnDispose();
+            // After an error page the file is unfinished: it stays in the temp file, and the file at
+            // the save path is kept.
+            if (Request.isHttpError)
+            {
+                return;
+            }
             if (File.Exists(tempPath))
             {
                 // File.Move throws if the target exists, so any old file at the save path is
@@ -238,6 +269,8 @@ namespace UtilityTools
         public Action<DownloadHandlerBreakpointResume> SuccessDownloadAction;
 
         private Coroutine _downloadCoroutine;
+
+        private Action<DownloadHandler> _downloadAction;
        
         //事件
         public UnityEvent<DownloadError, string> FailureEvent = new DownloadUnityEvent<DownloadError, string>();
@@ -407,9 +440,17 @@ namespace UtilityTools
         /// <param name="successAction">成功返回Handler，转为你想要的类型</param>
         public DownloadTool Download(Action<DownloadHandler> successAction)
         {
+            // A tool given back by a repeated Get has sent its request already: it is not sent
+            // again, and this callback gets that download's result too.
+            if (_downloadAction != null)
+            {
+                _downloadAction += successAction;
+                return this;
+            }
+            _downloadAction = successAction;
             _downloadCoroutine = StartCoroutine(Downloading((result) =>
             {
-                successAction?.Invoke(result);
+                _downloadAction?.Invoke(result);
             }));
             return this;
         }
@@ -571,6 +612,7 @@ namespace UtilityTools
         private IEnumerator DownloadingFile(string savePath, long size, Action<DownloadHandlerBreakpointResume> successAction)
         {
             var fileHandler = new DownloadHandlerBreakpointResume(savePath, size, 256 * 1024);
+            fileHandler.Request = Request;
             Request.downloadHandler = fileHandler;
             Request.chunkedTransfer = true;
             // The Range header asks only for bytes after those already in the temp file; the

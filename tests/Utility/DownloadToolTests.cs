@@ -76,4 +76,33 @@ public class DownloadToolTests : UtilityTest
         Assert.False(File.Exists(save + ".temp"));
         NoExceptionLogged();
     }
+
+    // Fault mended: an HTTP error's answer (here an empty 404) was moved to the save path as the finished file, in
+    // place of the file kept there and of the part kept for resuming.
+    [Fact]
+    public void AResumableDownloadThatFailsKeepsTheSavedFileAndItsPart()
+    {
+        var save = Path.Combine(folder, "out", "gone.bin");
+        Directory.CreateDirectory(Path.GetDirectoryName(save));
+        File.WriteAllBytes(save + ".temp", big.AsSpan(0, 1000).ToArray());
+        File.WriteAllText(save, "old");
+        string failure = null;
+        DownloadTool.Get(host + "gone.bin").OnFailure((e, m) => failure = m).DownloadFile(save, _ => { }, big.Length);
+        Assert.True(Player.RunUntil(() => failure != null, 5));
+        Assert.Equal("404", failure);
+        Assert.Equal("old", File.ReadAllText(save));
+        Assert.Equal(1000, new FileInfo(save + ".temp").Length);
+    }
+
+    // Fault mended: a text download on the tool that Get gave back for a running URL sent the request again, which
+    // threw; both now get the one answer.
+    [Fact]
+    public void TwoTextDownloadsOfOneUrlShareTheRunningRequest()
+    {
+        string first = null, second = null;
+        DownloadTool.Get(host + "note.txt").DownloadText(t => first = t);
+        DownloadTool.Get(host + "note.txt").DownloadText(t => second = t);
+        Assert.True(Player.RunUntil(() => second != null, 5));
+        Assert.Equal(("hello 下载", "hello 下载"), (first, second));
+    }
 }
