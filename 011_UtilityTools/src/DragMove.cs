@@ -125,7 +125,8 @@ namespace UtilityTools
 
         IEnumerator WaitForArriveAction()
         {
-            while (NavMeshAgent.remainingDistance > 0.2f)
+            // While the new path is still computed, remainingDistance is that of the old one.
+            while (NavMeshAgent.pathPending || NavMeshAgent.remainingDistance > 0.2f)
             {
                 yield return null;
             }

@@ -48,6 +48,7 @@ namespace UnityEngine.AI
 
         public Vector3 destination { get => hasPath ? dest : transform.position; set { dest = value; hasPath = true; } }
         public float remainingDistance => hasPath ? Vector3.Distance(transform.position, dest) : 0f;
+        public bool pathPending => false;   // a path is made at once
 
         // Straight on at its speed, turning towards the way it goes at its angular speed.
         internal void Step(float dt)
