@@ -151,9 +151,9 @@ namespace UtilityTools
         /// </summary>
         public void RemoveAllEvent()
         {
-            // The next Instance access builds a fresh manager. A reference kept to this one has no
-            // dictionary left.
-            _eventDictionary = null;
+            // The next Instance access builds a fresh manager. A reference kept to this one finds
+            // no listeners left.
+            _eventDictionary.Clear();
             _instance = null;
         }
 
@@ -331,8 +331,8 @@ namespace UtilityTools
         public void RemoveAllEvent()
         {
             // A fresh manager is built on the next Instance access. A kept reference to this one
-            // has no dictionary.
-            _eventDictionary = null;
+            // finds no listeners.
+            _eventDictionary.Clear();
             _instance = null;
         }
 

@@ -56,7 +56,7 @@ namespace UtilityTools
         /// </summary>
         public void RemoveAllEvent()
         {
-            _eventDictionary = null;
+            _eventDictionary.Clear();
             _instance = null;
         }
 
@@ -127,7 +127,7 @@ namespace UtilityTools
         /// </summary>
         public void RemoveAllEvent()
         {
-            _eventDictionary = null;
+            _eventDictionary.Clear();
             _instance = null;
         }
 

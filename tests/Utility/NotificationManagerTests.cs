@@ -50,4 +50,22 @@ public class NotificationManagerTests : UtilityTest
         NotificationManager<Ev4, int, int, int>.Instance.DispatchEvent(Ev4.Go, 1, 2, 3);
         Assert.Equal(6, sum);
     }
+
+    // Fault mended: a manager kept in a variable had no dictionary after a scene unload, so adding or dispatching
+    // through it threw.
+    [Fact]
+    public void AManagerKeptAcrossASceneUnloadCanStillBeUsed()
+    {
+        NextScene();
+        var three = NotificationManager<Ev, int, string>.Instance;
+        var four = NotificationManager<Ev4, int, int, int>.Instance;
+        three.AddEventListener(Ev.Hit, (e, n, s) => { });
+        four.AddEventListener(Ev4.Go, (e, a, b, c) => { });
+        NextScene();
+        int got = 0;
+        three.AddEventListener(Ev.Hit, (e, n, s) => got += n);
+        three.DispatchEvent(Ev.Hit, 1, "");
+        four.DispatchEvent(Ev4.Go, 1, 2, 3);
+        Assert.Equal(1, got);
+    }
 }
