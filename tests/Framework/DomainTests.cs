@@ -45,4 +45,24 @@ public class DomainTests : FrameworkTest
         Assert.Equal(Talmenix.Uno.AssetBundleManager.TalmenixSigner.NowStandbyDomainUrl, Get());
         Assert.Contains("old.example", File.ReadAllText(Domain.DomainPath));
     }
+
+    // A domain list with no domains, or not JSON at all, gives the standby domain and is not kept as the day's list
+    // (it threw, so the caller got no domain, and every later call that day read the bad file).
+    [Fact]
+    public void AListWithoutDomainsGivesTheStandbyDomainAndIsNotKept()
+    {
+        var www = Directory.CreateTempSubdirectory().FullName;
+        var list = Path.Combine(www, "apijson/3d/resourse_2_0.json");
+        Directory.CreateDirectory(Path.GetDirectoryName(list));
+        using var server = new ServerScope(www);
+        foreach (var body in new[] { "{\"status\":\"0\",\"data\":[]}", "{\"status\":\"0\"}", "<html>busy</html>" })
+        {
+            File.WriteAllText(list, body);
+            Assert.Equal(Talmenix.Uno.AssetBundleManager.TalmenixSigner.NowStandbyDomainUrl, Get());
+            Assert.False(File.Exists(Domain.DomainPath));
+        }
+        File.Copy(Path.Combine(BundleSetup.Root, "stubs/GameServer/www/apijson/3d/resourse_2_0.json"), list, true);
+        Assert.Equal("https://cdn.example/", Get());
+        Directory.Delete(www, true);
+    }
 }

@@ -56,9 +56,10 @@ namespace UtilityTools.Project.Base
             }
             DownloadTool.Get(TalmenixSigner.getDomainJsonUrl).DownloadText(result =>
             {
+                DisposeJson(action, result);
+                if (string.IsNullOrEmpty(_domain)) return;
                 DataSaveManager.PlayerPrefs.SetValue("DomainTime", TimeUtility.GetCurrentTimeStamp());
                 File.WriteAllText(DomainPath, result);
-                DisposeJson(action, result);
             }).OnFailure((error, errorString) =>
             {
                 DebugBuild.LogError("下载域名json错误！！！,启用本地域名");
@@ -68,11 +69,12 @@ namespace UtilityTools.Project.Base
 
         private static void DisposeJson(System.Action<string> action, string result)
         {
-            DomainJsonData jsonData = LitJson.JsonMapper.ToObject<DomainJsonData>(result);
+            DomainJsonData jsonData = null;
+            try { jsonData = LitJson.JsonMapper.ToObject<DomainJsonData>(result); } catch (LitJson.JsonException) { }
 
-            List<string> domains = jsonData.data[0].domian;
+            List<string> domains = jsonData?.data != null && jsonData.data.Count > 0 ? jsonData.data[0].domian : null;
 
-            if (domains.Count > 0)
+            if (domains != null && domains.Count > 0)
             {
                 _domain = domains[0];
 
