@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using Talmenix;
 using UnityEngine;
 using UnityEngine.StandIn;
 using UtilityTools;
@@ -138,5 +140,58 @@ public class BundleDownloadTests : FrameworkTest
         DownloadSuccessType? got = null;
         Assert.ThrowsAny<Exception>(() => DownloadPackageManager.Ins.StartPackage(PackageName.种植, DownloadType.静默下载, s => got = s));
         Assert.Null(got);
+    }
+
+    // Slip mended: a bundle listed with no MD5 (which the download list takes as unchecked) failed its check every time.
+    [Fact]
+    public void ABundleListedWithoutAnMd5IsTakenAsItComes()
+    {
+        using var server = new ServerScope(www);
+        GlobalModel.AssetBundles["extra"].Md5 = "";
+        DownloadSuccessType? got = null;
+        DownloadError? error = null;
+        Start("extra", s => got = s, (e, _) => error = e);
+        Assert.True(BundleSetup.Await(() => got != null || error != null));
+        Assert.Equal(DownloadSuccessType.本次下载成功, got);
+        Assert.True(GlobalModel.isExistAssetBundle("extra"));
+    }
+
+    // Slips mended: a second request for a downloading package was never told of its end, and a player's request set
+    // the running count back to zero, so another ran beside the first and the count went below zero.
+    [Fact]
+    public void WhileOneDownloadRunsTheSamePackageIsToldOfItsEndAndAnotherWaits()
+    {
+        using var server = new ServerScope(www);
+        var got = new List<string>();
+        DownloadPackageBase Ask(string name, string who) => DownloadPackageManager.Ins.StartUserDefinePackage(new DownloadPackage { Name = name, PanelShowName = "" },
+            new List<string> { "extra" }, DownloadType.玩家主动下载非全局进度条, s => got.Add(who + " " + s), (e, _) => got.Add(who + " " + e));
+        var first = Ask("A", "A1");
+        Assert.Same(first, Ask("A", "A2"));
+        Assert.Equal(DownloadState.等待, Ask("B", "B").DownloadState);
+        Assert.True(BundleSetup.Await(() => got.Count == 3));
+        Assert.Equal(new[] { "A1 本次下载成功", "A2 本次下载成功", "B 之前已下载成功" }, got.OrderBy(g => g));
+        Assert.Equal(0, DownloadPackageManager.Ins.CurDownloadNum);
+    }
+
+    // Slip mended: closing the progress panel reported the cancel but left the download going (and its end threw on
+    // the closed package), also when closed before the domain came.
+    [Fact]
+    public void ClosingTheProgressPanelStopsTheDownload()
+    {
+        using var server = new ServerScope(www);
+        for (int i = 0; i < 2; i++) // the first time the domain is still being fetched, the second time the file is
+        {
+            DownloadError? error = null;
+            DownloadPackageManager.Ins.StartUserDefinePackage(new DownloadPackage { Name = "extra", PanelShowName = "" }, new List<string> { "extra" },
+                DownloadType.玩家主动下载全局进度条, _ => Assert.Fail("not stopped"), (e, _) => error = e);
+            Assert.True(BundleSetup.Await(() => CommonUI.Instance.IsDownloadProgressTipActive));
+            // What the panel's close button does once its press effect has played.
+            CommonUI.Instance.GetComponentInChildren<DownloadProgressTip>().Reflection().GetFieldValue<Action>("_failureAction")();
+            Assert.Equal(DownloadError.CancelExit, error);
+            Assert.True(BundleSetup.Await(() => Domain.StandbyDomain.Count > 0 && UnityEngine.Object.FindObjectOfType<DownloadTool>() == null));
+            Player.Step(5);
+        }
+        Assert.False(GlobalModel.isExistAssetBundle("extra"));
+        NoExceptionLogged();
     }
 }

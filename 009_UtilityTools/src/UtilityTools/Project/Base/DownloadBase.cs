@@ -168,6 +168,7 @@ namespace UtilityTools.Project.Base
                 }
                 else
                 {
+                    CloseDownload();
                     DownloadType = DownloadType.静默下载;
                     Download(downloadPackage).OnSuccess(() => { successAction?.Invoke(DownloadSuccessType.本次下载成功); })
                         .OnFailure(failureAction);
@@ -243,6 +244,7 @@ namespace UtilityTools.Project.Base
             DownloadItem downloadItem = DownloadPackage.DownloadItems[0];
             downloadItem.GetUrl(url =>
             {
+                if (DownloadPackage == null || DownloadPackage.DownloadItems[0] != downloadItem) return;
                 if (Utility.IsDebugBuild)
                 {
                     DebugBuild.Log("开始下载===" + downloadItem.AssetBundle.AssetBundleNameWithVersion()+"===资源大小==="+downloadItem.AssetBundle.Size);
@@ -287,7 +289,7 @@ namespace UtilityTools.Project.Base
 
         private void DownloadItemComplete(DownloadItem downloadItem)
         {
-            if (FileHelper.GetMd5(downloadItem.SavePath)==downloadItem.AssetBundle.Md5)
+            if (string.IsNullOrEmpty(downloadItem.AssetBundle.Md5) || FileHelper.GetMd5(downloadItem.SavePath)==downloadItem.AssetBundle.Md5)
             {
                 _errorTimes = 0;
                 _currentDownloadedLength += downloadItem.AssetBundle.Size;
@@ -431,7 +433,7 @@ namespace UtilityTools.Project.Base
         public virtual void CreateProgress()
         {
             CommonUI.Instance.CreateDownloadProgressTip(UpdateProgressEvent, DownloadPackage.PanelShowName,
-                () => { DownloadFailure(DownloadError.CancelExit); });
+                () => { DownloadFailure(DownloadError.CancelExit); CloseDownload(); });
         }
 
         public virtual void ShowProgress()

@@ -41,9 +41,9 @@ namespace UtilityTools.Project.Base
                 return null;
             }
 
-            // Any non-silent request resets the running count to zero, since the stop step above
-            // closed the downloads it counted; silent requests keep the count.
-            if (downloadType != DownloadType.静默下载)
+            // A full-progress request resets the running count to zero, since the stop step above
+            // closed every download it counted; other requests keep the count.
+            if (downloadType == DownloadType.玩家主动下载全局进度条)
             {
                 CurDownloadNum = 0;
             }
@@ -51,6 +51,7 @@ namespace UtilityTools.Project.Base
             //不支持同名 同时下载
             if (CheckWaitBeforeDown(packageName.ToString(), downloadType, out var downloadPackageBase, out var downloadNum))
             {
+                downloadPackageBase.OnSuccess(() => successAction?.Invoke(DownloadSuccessType.本次下载成功)).OnFailure(failureAction);
                 return downloadPackageBase;
             }
 
@@ -84,7 +85,7 @@ namespace UtilityTools.Project.Base
                 return null;
             }
 
-            if (downloadType != DownloadType.静默下载)
+            if (downloadType == DownloadType.玩家主动下载全局进度条)
             {
                 CurDownloadNum = 0;
             }
@@ -92,6 +93,7 @@ namespace UtilityTools.Project.Base
             //不支持同名 同时下载
             if (CheckWaitBeforeDown(downloadPackage.Name, downloadType, out var downloadPackageBase, out var downloadNum))
             {
+                downloadPackageBase.OnSuccess(() => successAction?.Invoke(DownloadSuccessType.本次下载成功)).OnFailure(failureAction);
                 return downloadPackageBase;
             }
 
@@ -155,9 +157,9 @@ namespace UtilityTools.Project.Base
             {
                 for (int j = 0; j < DownloadPackageBases.Count; j++)
                 {
-                    // Returns the existing slot for the same name, so a second caller's callbacks
-                    // are not attached to it; downloadNum is counted only for slots checked before
-                    // the match.
+                    // Returns the existing slot for the same name, to which the caller attaches the
+                    // second request's callbacks; downloadNum is counted only for slots checked
+                    // before the match.
                     if (DownloadPackageBases[j].DownloadPackage != null &&
                         DownloadPackageBases[j].DownloadPackage.Name == packageName)
                     {

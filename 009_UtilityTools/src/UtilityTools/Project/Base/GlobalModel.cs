@@ -40,7 +40,7 @@ namespace UtilityTools.Project.Base
             {
                 var ab = AssetBundles[assetBundleName];
                 var p = GetAssetBunldeSavePath(ab);
-                return ab.IsNative || (File.Exists(p) && !(FileHelper.GetMd5(p) != ab.Md5));
+                return ab.IsNative || (File.Exists(p) && (string.IsNullOrEmpty(ab.Md5) || !(FileHelper.GetMd5(p) != ab.Md5)));
             }
             else
                 return false;
