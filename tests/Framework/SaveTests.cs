@@ -65,4 +65,18 @@ public class SaveTests : FrameworkTest
         Assert.Equal(0, CoinModel.Ins.Num);
         Assert.False(GuideModel.IsCompleteGuide(GuideType.拼图));
     }
+
+    // Slip mended: deleting another save file left the game on that emptied file, its models emptied with it.
+    [Fact]
+    public void DeletingAnotherSaveFileKeepsTheGameOnItsOwnData()
+    {
+        CoinModel.Ins.Add(5);
+        DataSaveManager.Save();
+        DataSaveManager.Delete(UtilityTools.Project.Base.DataDesc.SaveAsDataFileName);
+        Assert.Equal(5, CoinModel.Ins.Num);
+        CoinModel.Ins.Add(1);
+        DataSaveManager.Save();
+        FreshSave();
+        Assert.Equal(6, CoinModel.Ins.Num);
+    }
 }

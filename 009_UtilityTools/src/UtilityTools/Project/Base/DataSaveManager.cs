@@ -107,7 +107,8 @@ namespace UtilityTools.Project.Base
         {
             FileName = fileName;
             Delete();
-            _fileName = string.Empty;
+            FileName = DataDesc.DataFileName;
+            UpdateDataEvent?.Invoke();
         }
 
         public static void Delete()
