@@ -101,5 +101,22 @@ public class TipEffectsTests : ScreenTest
         Assert.Equal("疑", slots[1].Word.text);
         Assert.Equal("yí", slots[1].Spelling.text);
         Assert.False(slots[2].gameObject.activeSelf);
+
+        // Slip mended: a Play during a Play ran a second typing beside the first, at double pace, ending twice.
+        int ends = 0;
+        typing.Play("chuáng/qián/míng/yuè", "床前明月", 1f).OnEnd(() => ends++);
+        Player.Run(0.3f);
+        typing.Play("chuáng/qián/míng/yuè", "床前明月", 1f);
+        Player.Run(0.6f);
+        Assert.Equal(0, ends);
+        Player.Run(0.5f);
+        Assert.Equal(1, ends);
+        ends = 0;
+        TypingEffect2.Ins.Play(1f, "床前明月光", text).OnEnd(() => ends++);
+        Player.Run(0.3f);
+        TypingEffect2.Ins.Play(1f, "床前明月光", text);
+        Player.Run(1.5f);
+        Assert.Equal(1, ends);
+        Assert.Equal("床前明月光", text.text);
     }
 }

@@ -47,7 +47,8 @@ namespace UtilityTools.Project.Base
             // divides by zero, giving infinity, and the loop never enters.
             _perTime = _duration / _spellingWordDatas.Count;
             
-            StartCoroutine(Playing());
+            StopCoroutine(nameof(Playing));
+            StartCoroutine(nameof(Playing));
             return this;
         }
 

@@ -40,7 +40,8 @@ namespace UtilityTools.Project.Base
             // Same timing as TypingEffect: duration split evenly over characters.
             _perTime = _duration / _words.Count;
             
-            StartCoroutine(Playing());
+            StopCoroutine(nameof(Playing));
+            StartCoroutine(nameof(Playing));
             return this;
         }
 
