@@ -380,9 +380,7 @@ namespace UtilityTools.Project.Base
             // position.
             worldPosition.z = transform.position.z + 100f;
             _fingerObj.transform.position = worldPosition;
-            // Multiplies the current scale, so each call compounds; a size of 1 leaves it
-            // unchanged.
-            _fingerObj.transform.localScale *= size;
+            _fingerObj.transform.localScale = Vector3.one * size;
         }
 
         private void InitFinger()

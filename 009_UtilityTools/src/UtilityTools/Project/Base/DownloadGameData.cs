@@ -44,9 +44,10 @@ namespace UtilityTools.Project.Base
 
         private void Result(string data)
         {
-            var jsonData = JsonMapper.ToObject(data);
+            JsonData jsonData = null;
+            try { jsonData = JsonMapper.ToObject(data); } catch (JsonException) { }
 
-            if (int.Parse(jsonData["status"].ToString()) == 1)
+            if (jsonData != null && jsonData.ContainsKey("status") && int.Parse(jsonData["status"].ToString()) == 1)
             {
                 if (jsonData.ContainsKey("data") && jsonData["data"].Count >= 1)
                     _successAction.Invoke(jsonData["data"][0]["ServerData"].ToString());

@@ -48,8 +48,9 @@ namespace UtilityTools.Project.Base
         private void Result(string data)
         {
             DebugBuild.LogError(data);
-            var jsonData = JsonMapper.ToObject(data);
-            if (int.Parse(jsonData["status"].ToString()) == 1)
+            JsonData jsonData = null;
+            try { jsonData = JsonMapper.ToObject(data); } catch (JsonException) { }
+            if (jsonData != null && jsonData.ContainsKey("status") && int.Parse(jsonData["status"].ToString()) == 1)
             {
                 _successAction?.Invoke();
             }
