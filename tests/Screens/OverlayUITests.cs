@@ -1,5 +1,6 @@
 using System;
 using System.Reflection;
+using Talmenix;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.SceneManagement;
@@ -106,6 +107,11 @@ public class OverlayUITests : ScreenTest
         Player.Step();
         UIInput.Tap(new Vector2(500, 500));
         Assert.Equal(1, fingered);
+
+        // Fault mended: each call multiplied the finger's scale by the size, so a second one at 2 showed it at 4.
+        ui.ShowClickFinger(new Vector2(500, 500), null, 2f);
+        ui.ShowClickFinger(new Vector2(500, 500), null, 2f);
+        Assert.Equal(Vector3.one * 2, ui.Reflection().GetFieldValue<GameObject>("_fingerObj").transform.localScale);
     }
 
     // Scene changes pause the game under the mask (timeScale 0) and resume it once the screen is covered.
