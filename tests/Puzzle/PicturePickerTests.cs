@@ -49,33 +49,22 @@ public class PicturePickerTests : PuzzleTest
         Assert.DoesNotContain(Logs, l => l.text.Contains("不存在音频文件"));
     }
 
-    // The panel's button slides the picker away with its sound (a shipped placeholder clip).
+    // The panel's button slides the picker away with its sound (a shipped placeholder clip). Fault mended: a tap while
+    // the panel slid was not held back (the check looked at the picker, not at the panel that slides), so a second
+    // slide undid the first while the mask stayed on.
     [Fact]
-    public void ThePanelButtonSlidesThePickerAwayWithItsSound()
+    public void ThePanelButtonSlidesThePickerAwayWithItsSoundAndATapWhileItSlidesIsHeldBack()
     {
         Boot();
         Player.Run(.5f);
         var picker = Object.FindObjectOfType<SelectPicManage>();
         Tap(picker.InOutObj.transform);
         Assert.True(Player.RunUntil(() => AudioManager.Sound.GetAudio("sfxSZBB00010") != null, 1f));
-        Player.Run(.5f);
-        Assert.Equal(-822f, ((RectTransform)picker.transform.parent).anchoredPosition.x, 1);
-        Assert.DoesNotContain(Logs, l => l.text.Contains("不存在音频文件"));
-    }
-
-    // Fault mended: a tap while the panel slid was not held back (the check looked at the picker, not at the panel that
-    // slides), so a second slide undid the first while the mask stayed on.
-    [Fact]
-    public void ATapWhileThePanelSlidesIsHeldBack()
-    {
-        Boot();
-        Player.Run(.5f);
-        var picker = Object.FindObjectOfType<SelectPicManage>();
-        Tap(picker.InOutObj.transform);
         Assert.True(Player.RunUntil(() => picker.GetIsMovingSelecPic(), 1f));
         Tap(picker.InOutObj.transform);
         Player.Run(1f);
         Assert.Equal(-822f, ((RectTransform)picker.transform.parent).anchoredPosition.x, 1);
         Assert.True(picker.LimitClickMask.enabled);
+        Assert.DoesNotContain(Logs, l => l.text.Contains("不存在音频文件"));
     }
 }

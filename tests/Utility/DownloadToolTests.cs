@@ -57,15 +57,22 @@ public class DownloadToolTests : UtilityTest
         Assert.Equal(DownloadError.Nointernet, got.Item1);
     }
 
+    // A file kept at the save path ("old") and the first 1000 bytes of big.bin kept for resuming.
+    string SavedFileWithPart(string name)
+    {
+        var save = Path.Combine(folder, "out", name);
+        Directory.CreateDirectory(Path.GetDirectoryName(save));
+        File.WriteAllBytes(save + ".temp", big.AsSpan(0, 1000).ToArray());
+        File.WriteAllText(save, "old");
+        return save;
+    }
+
     // The resumable download asks only for the bytes after its temp file; a second DownloadFile on the running tool
     // (slip mended: it sent the request again) only replaces the callback.
     [Fact]
     public void ResumableFileContinuesFromItsTempFileAndASecondCallOnlyReplacesTheCallback()
     {
-        var save = Path.Combine(folder, "out", "big.bin");
-        Directory.CreateDirectory(Path.GetDirectoryName(save));
-        File.WriteAllBytes(save + ".temp", big.AsSpan(0, 1000).ToArray());
-        File.WriteAllText(save, "old");
+        var save = SavedFileWithPart("big.bin");
         int first = 0, second = 0;
         DownloadTool.Get(host + "big.bin").DownloadFile(save, _ => first++, big.Length);
         DownloadTool.Get(host + "big.bin").DownloadFile(save, _ => second++, big.Length);
@@ -82,10 +89,7 @@ public class DownloadToolTests : UtilityTest
     [Fact]
     public void AResumableDownloadThatFailsKeepsTheSavedFileAndItsPart()
     {
-        var save = Path.Combine(folder, "out", "gone.bin");
-        Directory.CreateDirectory(Path.GetDirectoryName(save));
-        File.WriteAllBytes(save + ".temp", big.AsSpan(0, 1000).ToArray());
-        File.WriteAllText(save, "old");
+        var save = SavedFileWithPart("gone.bin");
         string failure = null;
         DownloadTool.Get(host + "gone.bin").OnFailure((e, m) => failure = m).DownloadFile(save, _ => { }, big.Length);
         Assert.True(Player.RunUntil(() => failure != null, 5));
