@@ -438,11 +438,13 @@ namespace Talmenix.Uno.Lib{
             {
                 case ItemSelectionMode.Click:
                     remover = gameObject.GetComponent<ScrollPanelItemSelectorDrag>();
-                    setter = gameObject.GetComponent<ScrollPanelItemSelectorClick>() ?? gameObject.AddComponent<ScrollPanelItemSelectorClick>();
+                    setter = gameObject.GetComponent<ScrollPanelItemSelectorClick>();
+                    if (setter == null) setter = gameObject.AddComponent<ScrollPanelItemSelectorClick>();
                     break;
                 case ItemSelectionMode.Drag:
                     remover = gameObject.GetComponent<ScrollPanelItemSelectorClick>();
-                    setter = gameObject.GetComponent<ScrollPanelItemSelectorDrag>() ?? gameObject.AddComponent<ScrollPanelItemSelectorDrag>();
+                    setter = gameObject.GetComponent<ScrollPanelItemSelectorDrag>();
+                    if (setter == null) setter = gameObject.AddComponent<ScrollPanelItemSelectorDrag>();
                     break;
             }
             itemSelectionMode = mode;
