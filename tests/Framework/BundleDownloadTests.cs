@@ -173,6 +173,29 @@ public class BundleDownloadTests : FrameworkTest
         Assert.Equal(0, DownloadPackageManager.Ins.CurDownloadNum);
     }
 
+    // Issue 34, find 60: a silent request ended the download it replaced only once that one was transferring; still
+    // waiting for its start or its URL, it went on, and its callbacks were called for the new package.
+    [Fact]
+    public void ASilentRequestEndsTheDownloadItReplacesBeforeItsTransfer()
+    {
+        using var server = new ServerScope(www);
+        var slot = DownloadPackageManager.Ins.gameObject.AddComponent<DownloadPackageBase>();
+        for (int i = 0; i < 2; i++) // the first time the replaced one waits for its start, the second time for its URL
+        {
+            var got = new List<string>();
+            void Ask(string name) => slot.StartUserDefinePackage(new DownloadPackage { Name = name, PanelShowName = "" }, new List<string> { "extra" },
+                DownloadType.静默下载, s => got.Add(name + " " + s), (e, _) => got.Add(name + " " + e));
+            Ask("A");
+            Player.Step(i);
+            Ask("B");
+            Assert.True(BundleSetup.Await(() => got.Count == 2));
+            Player.Step(5);
+            Assert.Equal(new[] { "A " + DownloadError.Abort, "B 本次下载成功" }, got);
+            File.Delete(GlobalModel.GetAssetBunldeSavePath(GlobalModel.AssetBundles["extra"]));
+        }
+        NoExceptionLogged();
+    }
+
     // Slip mended: closing the progress panel reported the cancel but left the download going (and its end threw on
     // the closed package), also when closed before the domain came.
     [Fact]

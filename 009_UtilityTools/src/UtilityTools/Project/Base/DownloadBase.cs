@@ -35,6 +35,8 @@ namespace UtilityTools.Project.Base
 
         private Coroutine _checkNoWorkTipCoroutine;
 
+        private Coroutine _startDownloadCoroutine;
+
         protected abstract void WifiDownload();
 
         public void OpenDownload()
@@ -48,9 +50,20 @@ namespace UtilityTools.Project.Base
 
         public void CloseDownload()
         {
+            if (_startDownloadCoroutine != null)
+            {
+                StopCoroutine(_startDownloadCoroutine);
+            }
+
             if (_currentDownloadTool != null)
             {
                 _currentDownloadTool.Abort();
+            }
+
+            // Not yet transferring (waiting for its start or its URL): it ends as an abort too.
+            if (DownloadPackage != null)
+            {
+                DownloadFailure(DownloadError.Abort);
             }
         }
 
@@ -125,7 +138,7 @@ namespace UtilityTools.Project.Base
             DebugBuild.Log("包大小==="+_totalDownloadLength+"==="+DownloadTool.ConvertToKBMB(_totalDownloadLength));
             _errorTimes = 0;
             //避免生命周期冲突
-            MonoBehaviourExtension.InvokeWaitForEndOfFrame(this, StartDownload);
+            _startDownloadCoroutine = MonoBehaviourExtension.InvokeWaitForEndOfFrame(this, StartDownload);
 
             return this;
         }
@@ -337,7 +350,7 @@ namespace UtilityTools.Project.Base
                     //内部订正方案 访问三次下载地址
                     _errorTimes++;
                     // At the frame's end: from within the tool's own callback, DownloadTool.Get would give back that ending tool.
-                    MonoBehaviourExtension.InvokeWaitForEndOfFrame(this, StartDownload);
+                    _startDownloadCoroutine = MonoBehaviourExtension.InvokeWaitForEndOfFrame(this, StartDownload);
                     return;
                 }
             }

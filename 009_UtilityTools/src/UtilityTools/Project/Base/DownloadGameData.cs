@@ -47,7 +47,7 @@ namespace UtilityTools.Project.Base
             JsonData jsonData = null;
             try { jsonData = JsonMapper.ToObject(data); } catch (JsonException) { }
 
-            if (jsonData != null && jsonData.ContainsKey("status") && int.Parse(jsonData["status"].ToString()) == 1)
+            if (jsonData != null && jsonData.IsObject && jsonData.ContainsKey("status") && int.Parse(jsonData["status"].ToString()) == 1)
             {
                 if (jsonData.ContainsKey("data") && jsonData["data"].Count >= 1)
                     _successAction.Invoke(jsonData["data"][0]["ServerData"].ToString());

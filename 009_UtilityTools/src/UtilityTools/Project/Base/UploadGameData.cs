@@ -50,7 +50,7 @@ namespace UtilityTools.Project.Base
             DebugBuild.LogError(data);
             JsonData jsonData = null;
             try { jsonData = JsonMapper.ToObject(data); } catch (JsonException) { }
-            if (jsonData != null && jsonData.ContainsKey("status") && int.Parse(jsonData["status"].ToString()) == 1)
+            if (jsonData != null && jsonData.IsObject && jsonData.ContainsKey("status") && int.Parse(jsonData["status"].ToString()) == 1)
             {
                 _successAction?.Invoke();
             }
