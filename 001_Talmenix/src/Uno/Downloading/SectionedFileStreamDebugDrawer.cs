@@ -428,9 +428,10 @@ namespace Talmenix.Uno.Downloading {
         private Vector2 GetDrawPos(float x, float xMax, float width, float height) {
             // The file is laid out over five rows, each covering 20% of the file. Example: byte
             // 0.45 of the way in is row 2, at a quarter of the width.
-            x /= xMax + 1; // xMax is the last byte, so the last byte still falls in the fifth row
+            x /= xMax + 1; // xMax is the last byte
 
-            float y = (int)(x / 0.2f) * height;
+            // Kept to the fifth row: in a file past 2^24 bytes the float sum rounds, and the last byte comes out as 1.
+            float y = Mathf.Min((int)(x / 0.2f), 4) * height;
 
             x %= 0.2f;
             x = x / 0.2f * width;
