@@ -75,6 +75,7 @@ public class BBJsonTests : UnoTest
     {
         var options = new BBJsonOptions { ignoredNames = new List<string> { "Hidden" } };
         Assert.Equal("{\"size\":1,\"ids\":[1,2]}", BBJson.Serialize(new Shelf(), options));
+        Assert.Equal(new HashSet<int> { 3, 4 }, BBJson.Deserialize(BBJson.Serialize(new Shelf { ids = new HashSet<int> { 3, 4 } })).To<Shelf>().ids);
         Assert.Equal("[2,4]", BBJson.Serialize(new[] { 1, 2 }.Select(i => i * 2)));
     }
 }

@@ -50,7 +50,7 @@ namespace Talmenix.Uno
         /// <summary>
         /// Numbers and strings convert with the invariant culture, a number to DateTime as Unix
         /// seconds, JSON objects fill the public fields and settable properties they name, and
-        /// JSON arrays fill arrays and lists.
+        /// JSON arrays fill arrays, lists and other collections that take their items by Add.
         /// </summary>
         static object Convert(object v, Type t)
         {
@@ -76,8 +76,9 @@ namespace Talmenix.Uno
                     return arr;
                 }
                 var itemType = t.IsGenericType ? t.GetGenericArguments()[0] : typeof(object);
-                var target = (IList)Activator.CreateInstance(t.IsInterface ? typeof(List<>).MakeGenericType(itemType) : t);
-                foreach (var i in list) target.Add(Convert(i, itemType));
+                var target = Activator.CreateInstance(t.IsInterface ? typeof(List<>).MakeGenericType(itemType) : t);
+                var add = t.GetMethod("Add", new[] { itemType }) ?? typeof(IList).GetMethod("Add");
+                foreach (var i in list) add.Invoke(target, new[] { Convert(i, itemType) });
                 return target;
             }
 
