@@ -321,8 +321,7 @@ namespace Talmenix {
             var bindingAttr = GetBindingAttr(obj is Type);
             var field = GetField(type, name, bindingAttr);
             if (field != null) {
-                var result = field.GetValue(obj);
-                return result;
+                return field.GetValue(obj);
             }
 
             if (throwExceptionIfNull) {
@@ -418,8 +417,7 @@ namespace Talmenix {
                 BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Static |
                 (obj is Type ? BindingFlags.Default : BindingFlags.Instance));
             if (property != null) {
-                var result = property.GetValue(obj, null);
-                return result;
+                return property.GetValue(obj, null);
             }
 
             if (throwExceptionIfNull) {

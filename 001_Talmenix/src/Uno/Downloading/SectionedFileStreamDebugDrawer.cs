@@ -436,9 +436,7 @@ namespace Talmenix.Uno.Downloading {
             x %= 0.2f;
             x = x / 0.2f * width;
 
-            Vector2 re = new Vector2(x, y);
-
-            return re;
+            return new Vector2(x, y);
         }
 
         private void ShowInfo(DebugSectionInfo i, Rect rect) {
