@@ -25,7 +25,7 @@ namespace Talmenix.Uno.AssetBundleManager
                 bool ok = true;
                 for (int i = 0; i < fileNames.Count && ok; i++)
                 {
-                    ok = baseUrls.Any(b => Download(b + Common.EscapeURL(mid + fileNames[i]), PathUtil.Build(root, fileNames[i])));
+                    ok = baseUrls.Any(baseUrl => Download(baseUrl + Common.EscapeURL(mid + fileNames[i]), PathUtil.Build(root, fileNames[i])));
                     float progress = (i + 1f) / fileNames.Count;
                     if (ok && onProgress != null) ThreadHelper.QueueOnMainThread(() => onProgress(progress));
                 }
