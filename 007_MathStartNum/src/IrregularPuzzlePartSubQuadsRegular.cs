@@ -34,27 +34,27 @@ namespace MathStartNum
             // The fill has no limit set by mathNumber, so the area can grow larger than the
             // number; only the first MathNumber cells are used later.
             _irregularSubQuad.Add(_subObjects[indexX].SubQuads[indexY]);
-            var t = indexY + 1;
-            if (t < _subObjects[indexX].SubQuads.Count)
+            var nextIndex = indexY + 1;
+            if (nextIndex < _subObjects[indexX].SubQuads.Count)
             {
-                if (IsNotContinueGetIrregular(indexX, t))
+                if (IsNotContinueGetIrregular(indexX, nextIndex))
                 {
                 }
                 else
                 {
-                    GetIrregularPuzzlePart(mathNumber, indexX, t);
+                    GetIrregularPuzzlePart(mathNumber, indexX, nextIndex);
                 }
             }
 
-            t = indexX + 1;
-            if (t < _subObjects.Count)
+            nextIndex = indexX + 1;
+            if (nextIndex < _subObjects.Count)
             {
-                if (IsNotContinueGetIrregular(t, indexY))
+                if (IsNotContinueGetIrregular(nextIndex, indexY))
                 {
                 }
                 else
                 {
-                    GetIrregularPuzzlePart(mathNumber, t, indexY);
+                    GetIrregularPuzzlePart(mathNumber, nextIndex, indexY);
                 }
             }
         }

@@ -55,14 +55,14 @@ namespace MathStartNum
                 {
                     if (Flowers[i] != null)
                     {
-                        var o = Flowers[i];
-                        if (!o.activeSelf) continue;
+                        var flower = Flowers[i];
+                        if (!flower.activeSelf) continue;
                         // The scale tween is killed before the flower is hidden so that DOTween no
                         // longer touches an object that is about to be destroyed.
-                        o.transform.DOKill();
-                        o.SetActive(false);
+                        flower.transform.DOKill();
+                        flower.SetActive(false);
                         MonoSingleton<PuzzleUIController>.Ins.CoinUI.FlyToFlowers(
-                            Camera.main.WorldToScreenPoint(o.transform.position), () => { o.DestroySelf(0f); }
+                            Camera.main.WorldToScreenPoint(flower.transform.position), () => { flower.DestroySelf(0f); }
                         );
                     }
                     else
@@ -111,11 +111,11 @@ namespace MathStartNum
             }, _floatInfo.GetInfoByDesc("延时出现跳舞"));
             starParentObj.SetActive(true);
             starObj.SetActive(isGetStar);
-            var a = starParentObj.transform.localPosition;
+            var startPosition = starParentObj.transform.localPosition;
             // The panel starts at local y 8 and slides down to 3 over one second after a
             // one-second delay.
-            a.y = 8;
-            starParentObj.transform.localPosition = a;
+            startPosition.y = 8;
+            starParentObj.transform.localPosition = startPosition;
             starParentObj.transform.DOLocalMoveY(3f, 1f).SetDelay(1f);
         }
 

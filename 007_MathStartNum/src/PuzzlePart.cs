@@ -261,33 +261,33 @@ namespace MathStartNum
                 MonoSingleton<PuzzleResources>.Ins.NumberObjectInfo.GetInfoByDesc("数字底座"),
                 transform);
             _guideObj.name = MathNum.ToString();
-            GameObject t1;
+            GameObject numberPrefab;
             // Single digits have their own prefab, while larger numbers use the two-digit prefab
             // with one digit placed in each of its first two children.
             if (MathNum<=9)
             {
-                t1 = MonoSingleton<PuzzleResources>.Ins.NumberObjectInfo.GetInfoByDesc(MathNum.ToString());
+                numberPrefab = MonoSingleton<PuzzleResources>.Ins.NumberObjectInfo.GetInfoByDesc(MathNum.ToString());
             }
             else
             {
-                t1 = MonoSingleton<PuzzleResources>.Ins.NumberObjectInfo.GetInfoByDesc("两位数");
+                numberPrefab = MonoSingleton<PuzzleResources>.Ins.NumberObjectInfo.GetInfoByDesc("两位数");
             }
 
-            var t = Instantiate(
-                t1,
+            var numberObj = Instantiate(
+                numberPrefab,
                 _guideObj.transform);
             // Instantiate does not carry over the prefab's local position and scale under the new
             // parent, so they are copied back by hand.
-            t.transform.localPosition = t1.transform.localPosition;
-            t.transform.localScale = t1.transform.localScale;
+            numberObj.transform.localPosition = numberPrefab.transform.localPosition;
+            numberObj.transform.localScale = numberPrefab.transform.localScale;
             if (MathNum>9)
             {
                 // For example, 27 gives the tens digit 2 in child 0 and the units digit 7 in child
                 // 1, which only works up to 99.
                 var shiwei = MathNum / 10;
                 var gewei = MathNum % 10;
-                var shiweiObj = Instantiate(MonoSingleton<PuzzleResources>.Ins.NumberObjectInfo.GetInfoByDesc(shiwei.ToString()),t.transform.GetChild(0));
-                var geweiObj = Instantiate(MonoSingleton<PuzzleResources>.Ins.NumberObjectInfo.GetInfoByDesc(gewei.ToString()), t.transform.GetChild(1));
+                var shiweiObj = Instantiate(MonoSingleton<PuzzleResources>.Ins.NumberObjectInfo.GetInfoByDesc(shiwei.ToString()),numberObj.transform.GetChild(0));
+                var geweiObj = Instantiate(MonoSingleton<PuzzleResources>.Ins.NumberObjectInfo.GetInfoByDesc(gewei.ToString()), numberObj.transform.GetChild(1));
                 shiweiObj.transform.Reset();
                 geweiObj.transform.Reset();
             }

@@ -194,18 +194,18 @@ namespace MathStartNum
             _colorMaterials.Clear();
             for (int i = 0; i < _highNum; i++)
             {
-                LrSubQuad tmp1 = new LrSubQuad();
+                LrSubQuad row = new LrSubQuad();
                 for (int k = 0; k < _lengthNum; k++)
                 {
                     // GetPixels is row-major from the bottom row, so pixel (row i, column k) is at
                     // k + i * width.
                     if (_colors[k + i * _lengthNum].a > LimitColorAlpha) //像素点不透明时
                     {
-                        GameObject tmp = Instantiate(SubGameObject, transform);
-                        tmp.name = $"({i},{k})";
+                        GameObject quadObj = Instantiate(SubGameObject, transform);
+                        quadObj.name = $"({i},{k})";
                         // Centres the grid on this transform. With width 4, column 0 sits at x
                         // -1.5 and column 3 at x 1.5.
-                        tmp.transform.localPosition =
+                        quadObj.transform.localPosition =
                             new Vector3(k + 0.5f - (_lengthNum) / 2.0f, i + 0.5f - (_highNum) / 2.0f, 0);
                         // Pixels with exactly the same colour share one material, so there is one
                         // material per distinct colour, not per quad.
@@ -215,28 +215,28 @@ namespace MathStartNum
                         {
                             colorMaterial = new ColorMaterial();
                             colorMaterial.CurColor = _colors[k + i * _lengthNum];
-                            colorMaterial.CurMaterial = tmp.GetComponent<Renderer>().material;
+                            colorMaterial.CurMaterial = quadObj.GetComponent<Renderer>().material;
                             colorMaterial.CurMaterial.color = colorMaterial.CurColor;
                             _colorMaterials.Add(colorMaterial);
                         }
-                        tmp.GetComponent<Renderer>().material = colorMaterial.CurMaterial;
-                        SubQuad subQuad = tmp.GetComponent<SubQuad>();
+                        quadObj.GetComponent<Renderer>().material = colorMaterial.CurMaterial;
+                        SubQuad subQuad = quadObj.GetComponent<SubQuad>();
                         var curSubBase = subQuad.CurSubBase;
-                        curSubBase.Go = tmp;
+                        curSubBase.Go = quadObj;
                         curSubBase.Color = _colors[k + i * _lengthNum];
                         // IndexX holds the row and IndexY the column, the same order the director
                         // gets its indices in.
                         curSubBase.IndexX = i;
                         curSubBase.IndexY = k;
-                        tmp1.SubQuads.Add(subQuad);
+                        row.SubQuads.Add(subQuad);
                     }
                     else
                     {
-                        tmp1.SubQuads.Add(null);
+                        row.SubQuads.Add(null);
                     }
                 }
 
-                _subObjects.Add(tmp1);
+                _subObjects.Add(row);
             }
 
 
@@ -484,13 +484,13 @@ namespace MathStartNum
         {
             for (int i = 0; i < puzzlePartNums[num].Count; i++)
             {
-                int temp = Random.Range(0, 101);
+                int roll = Random.Range(0, 101);
                 int firstIndex = -1;
                 bool isNoUse = false;
                 for (int j = 0; j < puzzleShowCount; j++)
                 {
-                    temp -= _puzzleLevelConfigData.NumShowProportions[numIndex].ShowProportions[j].Proportion;
-                    if (temp <= 0)
+                    roll -= _puzzleLevelConfigData.NumShowProportions[numIndex].ShowProportions[j].Proportion;
+                    if (roll <= 0)
                     {
                         if (puzzleShowNums[j] >= puzzleMaxCounts[j]) //超出上限
                         {
