@@ -175,7 +175,7 @@ namespace MathStartNum
                 return;
             }
 
-            if (IsCurSubQuad((int)index.x, (int)index.y))
+            if (IsCurSubQuad(indexX, indexY))
             {
                 return;
             }

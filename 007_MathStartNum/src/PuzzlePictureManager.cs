@@ -97,7 +97,7 @@ namespace MathStartNum
             // Every app pause saves progress, so a level left mid-way resumes through
             // BackToLastPlay.
             NotificationManager<string>.Instance.AddEventListener(NotificationEvent.AppPause.ToString(),(string arg)=>{SaveData();});
-            CheatButton.Instance.AddButton("完成当前关卡",new Action(()=>
+            CheatButton.Instance.AddButton("完成当前关卡",()=>
             {
                 // Each call may also start star flights that finish more parts later with
                 // isCheckWrite false.
@@ -105,7 +105,7 @@ namespace MathStartNum
                 {
                     FinishPuzzleByPlayer(_puzzleParts[i]);
                 }
-            }));
+            });
         }
 
         private void Start()
