@@ -83,7 +83,7 @@ namespace MathStartNum
             // i + 1).
             for (int i = 0; i < _picClass.Sprites.Count; i++)
             {
-                GameObject picItem = Instantiate(ItemPrefab) as GameObject;
+                GameObject picItem = Instantiate(ItemPrefab);
                 picItem.transform.SetParent(PutNode);
                 picItem.gameObject.SetActive(true);
                 PicItem picItemIns = picItem.transform.GetComponent<PicItem>();

@@ -128,9 +128,9 @@ namespace MathStartNum
             });
         }
 
-        void ReceiveSelectShow(string arg0)
+        void ReceiveSelectShow(string eventKey)
         {
-            if (arg0 == NotificationEvent.ToSelectSence.ToString())
+            if (eventKey == NotificationEvent.ToSelectSence.ToString())
             {
                 this.ShowSelectPic();
             }
