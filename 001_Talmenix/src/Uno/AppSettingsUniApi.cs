@@ -133,28 +133,26 @@ namespace Talmenix.Uno
         {
             // Rejects types not derived from AppSettingsPersistantProvider before any instance is
             // made, so the cast below cannot yield null for a created object.
-            bool flag = !typeof(AppSettingsPersistantProvider).IsAssignableFrom(providerType);
-            if (flag)
+            if (!typeof(AppSettingsPersistantProvider).IsAssignableFrom(providerType))
             {
                 UnityEngine.Debug.LogError("providerType不是有效的AppSettingsPersistantProvider");
             }
             else
             {
-                object obj = null;
+                object provider = null;
                 try
                 {
                     // Needs a public parameterless constructor; any failure is logged and
                     // PersistProvider keeps its previous value.
-                    obj = Activator.CreateInstance(providerType);
+                    provider = Activator.CreateInstance(providerType);
                 }
-                catch (Exception message)
+                catch (Exception e)
                 {
-                    UnityEngine.Debug.LogException(message);
+                    UnityEngine.Debug.LogException(e);
                 }
-                bool flag2 = obj == null;
-                if (!flag2)
+                if (provider != null)
                 {
-                    AppSettings.PersistProvider = (obj as AppSettingsPersistantProvider);
+                    AppSettings.PersistProvider = (provider as AppSettingsPersistantProvider);
                 }
             }
         }

@@ -39,8 +39,7 @@ namespace Talmenix.Uno
 
         public virtual void SetValue<T>(string key, T val)
         {
-            bool flag = _dataDict.ContainsKey(key);
-            if (flag)
+            if (_dataDict.ContainsKey(key))
             {
                 _dataDict[key] = val;
             }
@@ -56,9 +55,8 @@ namespace Talmenix.Uno
 
         public virtual T GetObject<T>(string key, T defaultValue = default(T))
         {
-            bool flag = _dataDict.ContainsKey(key);
             T result;
-            if (flag)
+            if (_dataDict.ContainsKey(key))
             {
                 // Unboxing cast: a boxed int read as float, or any type mismatch, throws
                 // InvalidCastException.
@@ -104,15 +102,15 @@ namespace Talmenix.Uno
         /// </summary>
         public bool Load(AppSettingsPersistantProvider provider)
         {
-            foreach (string provider2 in provider.FilePaths)
+            foreach (string path in provider.FilePaths)
             {
-                byte[] serialized = provider.Load(provider2, false);
+                byte[] serialized = provider.Load(path, false);
                 if (serialized != null && serialized.Length != 0 && Deserialize(serialized))
                 {
                     return true;
                 }
 
-                serialized = provider.Load(provider2, true);
+                serialized = provider.Load(path, true);
                 if (serialized != null && serialized.Length != 0 && Deserialize(serialized))
                 {
                     return true;
@@ -135,11 +133,10 @@ namespace Talmenix.Uno
         /// </summary>
         public bool Save(AppSettingsPersistantProvider provider)
         {
-            foreach (string provider2 in provider.FilePaths)
+            foreach (string path in provider.FilePaths)
             {
                 byte[] serialized = Serialize();
-                bool flag = provider.Save(provider2, serialized);
-                if (flag)
+                if (provider.Save(path, serialized))
                 {
                     return true;
                 }

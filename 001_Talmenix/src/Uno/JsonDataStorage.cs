@@ -11,23 +11,22 @@ namespace Talmenix.Uno
             IDictionary<string, BBJsonObject> dictionary = null;
             try
             {
-                string @string = Encoding.UTF8.GetString(bytes);
-                bool flag = string.IsNullOrEmpty(@string);
-                if (flag)
+                string json = Encoding.UTF8.GetString(bytes);
+                if (string.IsNullOrEmpty(json))
                 {
                     return false;
                 }
-                dictionary = BBJson.Deserialize(@string).AsDictionary();
+                dictionary = BBJson.Deserialize(json).AsDictionary();
             }
-            catch (Exception message)
+            catch (Exception e)
             {
-                UnityEngine.Debug.LogException(message);
+                UnityEngine.Debug.LogException(e);
                 return false;
             }
             // Merges onto existing entries; a loaded key replaces the one in memory.
-            foreach (string text in dictionary.Keys)
+            foreach (string key in dictionary.Keys)
             {
-                _dataDict[text] = dictionary[text];
+                _dataDict[key] = dictionary[key];
             }
             return true;
         }
@@ -38,9 +37,8 @@ namespace Talmenix.Uno
         /// </summary>
         public override T GetObject<T>(string key, T defaultValue = default(T))
         {
-            bool flag = _dataDict.ContainsKey(key);
             T result;
-            if (flag)
+            if (_dataDict.ContainsKey(key))
             {
                 result = (_dataDict[key] as BBJsonObject).To<T>();
             }

@@ -49,23 +49,23 @@ namespace Talmenix.Uno
         public T GetObject<T>(string key, T defaultValue = default(T))
         {
             if (!HasKey(key)) return defaultValue;
-            Type typeFromHandle = typeof(T);
+            Type type = typeof(T);
             object result;
-            if (typeFromHandle == typeof(string))
+            if (type == typeof(string))
             {
                 result = GetString(key);
             }
-            else if (typeFromHandle == typeof(int))
+            else if (type == typeof(int))
             {
                 result = GetInt(key);
             }
-            else if (typeFromHandle == typeof(float))
+            else if (type == typeof(float))
             {
                 result = GetFloat(key);
             }
             else
             {
-                if (!(typeFromHandle == typeof(bool)))
+                if (type != typeof(bool))
                 {
                     throw new NotSupportedException("PlayerPrefs不支持获取其它类型的数据");
                 }
@@ -82,32 +82,28 @@ namespace Talmenix.Uno
 
         public void SetValue<T>(string key, T val)
         {
-            Type typeFromHandle = typeof(T);
-            if (typeFromHandle == typeof(string))
+            Type type = typeof(T);
+            if (type == typeof(string))
             {
-                object obj = val;
-                PlayerPrefs.SetString(key, (string) obj);
+                PlayerPrefs.SetString(key, (string)(object)val);
             }
-            else if (typeFromHandle == typeof(int))
+            else if (type == typeof(int))
             {
-                object obj = val;
-                PlayerPrefs.SetInt(key, (int) obj);
+                PlayerPrefs.SetInt(key, (int)(object)val);
             }
-            else if (typeFromHandle == typeof(float))
+            else if (type == typeof(float))
             {
-                object obj = val;
-                PlayerPrefs.SetFloat(key, (float) obj);
+                PlayerPrefs.SetFloat(key, (float)(object)val);
             }
             else
             {
-                if (!(typeFromHandle == typeof(bool)))
+                if (type != typeof(bool))
                 {
                     throw new NotSupportedException("PlayerPrefs不支持获取其它类型的数据");
                 }
-                object obj = val;
                 // Bool written via ToString gives "True"/"False", which Convert.ToBoolean in
                 // GetBool parses back.
-                PlayerPrefs.SetString(key, obj.ToString());
+                PlayerPrefs.SetString(key, val.ToString());
             }
             if (OnSave != null)
             {
