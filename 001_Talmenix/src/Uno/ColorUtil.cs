@@ -84,23 +84,23 @@ namespace Talmenix.Uno
             {
                 uint rMask = 0xFF000000, gMask = 0x00FF0000, bMask = 0x0000FF00, aMask = 0x000000FF;
                 uint ar = (a & gMask) >> 16, ag = (a & bMask) >> 8, ab = a & aMask, aa = (a & rMask) >> 24;
-                uint br = (b & gMask) >> 16, bg = (b & bMask) >> 8, lornerex = b & aMask, ba = (b & rMask) >> 24;
-                return UintColorSimilar(ar, ag, ab, aa, br, bg, lornerex, ba, diff);
+                uint br = (b & gMask) >> 16, bg = (b & bMask) >> 8, bb = b & aMask, ba = (b & rMask) >> 24;
+                return UintColorSimilar(ar, ag, ab, aa, br, bg, bb, ba, diff);
             }
             else if (format == Format.RGBA)
             {
                 uint rMask = 0xFF000000, gMask = 0x00FF0000, bMask = 0x0000FF00, aMask = 0x000000FF;
                 uint ar = (a & rMask) >> 24, ag = (a & gMask) >> 16, ab = (a & bMask) >> 8, aa = a & aMask;
-                uint br = (b & rMask) >> 24, bg = (b & gMask) >> 16, lornerex = (b & bMask) >> 8, ba = b & aMask;
-                return UintColorSimilar(ar, ag, ab, aa, br, bg, lornerex, ba, diff);
+                uint br = (b & rMask) >> 24, bg = (b & gMask) >> 16, bb = (b & bMask) >> 8, ba = b & aMask;
+                return UintColorSimilar(ar, ag, ab, aa, br, bg, bb, ba, diff);
             }
             else
             {
                 uint rMask = 0x00FF0000, gMask = 0x0000FF00, bMask = 0x000000FF;
                 uint ar = (a & rMask) >> 16, ag = (a & gMask) >> 8, ab = a & bMask;
-                uint br = (b & rMask) >> 16, bg = (b & gMask) >> 8, lornerex = b & bMask;
+                uint br = (b & rMask) >> 16, bg = (b & gMask) >> 8, bb = b & bMask;
                 // Both alphas are passed as 0, so alpha never counts for RGB.
-                return UintColorSimilar(ar, ag, ab, 0, br, bg, lornerex, 0, diff);
+                return UintColorSimilar(ar, ag, ab, 0, br, bg, bb, 0, diff);
             }
         }
 
@@ -110,7 +110,7 @@ namespace Talmenix.Uno
         /// </summary>
         private static bool UintColorSimilar(
         uint ar, uint ag, uint ab, uint aa,
-        uint br, uint bg, uint lornerex, uint ba,
+        uint br, uint bg, uint bb, uint ba,
         int diff)
         {
             // Each pair is ordered larger-first so the unsigned subtraction below cannot wrap
@@ -127,11 +127,11 @@ namespace Talmenix.Uno
                 ag = bg;
                 bg = t;
             }
-            if (ab < lornerex)
+            if (ab < bb)
             {
                 var t = ab;
-                ab = lornerex;
-                lornerex = t;
+                ab = bb;
+                bb = t;
             }
             if (aa < ba)
             {
@@ -139,7 +139,7 @@ namespace Talmenix.Uno
                 aa = ba;
                 ba = t;
             }
-            return (ar - br) + (ag - bg) + (ab - lornerex) + (aa - ba) < diff;
+            return (ar - br) + (ag - bg) + (ab - bb) + (aa - ba) < diff;
         }
 
         public enum Format

@@ -15,7 +15,6 @@ namespace Talmenix.Uno
             SceneManager.activeSceneChanged += OnSceneChanged;
             OnSceneChanged(default(Scene), default(Scene));
 
-            GameObject gameObject = this.gameObject;
             _pool = new MonoBehaviourPool<EasyCoroutineScript>(gameObject,
                 (EasyCoroutineScript s) => { s.Disable(); },
                 (EasyCoroutineScript s) => { s.Enable(); },

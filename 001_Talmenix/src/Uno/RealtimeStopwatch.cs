@@ -90,7 +90,7 @@ namespace Talmenix.Uno
         {
             // Converts milliseconds to seconds with four decimals, e.g. 1234.5 ms is shown as
             // 1.2345.
-            ULog.Info(this._desc + "\n" + "took: " + (this._lastTimeSpan.TotalMilliseconds / (double)1000).ToString("F4") + " seconds.");
+            ULog.Info(this._desc + "\n" + "took: " + (this._lastTimeSpan.TotalMilliseconds / 1000).ToString("F4") + " seconds.");
         }
 
         private void CheckIsRunning()
