@@ -19,7 +19,7 @@ namespace Talmenix.Uno
         /// <summary>plays beside the others unless one with the same key is in the channel</summary>
         MultipleIgnoreSameKey,
 
-        // Names used by 007/009, by what their callers expect.
+        // Other names for the modes above.
         Once = IgnoreFromSameKey,
         Single = IgnoreFromSameKey,
         第一次不播放第二次覆盖 = IgnoreFromSameKey,

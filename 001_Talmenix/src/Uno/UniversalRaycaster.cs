@@ -17,7 +17,7 @@ namespace Talmenix.Uno
 		/// 执行一次射线检测，并且返回射线检测结果。
 		/// </summary>
 		/// <param name="layerMask">指定一个射线检测的层Mask，忽略掉该Mask之外的射线命中结果。</param>
-		public static IList<RaycastResult> Cast(int layerMask = -5) {
+		public static IList<RaycastResult> Cast(int layerMask = Physics.DefaultRaycastLayers) {
 			var es = EventSystem.current;
 			if (!es) {
 				// Without a current EventSystem there is nothing to hit, so an empty result is
@@ -46,7 +46,7 @@ namespace Talmenix.Uno
 		/// 指定一个游戏物体，判断这个游戏物体是否在射线碰撞的最上一层。
 		/// </summary>
 		/// <returns>当指定的游戏物体是可以响应射线碰撞的最上层时（在排除了layerMask以外的层级之后），返回true；其他情况返回false。</returns>
-		public static bool IsOnTop(GameObject go, int layerMask = -5) {
+		public static bool IsOnTop(GameObject go, int layerMask = Physics.DefaultRaycastLayers) {
 			var result = Cast(layerMask);
 			if (result.Count > 0) {
 				// RaycastAll sorts hits front to back, so index 0 is the topmost hit left after
