@@ -131,7 +131,7 @@ internal static class UniApi
     /// </summary>
     public static bool IsPlatform(int platform)
     {
-        return platform == 2;
+        return platform == Platform.Android;
     }
 }
 /// <summary>
