@@ -263,8 +263,7 @@ namespace SnakeUnity
                     Vector4 v = GetCurvedVector(cacheVectors, validLen, t);
                     // w = 1 so the matrix's translation is applied.
                     v.w = 1;
-                    v = matrix * v;
-                    return v;
+                    return matrix * v;
                 }
                 len += curLen;
             }
