@@ -41,7 +41,7 @@ namespace Talmenix.Uno.Lib
         {
             if (!_instance)
             {
-                var go = (GameObject) Instantiate(Resources.Load<GameObject>("SceneTrans/SceneTransPrefab"));
+                var go = Instantiate(Resources.Load<GameObject>("SceneTrans/SceneTransPrefab"));
                 go.name = "(SceneTrans)";
             }
             return _instance;
