@@ -95,15 +95,15 @@ namespace Talmenix.Uno.Lib{
                 // The pivot offset moves the sampling point from the container edge to the item
                 // under the pivot; its sign follows the scroll direction, and the reversed data
                 // order of Descend is applied to the index below.
-                float flag = GetScrollDirectionFlag();
-                float offset = flag * ItemSize / 2.0f;
+                float directionFlag = GetScrollDirectionFlag();
+                float offset = directionFlag * ItemSize / 2.0f;
                 if (scrollPivotMode == ScrollPivot.Center)
                 {
-                    offset = flag * (ViewportSize / 2.0f - _scrollOffset / 2.0f);
+                    offset = directionFlag * (ViewportSize / 2.0f - _scrollOffset / 2.0f);
                 }
                 else if (scrollPivotMode == ScrollPivot.BottomOrRight)
                 {
-                    offset = flag * (ViewportSize - ItemSize / 2.0f);
+                    offset = directionFlag * (ViewportSize - ItemSize / 2.0f);
                 }
                 float realScrollVal = CurrentScrollVal + offset;
                 int scrollFlag = GetScrollDirectionFlag();
@@ -319,13 +319,13 @@ namespace Talmenix.Uno.Lib{
             _items = new ScrollPanelItem[itemCount];
             for (int i = 0; i < _items.Length; i++)
             {
-                GameObject obj = Instantiate(_dataSource.templatePrefab, container, false);
-                obj.name = "ScrollItem" + i;
+                GameObject itemObject = Instantiate(_dataSource.templatePrefab, container, false);
+                itemObject.name = "ScrollItem" + i;
                 // Edit-mode views are not saved into the scene, so they are never written into it
                 // as real children.
                 if (!Application.isPlaying)
-                    obj.hideFlags = HideFlags.DontSave;
-                _items[i] = obj.AddComponent<ScrollPanelItem>();
+                    itemObject.hideFlags = HideFlags.DontSave;
+                _items[i] = itemObject.AddComponent<ScrollPanelItem>();
             }
             var cons = GetComponentsInChildren<IScrollController>();
             foreach (var c in cons)
@@ -465,11 +465,11 @@ namespace Talmenix.Uno.Lib{
         {
             _customItemSelectionModeSet = false;
             // Only the first selector found is removed.
-            var obj = gameObject.GetComponent<ScrollPanelItemSelectorBase>();
-            if (obj)
+            var remover = gameObject.GetComponent<ScrollPanelItemSelectorBase>();
+            if (remover)
             {
-                obj.SetScroll(null);
-                Destroy(obj);
+                remover.SetScroll(null);
+                Destroy(remover);
             }
             var setter = gameObject.AddComponent<T>();
             // AddComponent can return null, for example when the component cannot be added; the
