@@ -194,8 +194,7 @@ namespace Talmenix.Uno.Lib{
         {
             get
             {
-                float realValue = ScrollHelper.GetScrollValFromVector2(container.anchoredPosition);
-                return realValue;
+                return ScrollHelper.GetScrollValFromVector2(container.anchoredPosition);
             }
         }
         /// <summary>
@@ -382,7 +381,6 @@ namespace Talmenix.Uno.Lib{
 
         private void RecalculateScrollOffset(float edgeOtherSide)
         {
-            int scrollFlag = GetScrollDirectionFlag();
             if (scrollPivotMode == ScrollPivot.TopOrLeft)
             {
                 _scrollOffset = 0;
@@ -630,8 +628,7 @@ namespace Talmenix.Uno.Lib{
         public float ConvertWorld2UIValue(float originVal)
         {
             Vector2 val = new Vector2(originVal, 0);
-            Vector3 temp = container.GetRectTransform().InverseTransformVector(val.x, val.y, 0);
-            val = temp;
+            val = container.GetRectTransform().InverseTransformVector(val.x, val.y, 0);
             return val.x;
         }
         /// <summary>
@@ -641,8 +638,7 @@ namespace Talmenix.Uno.Lib{
         /// <returns></returns>
         public Vector2 ConvertWorld2UIValue(Vector3 originVal)
         {
-            Vector2 val = container.GetRectTransform().InverseTransformVector(originVal);
-            return val;
+            return container.GetRectTransform().InverseTransformVector(originVal);
         }
 
 
