@@ -33,7 +33,7 @@ namespace Talmenix.Uno.Lib
         public void OnPointerDown(PointerEventData eventData)
         {
             // 获取触碰到的物体
-            var results = UniversalRaycaster.Cast(-5);
+            var results = UniversalRaycaster.Cast(Physics.DefaultRaycastLayers);
             if (results.Count <= 0)
             {
                 return;
@@ -85,7 +85,7 @@ namespace Talmenix.Uno.Lib
             // A tap ends no drag, so its item is dropped here, before the new press is cast.
             _item = null;
             // 获取触碰到的物体
-            var results = UniversalRaycaster.Cast(-5);
+            var results = UniversalRaycaster.Cast(Physics.DefaultRaycastLayers);
             if (results.Count <= 0)
             {
                 return;
