@@ -1,7 +1,7 @@
 namespace UtilityTools
 {
     /// <summary>
-    /// Why a download or upload failed. DownloadTool writes Null and NotReachable where 009's
+    /// Why a download or upload failed. DownloadTool writes Null and NotReachable where
     /// DownloadBase tests UnkownError and Nointernet; each pair is one value under two names.
     /// </summary>
     public enum DownloadError

@@ -61,7 +61,7 @@ namespace UtilityTools
 
         /// <summary>
         /// Cancels any pending click-arrival callback. StopCoroutine by name only stops coroutines
-        /// started by name, as at 235.
+        /// started by name, as in Move2ClickTarget.
         /// </summary>
         public void MouseDown()
         {
