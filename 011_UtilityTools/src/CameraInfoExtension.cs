@@ -141,14 +141,13 @@ namespace UtilityTools
             }
             // Uses the cached Camera, unlike TweenTargetDesc's direct GetComponent.
             Camera targetCamera = cameraInfo.GetCamera();
-            var info = targetInformation;
             tweenSequence?.Kill(false);
             tweenSequence = DOTween.Sequence();
-            tweenSequence.Append(cameraInfo.transform.DOLocalRotate(info.localEulerAngles, time));
-            tweenSequence.Join(cameraInfo.transform.DOLocalMove(info.localPosition, time));
-            targetCamera.orthographic = info.orthographic;
-            tweenSequence.Join( targetCamera.DOOrthoSize(info.orthographicSize, time));
-            tweenSequence.Join( targetCamera.DOFieldOfView(info.fieldOfView, time));
+            tweenSequence.Append(cameraInfo.transform.DOLocalRotate(targetInformation.localEulerAngles, time));
+            tweenSequence.Join(cameraInfo.transform.DOLocalMove(targetInformation.localPosition, time));
+            targetCamera.orthographic = targetInformation.orthographic;
+            tweenSequence.Join( targetCamera.DOOrthoSize(targetInformation.orthographicSize, time));
+            tweenSequence.Join( targetCamera.DOFieldOfView(targetInformation.fieldOfView, time));
             tweenSequence.AppendCallback(() =>
             {
                 endAction?.Invoke();

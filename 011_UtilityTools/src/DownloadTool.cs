@@ -203,7 +203,7 @@ namespace UtilityTools
             {
                 return 0;
             }
-            return (float)_downloadedLength / (float)_contentLength;
+            return (float)_downloadedLength / _contentLength;
         }
 
         /// <summary>

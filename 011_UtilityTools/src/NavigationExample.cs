@@ -22,8 +22,7 @@ namespace UtilityTools
             Vector3 randomPos1 = Vector3.Lerp(triangulation.vertices[triangulation.indices[randomIndex]], triangulation.vertices[triangulation.indices[randomIndex + 1]], Random.value);
             // Blending toward the third vertex keeps the result inside the triangle spanned by
             // those three vertices.
-            Vector3 randomPos2 = Vector3.Lerp(randomPos1, triangulation.vertices[triangulation.indices[randomIndex + 2]], Random.value);
-            return randomPos2;
+            return Vector3.Lerp(randomPos1, triangulation.vertices[triangulation.indices[randomIndex + 2]], Random.value);
         }
     }
 }

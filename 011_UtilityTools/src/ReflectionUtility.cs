@@ -53,7 +53,7 @@ namespace UtilityTools
             // Public methods only; an overloaded name throws AmbiguousMatchException, an unknown
             // one leaves null for Invoke.
             MethodInfo method = type.GetMethod(methodName);
-            return method.Invoke(obj == null ? null : obj, parameters);
+            return method.Invoke(obj, parameters);
         }
 
         /// <summary>
