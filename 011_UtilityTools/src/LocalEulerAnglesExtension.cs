@@ -62,10 +62,10 @@ namespace UtilityTools
                 return;
             }
 
-            Vector3 pos = localEulerAngles.GetLocalEulerAngles(desc);
+            Vector3 eulerAngles = localEulerAngles.GetLocalEulerAngles(desc);
             // DOLocalRotate takes the shortest path by default, so the turn can differ from the
             // raw angle difference.
-            localEulerAngles.transform.DOLocalRotate(pos, time).OnComplete
+            localEulerAngles.transform.DOLocalRotate(eulerAngles, time).OnComplete
                 (() => { endAction?.Invoke(); });
         }
     }

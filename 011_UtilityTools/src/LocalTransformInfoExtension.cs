@@ -49,10 +49,10 @@ namespace UtilityTools
         }
 
         /// <summary>
-        /// isComplete set to true jumps the tweens to their end before killing them. The parameter
-        /// name does not limit which object is affected.
+        /// isComplete set to true jumps the tweens to their end before killing them. The shared
+        /// sequence is killed whichever object is given.
         /// </summary>
-        public static void KillTween(this LocalTransformInfo cameraInfo, bool isComplete)
+        public static void KillTween(this LocalTransformInfo localTransformInfo, bool isComplete)
         {
             tweenSequence?.Kill(isComplete);
         }

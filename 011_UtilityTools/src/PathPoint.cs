@@ -47,19 +47,19 @@ namespace UtilityTools
             }
 
             List<Transform> _tempPoints = new List<Transform>();
-            float canCreateTwoPointsDistance = 0;
+            float nearestDistance = 0;
             Transform reference = _startPoint;
             while (_points.Count > 0)
             {
                 count = _points.Count;
 
                 Transform _temp = _points[0];
-                canCreateTwoPointsDistance = Vector3.Distance(reference.position, _temp.position);
+                nearestDistance = Vector3.Distance(reference.position, _temp.position);
                 for (int i = 1; i < count; i++)
                 {
-                    if (Vector3.Distance(reference.position, _points[i].position) < canCreateTwoPointsDistance)
+                    if (Vector3.Distance(reference.position, _points[i].position) < nearestDistance)
                     {
-                        canCreateTwoPointsDistance = Vector3.Distance(reference.position, _points[i].position);
+                        nearestDistance = Vector3.Distance(reference.position, _points[i].position);
                         _temp = _points[i];
                     }
                 }
@@ -90,7 +90,7 @@ namespace UtilityTools
         {
             // Interpolates between consecutive list entries, so _points should already be sorted.
             int count = _points.Count;
-            int canCreateTwoPointsDistance = 0;
+            int segmentCount = 0;
             Vector3 newPosition, newUp;
             GameObject sphere;
             List<Transform> _tempPoints = new List<Transform>();
@@ -100,9 +100,9 @@ namespace UtilityTools
                 // The segment count is the distance divided by _dis, rounded. For example, points
                 // 4.5 apart with _dis 1.5 give 3 segments and 2 markers, at 1/3 and 2/3. A count
                 // of 0 or 1 adds nothing.
-                canCreateTwoPointsDistance = Mathf.RoundToInt(Vector3.Distance(_points[countTemp].position, _points[countTemp + 1].position) / _dis);
-                lerp = 1f / canCreateTwoPointsDistance;
-                for (int i = 1; i < canCreateTwoPointsDistance; i++)
+                segmentCount = Mathf.RoundToInt(Vector3.Distance(_points[countTemp].position, _points[countTemp + 1].position) / _dis);
+                lerp = 1f / segmentCount;
+                for (int i = 1; i < segmentCount; i++)
                 {
                     newPosition = Vector3.Lerp(_points[countTemp].position, _points[countTemp + 1].position, lerp * i);
                     newUp = Vector3.Lerp(_points[countTemp].up, _points[countTemp + 1].up, lerp * i);

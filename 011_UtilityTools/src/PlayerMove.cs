@@ -46,8 +46,8 @@ namespace UtilityTools
             if (!_mJoystackCc.gameObject.activeSelf) return;
             if (!_mJoystackCc.isCanTap) return;
             if (!_mJoystackCc.enabled) return;
-            Ray my = UnityEngine.Camera.main.ScreenPointToRay(UnityEngine.Input.mousePosition);
-            RaycastHit[] testCastList = Physics.RaycastAll(my);
+            Ray ray = UnityEngine.Camera.main.ScreenPointToRay(UnityEngine.Input.mousePosition);
+            RaycastHit[] testCastList = Physics.RaycastAll(ray);
 
             #region 屏幕点击
             if (Input.GetMouseButton(0))
@@ -59,7 +59,7 @@ namespace UtilityTools
                     // toward the ground.
                     if (testCastList[i].collider.name.Contains("大草地"))
                     {
-                        Debug.DrawLine(my.origin, HitWordPos, UnityEngine.Color.blue);
+                        Debug.DrawLine(ray.origin, HitWordPos, UnityEngine.Color.blue);
                         HitWordPos = testCastList[i].point;
                         HitWordPos.y = this.transform.position.y;
                         currentTapMoveTime = 0;

@@ -17,7 +17,7 @@ namespace UtilityTools
 
         public System.Collections.Generic.List<Vector3> InfosNoDes;
 
-        private System.Collections.Generic.List<Vector3> _gameObjects;
+        private System.Collections.Generic.List<Vector3> _vectors;
 
         #region 无描述信息方式
 
