@@ -8,7 +8,7 @@ namespace UtilityTools
         /// <param name="imageInfo">ImageInfo</param>
         /// <param name="desc">描述信息</param>
         /// <returns></returns>
-        public static ImageInfo.Information GetMaterialInformation(this ImageInfo imageInfo, string desc)
+        public static ImageInfo.Information GetImageInformation(this ImageInfo imageInfo, string desc)
         {
             // The first matching entry, or null.
             return imageInfo._list.Find(n => n.desc == desc);
@@ -19,9 +19,8 @@ namespace UtilityTools
         /// </summary>
         /// <param name="imageInfo">ImageInfo</param>
         /// <param name="desc">描述信息</param>
-        public static void SetCameraInfo(this ImageInfo imageInfo, string desc)
+        public static void SetImageInfo(this ImageInfo imageInfo, string desc)
         {
-            // Despite the name, this switches the ImageInfo by desc.
             imageInfo.Set(desc);
         }
         /// <summary>
@@ -29,9 +28,8 @@ namespace UtilityTools
         /// </summary>
         /// <param name="imageInfo"></param>
         /// <param name="information"></param>
-        public static void SetCameraInfo(this ImageInfo imageInfo, ImageInfo.Information information)
+        public static void SetImageInfo(this ImageInfo imageInfo, ImageInfo.Information information)
         {
-            // Despite the name, this applies the given information to the ImageInfo.
             imageInfo.Set(information);
         }
     }
