@@ -55,7 +55,7 @@ namespace UtilityTools
             // Outline state carried between loop iterations: end holds the previous outline
             // corner, start the first one for closing the loop.
             Vector2 end = Vector2.zero;
-            Vector2 start1 = Vector2.zero;
+            Vector2 previousCorner = Vector2.zero;
 
             // 遍历数值，绘制不同的形状
             for(int i = 0; i < side; i++)
@@ -63,13 +63,13 @@ namespace UtilityTools
                 // 当前数值所产生的顶点坐标
                 Vector2 now = GetPoint(size, i) * values[i];
                 // 重心坐标
-                Vector2 start2 = isFill ? Vector2.zero : now * fillPercent;
+                Vector2 nowInner = isFill ? Vector2.zero : now * fillPercent;
                 // 当前数值对应的下一个数值所产生的坐标(如果是最后一位，产生第一位的顶点坐标)
                 Vector2 next = i + 1 < side ? GetPoint(size, i + 1) * values[i + 1] : GetPoint(size, 0) * values[0];
                 // 下一个数值对应的重心坐标
-                Vector2 next1 = isFill ? Vector2.zero : next * fillPercent;
+                Vector2 nextInner = isFill ? Vector2.zero : next * fillPercent;
                 // 绘制QUAD
-                vh.AddUIVertexQuad(GetQuad(now, start2, next1 , next));
+                vh.AddUIVertexQuad(GetQuad(now, nowInner, nextInner , next));
                 
                 #region 描绘出每个数值顶点的轮廓
 
@@ -81,19 +81,19 @@ namespace UtilityTools
                     if (i != 0)
                     {
                         // 计算出缩放lineLength倍的坐标
-                        Vector2 end1 = GetPoint(size, i) * lineLength;
-                        Vector2 start3 = Vector2.zero;
+                        Vector2 spokeEnd = GetPoint(size, i) * lineLength;
+                        Vector2 center = Vector2.zero;
                         // 绘制
-                        vh.AddUIVertexQuad(GetLine(start3, end1));
+                        vh.AddUIVertexQuad(GetLine(center, spokeEnd));
                     }
                     // 如果是最后一位数值，要描绘出最后一位和第一位的数值
                     if (i + 1 == side)
                     {
                         // 计算出缩放lineLength倍的坐标
-                        Vector2 end1 = GetPoint(size, 0) * lineLength;
-                        Vector2 start3 = Vector2.zero;
+                        Vector2 spokeEnd = GetPoint(size, 0) * lineLength;
+                        Vector2 center = Vector2.zero;
                         // 绘制
-                        vh.AddUIVertexQuad(GetLine(start3, end1));
+                        vh.AddUIVertexQuad(GetLine(center, spokeEnd));
                     }
                 }
                 #endregion
@@ -113,18 +113,18 @@ namespace UtilityTools
                     {
                         // Joins the previous corner to the current one; every corner is scaled
                         // by lineLength.
-                        start1 = end;
+                        previousCorner = end;
                         end = values[i] * lineLength * GetPoint(size, i);
-                        vh.AddUIVertexQuad(GetLine(start1, end));
+                        vh.AddUIVertexQuad(GetLine(previousCorner, end));
                     }
 
                     // On the last value the outline is closed back to the first corner kept in
                     // start.
                     if (i + 1 == side)
                     {
-                        Vector2 start4 = values[i] * lineLength * GetPoint(size, i);
-                        Vector2 end2 = start;
-                        vh.AddUIVertexQuad(GetLine(start4, end2));
+                        Vector2 lastCorner = values[i] * lineLength * GetPoint(size, i);
+                        Vector2 firstCorner = start;
+                        vh.AddUIVertexQuad(GetLine(lastCorner, firstCorner));
                     }
                 }
 
