@@ -27,9 +27,8 @@ namespace MathStartNum
         
         public static PuzzleLevelSameColorData GetPuzzleLevelSameColorData()
         {
-            PuzzleLevelSameColorData puzzleLevelSameColorData = UtilityTools.Project.Base.ConfigManager.Load<PuzzleLevelSameColorData>(
+            return UtilityTools.Project.Base.ConfigManager.Load<PuzzleLevelSameColorData>(
                 UtilityTools.Project.Base.ConfigManager.HeadPath + "关卡同色.asset");
-            return puzzleLevelSameColorData;
         }
 
         public static PuzzleSameColor GetCurLevelSameColors(int level, int subLevel)

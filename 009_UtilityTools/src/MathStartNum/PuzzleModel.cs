@@ -182,9 +182,9 @@ namespace MathStartNum
  
         public PuzzleSubLevel SetSubLevelState(int level, int subLevel, PuzzleUnlockState puzzleUnlockState)
         {
-            var puzzleLevels = GetSubLevelData(level, subLevel);
-            puzzleLevels?.SetState(puzzleUnlockState);
-            return puzzleLevels;
+            var subLevelData = GetSubLevelData(level, subLevel);
+            subLevelData?.SetState(puzzleUnlockState);
+            return subLevelData;
         }
 
         /// <summary>
