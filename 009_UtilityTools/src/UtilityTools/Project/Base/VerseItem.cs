@@ -36,18 +36,16 @@ namespace UtilityTools.Project.Base
             //隐藏词组
             foreach (var spell in SpellingWordList)
             {
-                var sp = (Component) spell;
-                sp.gameObject.SetActive(false);
-                sp.transform.localScale = Vector3.one;
+                spell.gameObject.SetActive(false);
+                spell.transform.localScale = Vector3.one;
             }
 
             if (Author != null && Author.Count != 0)
             {
                 foreach (var spell in Author)
                 {
-                    var sp = (Component) spell;
-                    sp.gameObject.SetActive(false);
-                    sp.transform.localScale = Vector3.one;
+                    spell.gameObject.SetActive(false);
+                    spell.transform.localScale = Vector3.one;
                 }
             }
 
@@ -90,9 +88,9 @@ namespace UtilityTools.Project.Base
         public void SetContent(string wordText, string spelling, bool hasPunctuation = false)
         {
             //取词组
-            var telling = SpellingWord.ToData(spelling, wordText).ToList();
+            var spellingWordDatas = SpellingWord.ToData(spelling, wordText).ToList();
             //词组个数
-            var wordCount = telling.Count;
+            var wordCount = spellingWordDatas.Count;
             _wordCount = wordCount;
 
             // Starting at wordCount - 1 also hides the last used slot; the Set loop below is
@@ -104,7 +102,7 @@ namespace UtilityTools.Project.Base
 
             for (var i = 0; i < wordCount; i++)
             {
-                SpellingWordList[i].Set(telling[i]);
+                SpellingWordList[i].Set(spellingWordDatas[i]);
             }
 
             if (hasPunctuation)
@@ -127,7 +125,7 @@ namespace UtilityTools.Project.Base
         /// <param name="dynastySpelling"></param>
         public void SetDynasty(string dynasty, string dynastySpelling)
         {
-            var telling = SpellingWord.ToData(dynastySpelling, dynasty).ToList();
+            var spellingWordDatas = SpellingWord.ToData(dynastySpelling, dynasty).ToList();
             var count = 0;
             for (var i = 0; i < Author.Count; i++)
             {
@@ -135,10 +133,11 @@ namespace UtilityTools.Project.Base
             }
 
             // Slot 0 and the last slot are kept fixed and always shown; the dynasty words fill
-            // slots from 1, so Author needs at least telling.Count + 2 entries.
-            for (var i = 1; i <= telling.Count; i++)
+            // slots from 1, so Author needs at least spellingWordDatas.Count + 2 entries.
+            for (var i = 1; i <= spellingWordDatas.Count; i++)
             {
-                Author[i].Set(telling[count]);
+                Author[i].Set(spellingWordDatas[count]);
+
                 count++;
             }
 
