@@ -129,8 +129,8 @@ namespace UtilityTools.Project.Base
             }
 
             // Random.Range with int bounds excludes the maximum, so every index is valid.
-            var ran = Random.Range(0, _poetryDatas.Count);
-            var name = _poetryDatas[ran].Title;
+            var poetryIndex = Random.Range(0, _poetryDatas.Count);
+            var name = _poetryDatas[poetryIndex].Title;
             DebugBuild.LogError("播放的古诗名:" + name);
             _poetryName = name;
         }
@@ -202,12 +202,12 @@ namespace UtilityTools.Project.Base
             if (title.Length > 8)
             {
                 // 标题
-                var text1 = title.Substring(0, 5);
-                var text2 = title.Substring(5, title.Length - 5);
+                var titleLine1 = title.Substring(0, 5);
+                var titleLine2 = title.Substring(5, title.Length - 5);
                 // 拼音
                 var count = 0;
-                var str1 = "";
-                var str2 = "";
+                var spellingLine1 = "";
+                var spellingLine2 = "";
                 for (var i = 0; i < data.TitleSpelling.Length; i++)
                 {
                     // The pronunciation is split by its '/' separators, so the first five
@@ -215,16 +215,16 @@ namespace UtilityTools.Project.Base
                     // cut. The leading '/' of the second part is removed below.
                     if (data.TitleSpelling[i].Equals('/')) count += 1;
                     if (count < 5)
-                        str1 += data.TitleSpelling[i].ToString();
+                        spellingLine1 += data.TitleSpelling[i].ToString();
                     else
-                        str2 += data.TitleSpelling[i].ToString();
+                        spellingLine2 += data.TitleSpelling[i].ToString();
                 }
-                str2=str2.Remove(0, 1);
+                spellingLine2=spellingLine2.Remove(0, 1);
 
                 //标题显示
-                PoetryTitle1.SetContent(text1, str1);
+                PoetryTitle1.SetContent(titleLine1, spellingLine1);
                 PoetryTitle2.gameObject.SetActive(true);
-                PoetryTitle2.SetContent(text2, str2);
+                PoetryTitle2.SetContent(titleLine2, spellingLine2);
             }
             else
             {
@@ -261,10 +261,10 @@ namespace UtilityTools.Project.Base
             // _recordIndex stops a lyric entry from being created twice for the same index.
             if (_curIndex == _recordIndex)
             {
-                var go = Instantiate(VersePrefab).GetComponent<VerseItem>();
-                go.transform.SetParent(ShowContent);
-                go.SetContent(_poetryContents[_curIndex].words, _poetryContents[_curIndex].spellings, true);
-                _sentences.Add(go);
+                var verseItem = Instantiate(VersePrefab).GetComponent<VerseItem>();
+                verseItem.transform.SetParent(ShowContent);
+                verseItem.SetContent(_poetryContents[_curIndex].words, _poetryContents[_curIndex].spellings, true);
+                _sentences.Add(verseItem);
                 _recordIndex++;
             }
 
@@ -289,12 +289,12 @@ namespace UtilityTools.Project.Base
             _poetryMove = DOTween.To(() => fromTime, x => fromTime = x, _poetryContents[index].time,
                 _poetryContents[index].time - fromTime).SetEase(Ease.Linear).OnComplete(() =>
                 {
-                    var cIndex = index + 1;
-                    this.StartTweener(cIndex, _poetryContents[index].time);
+                    var nextIndex = index + 1;
+                    this.StartTweener(nextIndex, _poetryContents[index].time);
                     // Lyrics scroll up one line height (MoveValue) per line reached.
-                    ShowContent.GetRectTransform().DOAnchorPos3DY(cIndex * MoveValue, 0.3f);
+                    ShowContent.GetRectTransform().DOAnchorPos3DY(nextIndex * MoveValue, 0.3f);
                     AddOneSentence();
-                    if (cIndex <= _poetryContents.Count)
+                    if (nextIndex <= _poetryContents.Count)
                     {
                         // Highlights the newly current line and restores the previous one to
                         // normal size and colour.
@@ -408,8 +408,7 @@ namespace UtilityTools.Project.Base
             var second = inputTime % 60;
             var minStr = min < 10 ? "0" + min : min.ToString();
             var secondStr = second < 10 ? "0" + second : second.ToString();
-            var text = "-" + minStr + ":" + secondStr;
-            return text;
+            return "-" + minStr + ":" + secondStr;
         }
 
 
