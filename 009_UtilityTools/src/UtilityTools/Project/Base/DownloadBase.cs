@@ -264,7 +264,7 @@ namespace UtilityTools.Project.Base
                 }
 
                 _currentDownloadTool = DownloadTool.Get(url).DownloadFile(downloadItem.SavePath, downloadHandlerFile => { DownloadItemComplete(downloadItem); }, downloadItem.AssetBundle.Size)
-                        .OnDownloadedByte(b => { UpdateDownloadedProgress((long) b); })
+                        .OnDownloadedByte(downloadedByte => { UpdateDownloadedProgress((long) downloadedByte); })
                         .OnFailure((error, errorString) => { DownloadFailure(error, downloadItem, errorString); })
                     ;
             }, _errorTimes);

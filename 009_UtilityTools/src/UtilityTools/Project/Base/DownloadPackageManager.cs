@@ -59,20 +59,20 @@ namespace UtilityTools.Project.Base
             // or failure, calls ContinueDownload.
             if (CurDownloadNum >= MaxNumSameTime)
             {
-                downloadPackageBase.InitWaitCommonDownload(packageName, downloadType, (a) =>
+                downloadPackageBase.InitWaitCommonDownload(packageName, downloadType, (successType) =>
                 {
-                    successAction?.Invoke(a);
+                    successAction?.Invoke(successType);
                     ContinueDownload();
-                }, (e, s) => { failureAction?.Invoke(e, s); ContinueDownload(); });
+                }, (error, errorString) => { failureAction?.Invoke(error, errorString); ContinueDownload(); });
                 return downloadPackageBase;
             }
 
             CurDownloadNum++;
-            downloadPackageBase.StartCommonPackage(packageName, downloadType, (a) =>
+            downloadPackageBase.StartCommonPackage(packageName, downloadType, (successType) =>
             {
-                successAction?.Invoke(a);
+                successAction?.Invoke(successType);
                 ContinueDownload();
-            }, (e, s) => { failureAction?.Invoke(e, s); ContinueDownload(); });
+            }, (error, errorString) => { failureAction?.Invoke(error, errorString); ContinueDownload(); });
             return downloadPackageBase;
         }
         
@@ -99,20 +99,20 @@ namespace UtilityTools.Project.Base
 
             if (CurDownloadNum >= MaxNumSameTime)
             {
-                downloadPackageBase.InitWaitUserDefineDownload(downloadPackage, assetBundlePaths, downloadType, (a) =>
+                downloadPackageBase.InitWaitUserDefineDownload(downloadPackage, assetBundlePaths, downloadType, (successType) =>
                 {
-                    successAction?.Invoke(a);
+                    successAction?.Invoke(successType);
                     ContinueDownload();
-                }, (e, s) => { failureAction?.Invoke(e, s); ContinueDownload(); });
+                }, (error, errorString) => { failureAction?.Invoke(error, errorString); ContinueDownload(); });
                 return downloadPackageBase;
             }
 
             CurDownloadNum++;
-            downloadPackageBase.StartUserDefinePackage(downloadPackage, assetBundlePaths, downloadType, (a) =>
+            downloadPackageBase.StartUserDefinePackage(downloadPackage, assetBundlePaths, downloadType, (successType) =>
             {
-                successAction?.Invoke(a);
+                successAction?.Invoke(successType);
                 ContinueDownload();
-            }, (e, s) => { failureAction?.Invoke(e, s); ContinueDownload(); });
+            }, (error, errorString) => { failureAction?.Invoke(error, errorString); ContinueDownload(); });
             return downloadPackageBase;
         }
 
@@ -201,11 +201,10 @@ namespace UtilityTools.Project.Base
         
         private void Cheat(PackageName packageName, DownloadType downloadType)
         {
-            var name = packageName;
-            StartPackage(packageName, downloadType, ((a) =>
+            StartPackage(packageName, downloadType, ((successType) =>
             {
-                DebugBuild.LogError(name + "下载完成");
-            })).OnUpdateProgress(arg0 => { DebugBuild.Log(name.ToString() + arg0); });
+                DebugBuild.LogError(packageName + "下载完成");
+            })).OnUpdateProgress(progress => { DebugBuild.Log(packageName.ToString() + progress); });
         }
 
         /// <summary>

@@ -41,9 +41,9 @@ namespace UtilityTools.Project.Base
 
         public void SetContentTip(string packageName = "")
         {
-            var s = "正在下载" + packageName + "资源。";
-            ContentText1.text = s;
-            ContentText2.text = s;
+            var content = "正在下载" + packageName + "资源。";
+            ContentText1.text = content;
+            ContentText2.text = content;
         }
         
         public void OnUpdate(float p)

@@ -23,7 +23,7 @@ namespace UtilityTools.Project.Base
                 {
                     Debug.Log("获取视频专辑数据成功!!!");
                     Debug.Log(album.data[0].name);
-                }).OnFailure((e, errorString) => { Debug.LogError("失败===" + e); });
+                }).OnFailure((error, errorString) => { Debug.LogError("失败===" + error); });
         }
 
         private void DownloadJsonObjectPost(System.Action<Video> completeAction)
@@ -37,7 +37,7 @@ namespace UtilityTools.Project.Base
                     Debug.Log("获取专辑下的视频列表数据成功!!!");
                     Debug.Log(video.data[0].name);
                     completeAction?.Invoke(video);
-                }).OnFailure((e, errorString) => { Debug.LogError("失败===" + e + errorString); });
+                }).OnFailure((error, errorString) => { Debug.LogError("失败===" + error + errorString); });
         }
 
         private void DownloadTexture(Video video)
@@ -48,7 +48,7 @@ namespace UtilityTools.Project.Base
                     .DownloadTexture(texture => { GameObject.Find("RawImage").GetComponent<RawImage>().texture = texture.texture; }).OnDownloadedProgress(p =>
                     {
                         Debug.Log("下载图片进度===" + p * 100f + "%");
-                    }).OnFailure((e, errorString) => { Debug.LogError("失败===" + e + errorString); });
+                    }).OnFailure((error, errorString) => { Debug.LogError("失败===" + error + errorString); });
             });
         }
         
@@ -77,7 +77,7 @@ namespace UtilityTools.Project.Base
                         Talmenix.Uno.ThreadHelper.QueueOnMainThread(() => { TimeUtility.Stop("获取MD5用时==="); });
                     });
                 })
-                .OnDownloadedProgress(p => { Debug.Log("下载文件进度===" + p * 100f + "%"); }).OnDownloadedByte(b => { Debug.Log("下载文件字节===" + b); });
+                .OnDownloadedProgress(p => { Debug.Log("下载文件进度===" + p * 100f + "%"); }).OnDownloadedByte(downloadedByte => { Debug.Log("下载文件字节===" + downloadedByte); });
         }
 
         private void DownloadBreakpointResume()
@@ -107,11 +107,11 @@ namespace UtilityTools.Project.Base
                         Talmenix.Uno.ThreadHelper.QueueOnMainThread(() => { TimeUtility.Stop("获取MD5用时==="); });
                     });
                 },0)
-                .OnDownloadedProgress(p => { DebugBuild.Log("总进度===" + p * 100f + "%"); }).OnDownloadedByte(b =>
+                .OnDownloadedProgress(p => { DebugBuild.Log("总进度===" + p * 100f + "%"); }).OnDownloadedByte(downloadedByte =>
                 {
                     if (_currentDownloadHandler != null)
                     {  
-                        var process = b / (float)_currentDownloadHandler.CurrentDownloadLength;
+                        var process = downloadedByte / (float)_currentDownloadHandler.CurrentDownloadLength;
                         DebugBuild.Log("此次下载进度===" + process * 100f + "%");
                     }
                   
