@@ -55,8 +55,8 @@ namespace UtilityTools.Project.Base
         /// </summary>
         public void LateUpdate()
         {
-            Vector3 ws = _transform.position;
-            ws.x = _cameraTrans.position.x;
+            Vector3 targetPosition = _transform.position;
+            targetPosition.x = _cameraTrans.position.x;
             // The segment is chosen from the object's x before this frame's move. A change of
             // segment is therefore picked up the frame after the object crosses a waypoint.
             if(_curIndex < 0 || _transform.position.x < targetTrans[_curIndex].position.x || _transform.position.x > targetTrans[_curIndex + 1].position.x)
@@ -72,13 +72,13 @@ namespace UtilityTools.Project.Base
                     }
                 }
             }
-            if (_curIndex < 0) { _transform.position = ws; return; }
+            if (_curIndex < 0) { _transform.position = targetPosition; return; }
             //按照比值计算目标物Z轴的位置
-            float zProportion = (ws.x - targetTrans[_curIndex].position.x) / distanceX;
+            float zProportion = (targetPosition.x - targetTrans[_curIndex].position.x) / distanceX;
             // Example: waypoints at x 0, z 0 and x 10, z 5, with the camera at x 4, give
             // zProportion 0.4 and z 2.
-            ws.z = targetTrans[_curIndex].position.z + zProportion * distanceZ;
-            _transform.position = ws;
+            targetPosition.z = targetTrans[_curIndex].position.z + zProportion * distanceZ;
+            _transform.position = targetPosition;
         }
     }
 }

@@ -45,9 +45,9 @@ namespace UtilityTools.Project.Base
             // The first drag after IsDrag is switched on hands the camera over to following the
             // drag target, using the current island's offset and lifting the limit. _draged keeps
             // this to once per drag session; setting IsDrag to true resets it.
-            _dragCamera.DragingAction += bl =>
+            _dragCamera.DragingAction += isDraging =>
             {
-                if (bl)
+                if (isDraging)
                 {
                     if (!_draged)
                     {
@@ -137,14 +137,14 @@ namespace UtilityTools.Project.Base
         /// </summary>
         public bool IsFollow(Transform target = null)
         {
-            var bl = _followCamera.enabled;
+            var isFollow = _followCamera.enabled;
 
-            if (target != null && bl)
+            if (target != null && isFollow)
             {
-                bl = _followCamera.GetTargetTrans() == target;
+                isFollow = _followCamera.GetTargetTrans() == target;
             }
 
-            return bl;
+            return isFollow;
         }
 
         /// <summary>
@@ -307,16 +307,16 @@ namespace UtilityTools.Project.Base
 
             var desc = "岛" + plotIndex;
 
-            var information1 = new CameraInfo.Information();
-            information1.SetInformation(_cameraInfo.GetCameraInformation(desc));
-            information1.localPosition.x = centerX;
-            information1.localPosition.x += fromOffset;
-            _cameraInfo.TweenTargetInformation(information1, 0, null);
+            var information = new CameraInfo.Information();
+            information.SetInformation(_cameraInfo.GetCameraInformation(desc));
+            information.localPosition.x = centerX;
+            information.localPosition.x += fromOffset;
+            _cameraInfo.TweenTargetInformation(information, 0, null);
 
-            information1.localPosition.x = centerX;
+            information.localPosition.x = centerX;
 
             _currentSeePlot = plotIndex;
-            TweenToTargetInformation(information1, time, endAction);
+            TweenToTargetInformation(information, time, endAction);
         }
 
         /// <summary>
