@@ -256,8 +256,7 @@ namespace UtilityTools.Project.Base
 
         private bool IsExist(string buttonName)
         {
-            var index = ButtonDatas.FindIndex((n) => n.Name == buttonName);
-            return index != -1;
+            return ButtonDatas.FindIndex((n) => n.Name == buttonName) != -1;
         }
         #endregion
 

@@ -51,10 +51,9 @@ namespace UtilityTools.Project.Base
             }
 
             var entry = new EventTrigger.Entry();
-            UnityAction<BaseEventData> BaseAction = action.Invoke;
 
             entry.eventID = type;
-            entry.callback.AddListener(BaseAction);
+            entry.callback.AddListener(action.Invoke);
 
             trigger.triggers.Add(entry);
         }
@@ -72,9 +71,7 @@ namespace UtilityTools.Project.Base
 
             if (action != null)
             {
-                UnityAction BaseAction = action.Invoke;
-
-                button.onClick.AddListener(BaseAction);
+                button.onClick.AddListener(action.Invoke);
             }
         }
 

@@ -174,13 +174,13 @@ namespace UtilityTools.Project.Base
             var i = 1;
             while (i < count)
             {
-                var g = Instance.transform.GetChild(i).gameObject;
-                if (Instance._childCommonUi.ContainsKey(g))
+                var child = Instance.transform.GetChild(i).gameObject;
+                if (Instance._childCommonUi.ContainsKey(child))
                 {
-                    if (!Instance._childCommonUi[g])
+                    if (!Instance._childCommonUi[child])
                     {
-                        Instance._childCommonUi.Remove(g);
-                        Destroy(g);
+                        Instance._childCommonUi.Remove(child);
+                        Destroy(child);
                         i++;
                     }
                     else
@@ -290,8 +290,7 @@ namespace UtilityTools.Project.Base
 
         public NetWorkLoading ShowNetWorkLoading()
         {
-            var netWorkLoading = Show<NetWorkLoading>("Tip/Normal/NetWorkLoading");
-            return netWorkLoading;
+            return Show<NetWorkLoading>("Tip/Normal/NetWorkLoading");
         }
 
         public void DestroyNetWorkLoading()
