@@ -38,9 +38,9 @@ namespace UtilityTools.Project.Base
         {
             if (AssetBundles.ContainsKey(assetBundleName))
             {
-                var ab = AssetBundles[assetBundleName];
-                var p = GetAssetBunldeSavePath(ab);
-                return ab.IsNative || (File.Exists(p) && (string.IsNullOrEmpty(ab.Md5) || !(FileHelper.GetMd5(p) != ab.Md5)));
+                var assetBundle = AssetBundles[assetBundleName];
+                var savePath = GetAssetBunldeSavePath(assetBundle);
+                return assetBundle.IsNative || (File.Exists(savePath) && (string.IsNullOrEmpty(assetBundle.Md5) || !(FileHelper.GetMd5(savePath) != assetBundle.Md5)));
             }
             else
                 return false;

@@ -243,18 +243,18 @@ namespace UtilityTools.Project.Base
 
         private static string Json()
         {
-            List<string> telescopicList =new List<string>
+            List<string> crashAnswers =new List<string>
             {
                 "请先确认游戏是最新版本，然后清空手机上其他软件的进程在试试。若仍然无法解锁，请反馈给我们您的手机型号、系统版本、闪退游戏名称。",
             };
-            List<string> sssList =new List<string>
+            List<string> noMusicAnswers =new List<string>
             {
                 "请先确认游戏是最新版本，如果已是最新版本，则麻烦清空下游戏进程，再次打开游戏。"
             };
            Dictionary<string,List<string>> objectJson = new Dictionary<string, List<string>>()
            {
-               { "游戏黑屏闪退怎么办？" ,telescopicList},
-               { "游戏没有背景音乐？",sssList}
+               { "游戏黑屏闪退怎么办？" ,crashAnswers},
+               { "游戏没有背景音乐？",noMusicAnswers}
            };
            string outPut = BBJson.Serialize(objectJson);
            DebugBuild.LogError(outPut);
