@@ -4,7 +4,7 @@
 public enum PicType
 {
     /// <summary>
-    /// Values are written out explicitly because they may be stored or compared as integers;
+    /// Values are written out explicitly: serialized fields and the picture config hold them, so
     /// renumbering would change their meaning.
     /// </summary>
     Null = 0,

@@ -1,8 +1,8 @@
 namespace UtilityTools.Project.Base
 {
     /// <summary>
-    /// Values look meant for Unity script execution order, where lower numbers run earlier; gaps
-    /// such as -80 to -50 leave room to add steps.
+    /// Steps of a script execution order, where lower numbers run earlier; the space between -80
+    /// and -50 leaves room to add steps.
     /// </summary>
     public enum ExecuteOrder
     {

@@ -1,8 +1,8 @@
 namespace UtilityTools.Project.Base
 {
     /// <summary>
-    /// Member names most likely have to match the scene names in the build settings if they are
-    /// loaded with ToString, so renaming one also means renaming the scene.
+    /// Member names match the scene names in the build settings, as scenes are loaded by
+    /// ToString, so renaming one also means renaming the scene.
     /// </summary>
     public enum SceneName
     {
@@ -34,10 +34,6 @@ namespace UtilityTools.Project.Base
         /// 沙盒模式
         /// </summary>
         沙盒场景,
-        /// <summary>
-        /// Has no summary, unlike the other members; its name shows only that it is a custom
-        /// counterpart of InitScene.
-        /// </summary>
         CustomInitScene,
         StartScene,
         Menu,

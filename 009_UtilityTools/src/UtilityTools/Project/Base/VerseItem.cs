@@ -93,8 +93,8 @@ namespace UtilityTools.Project.Base
             var wordCount = spellingWordDatas.Count;
             _wordCount = wordCount;
 
-            // Starting at wordCount - 1 also hides the last used slot; the Set loop below is
-            // assumed to activate every slot up to wordCount.
+            // Starting at wordCount - 1 also hides the last used slot; the Set loop below then
+            // shows every slot below wordCount again.
             for (var i = wordCount - 1; i < SpellingWordList.Count; i++)
             {
                 SpellingWordList[i].gameObject.SetActive(false);
@@ -137,7 +137,6 @@ namespace UtilityTools.Project.Base
             for (var i = 1; i <= spellingWordDatas.Count; i++)
             {
                 Author[i].Set(spellingWordDatas[count]);
-
                 count++;
             }
 
